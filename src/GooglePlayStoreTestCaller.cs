@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GooglePlayStoreTestCaller : MonoBehaviour
+{
+    public void TestPurchase()
+    {
+        
+    }
+}
