@@ -303,9 +303,9 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 			var sondStateEvent = evt.As<SoundSettingsChangedEvent>();
 
 			if (sondStateEvent.soundType == SettingsSoundType.Effects) {
-				token = SETTING_MUSIC_EVENT;
-			} else if (sondStateEvent.soundType == SettingsSoundType.Music) {
 				token = SETTING_SFX_EVENT;
+			} else if (sondStateEvent.soundType == SettingsSoundType.Music) {
+				token = SETTING_MUSIC_EVENT;
 			}
 
 			if (sondStateEvent.soundState == SettingsSoundState.On) {

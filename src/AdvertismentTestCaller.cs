@@ -7,7 +7,7 @@ public class AdvertismentTestCaller : MonoBehaviour
 	public void TestAdvertisment()
 	{
         // Requests a rewarded ad. Both the success and failure results are ignored.
-        ServiceLocator.Find<AdvertismentPlayer>().RequestAd(AdType.Rewarded, OnSuccess, OnFailed);
+        ServiceLocator.Find<AdvertismentPlayer>().RequestAd((int)AdType.Rewarded, OnSuccess, OnFailed);
 	}
 
     private void OnSuccess()

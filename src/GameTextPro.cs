@@ -35,6 +35,10 @@ public class GameTextPro : TextMeshProUGUI
         if (!string.IsNullOrEmpty(textKey))
         {
             var t = LanguageManager.Instance.GetStringByKey(textKey);
+            if (!string.IsNullOrEmpty(t))
+            {
+                text = t;
+            }
         }
     }
 

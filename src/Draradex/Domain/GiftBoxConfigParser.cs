@@ -1,7 +1,6 @@
 using NiceJson;
 using Draradex.BaseGame.Configuration;
 using Draradex.Foundation.Base;
-using Draradex.UI;
 
 namespace Draradex.Domain
 {
@@ -21,7 +20,7 @@ namespace Draradex.Domain
                 Context("generationValues",
                         Context("baseGenerationScore", ConfigFor<GiftBoxModel>((e, d) => e.config.baseGenerationScore = (int)d)),
                         Context("unitGenerationScore", ConfigFor<GiftBoxModel>((e, d) => e.config.generateUnitScore = (int)d)),
-                        Context("shopPurchaseScore", ConfigFor<GiftBoxModel>((e, d) => e.config.generateUnitScore = (int)d))
+                        Context("shopPurchaseScore", ConfigFor<GiftBoxModel>((e, d) => e.config.buyFromShopScore = (int)d))
                     ),
                     Context("giftBoxChances",
                         Context("parameter1", ConfigFor<GiftBoxModel>((e, d) => e.config.randomVar[0] = IntToPercent((int)d))),

@@ -1,7 +1,6 @@
 using NiceJson;
 using Draradex.BaseGame.Configuration;
 using Draradex.Foundation.Base;
-using Draradex.UI;
 
 namespace Draradex.Domain
 {

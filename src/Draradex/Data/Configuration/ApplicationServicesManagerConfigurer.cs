@@ -21,6 +21,7 @@ namespace Draradex.Data.Configuration
 
     public void Configure(Main entity)
     {
+      entity.SetServices(services);
     }
 
     /// <summary>

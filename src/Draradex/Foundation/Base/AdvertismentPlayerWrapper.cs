@@ -1,5 +1,5 @@
 using System;
-using Draradex.Foundation.Service;
+using Draradex.Foundation;
 
 
 namespace Draradex.Foundation.Base
@@ -8,7 +8,7 @@ namespace Draradex.Foundation.Base
     /// Wraps another AdvertismentPlayer and forwards every call to it. For each request it also
     /// propagates a completed or failed event through the event manager.
     /// </summary>
-    public class AdvertismentPlayerWrapper : AdvertismentPlayer, Service.Service
+    public class AdvertismentPlayerWrapper : AdvertismentPlayer, Service
     {
 
         private AdvertismentPlayer player;

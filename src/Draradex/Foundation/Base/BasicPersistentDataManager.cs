@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using Draradex.Foundation.Service;
+using Draradex.Foundation;
 
 namespace Draradex.Foundation.Base
 {
-    public class BasicPersistentDataManager : PersistentDataManager, Service.Service
+    public class BasicPersistentDataManager : PersistentDataManager, Service
     {
         /// <summary>
         /// Loaders run in registration order. A loader registered twice is saved and loaded twice,

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Draradex.Foundation.Service;
+using Draradex.Foundation;
 
 namespace Draradex.Foundation.Base
 {
-    public class CompositeAdvertisementPlayer : AdvertismentPlayer, Service.Service
+    public class CompositeAdvertisementPlayer : AdvertismentPlayer, Service
     {
 
         List<AdvertismentPlayer> advertismentPlayers = new List<AdvertismentPlayer>();

@@ -68,7 +68,7 @@ namespace Draradex.Presentation.UI
 
             // Sprite index 0 is for tile rewards and index 1 for coins, so rewardSprite needs at
             // least two entries.
-            if(invitationRewardManager.DetermineNextReward().rewardType == InvitationRewardType.Tile)
+            if(invitationRewardManager.DetermineNextReward().rewardType == InvitationRewardType.GoldTile)
             {
                 upText.text = TextManager.Instance.GetPersianTextWithEnter(LanguageManager.Instance.GetStringByKey("INVITATION_UP_1"), 32);
                 rewardImage.sprite = rewardSprite[0];
@@ -119,7 +119,7 @@ namespace Draradex.Presentation.UI
         void OnRewarded(InvitationReward reward)
         {
             var message = "";
-            if (reward.rewardType == InvitationRewardType.Tile)
+            if (reward.rewardType == InvitationRewardType.GoldTile)
             {
                 var p = Base.gameManager.OpenPopup<Popup_Message>();
                 message = LanguageManager.Instance.GetStringByKey("INVITATION_TILE_REWARD");

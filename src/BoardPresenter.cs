@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Shows one tile of the board at its place.
+/// </summary>
+public class TilePresenter : Base
+{
+    public TileModel model;
+
+    public TilePresenter Setup(TileModel model)
+    {
+        this.model = model;
+        gameObject.name = "Tile" + model.id;
+        return this;
+    }
+}
+
+/// <summary>
+/// Creates one TilePresenter per tile of the board, laid out in a grid under this object.
+/// </summary>
+public class BoardPresenter : Base
+{
+    public int columns = 3;
+    public float tileSpacing = 1.5f;
+
+    public List<TilePresenter> tilePresenters = new List<TilePresenter>();
+
+    public BoardPresenter Setup(BoardModel boardModel)
+    {
+        foreach (var presenter in tilePresenters)
+        {
+            if (presenter != null)
+                Destroy(presenter.gameObject);
+        }
+        tilePresenters = new List<TilePresenter>();
+
+        foreach (var tile in boardModel.tileModels)
+        {
+            var tileObject = new GameObject("Tile" + tile.id);
+            tileObject.transform.SetParent(transform, false);
+            tileObject.transform.position = TilePosition(tile.id);
+            tilePresenters.Add(tileObject.AddComponent<TilePresenter>().Setup(tile));
+        }
+        return this;
+    }
+
+    public Vector3 TilePosition(int tileId)
+    {
+        int column = tileId % columns;
+        int row = tileId / columns;
+        var origin = transform.position;
+        return new Vector3(origin.x + (column - (columns - 1) / 2f) * tileSpacing, origin.y - row * tileSpacing, origin.z);
+    }
+
+    public TilePresenter GetTilePresenter(TileModel tile)
+    {
+        foreach (var presenter in tilePresenters)
+        {
+            if (presenter.model == tile)
+                return presenter;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The tile whose presenter is nearest to the given position.
+    /// </summary>
+    public TileModel GetNearestTile(Vector3 position)
+    {
+        TileModel nearest = null;
+        float best = float.MaxValue;
+        foreach (var presenter in tilePresenters)
+        {
+            var d = presenter.transform.position - position;
+            float distance = d.x * d.x + d.y * d.y;
+            if (distance < best)
+            {
+                best = distance;
+                nearest = presenter.model;
+            }
+        }
+        return nearest;
+    }
+}

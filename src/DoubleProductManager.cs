@@ -1,0 +1,57 @@
+using Draradex.Foundation;
+using Draradex.Foundation.Base;
+
+/// <summary>
+/// Double production: while active the production coefficient is 2, for
+/// StateManager.GameConfig().doubleProductTime seconds of frames.
+/// </summary>
+public class DoubleProductManager : Base
+{
+    public const int X2ProductAdIndex = 11;
+
+    public BoldAnimation doubleCoinButtonBoldAnimation;
+
+    bool isActive;
+    float remainedTime;
+
+    public void Activate()
+    {
+        isActive = true;
+        remainedTime = StateManager.Instance.GameConfig().doubleProductTime;
+    }
+
+    public bool IsActive()
+    {
+        return isActive;
+    }
+
+    public float RemainedTime()
+    {
+        return isActive ? remainedTime : 0;
+    }
+
+    /// <summary>
+    /// The double-coin button: a rewarded ad (X2Product) turns double production on.
+    /// </summary>
+    public void DoubleCoinButton()
+    {
+        if (isActive)
+            return;
+        var player = ServiceLocator.Find<AdvertismentPlayer>();
+        if (player == null)
+            return;
+        player.RequestAd(X2ProductAdIndex, Activate, reason => { });
+    }
+
+    void Update()
+    {
+        if (!isActive)
+            return;
+        remainedTime -= UnityEngine.Time.deltaTime;
+        if (remainedTime <= 0)
+        {
+            isActive = false;
+            remainedTime = 0;
+        }
+    }
+}

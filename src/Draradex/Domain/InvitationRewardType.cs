@@ -1,0 +1,9 @@
+namespace Draradex.Domain
+{
+    public enum InvitationRewardType
+    {
+        NoReward,
+        GoldTile,
+        Coin
+    }
+}

@@ -1,0 +1,11 @@
+namespace Draradex.Foundation.Base
+{
+    public enum CodeValidationResult
+    {
+        Valid,
+        Invalid,
+        AlreadyUsed,
+        OwnnedKeyUsed,
+        TimeExpired
+    }
+}

@@ -1,0 +1,10 @@
+namespace Draradex.Foundation.Base
+{
+    public class GameEvent
+    {
+        public bool Is<T>()
+        {
+            return this is T;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Draradex.Foundation.Base
+{
+    public enum HTTPRequestType
+    {
+        GET,
+        POST
+    }
+}

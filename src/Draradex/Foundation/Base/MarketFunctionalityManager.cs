@@ -1,0 +1,8 @@
+namespace Draradex.Foundation.Base
+{
+    public interface MarketFunctionalityManager
+    {
+        string MarketName();
+        void RequestRating();
+    }
+}

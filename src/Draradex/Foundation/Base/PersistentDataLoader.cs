@@ -1,0 +1,8 @@
+namespace Draradex.Foundation.Base
+{
+    public interface PersistentDataLoader
+    {
+        void Load();
+        void Save();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Draradex.Foundation.Base
+{
+    public interface PlatformFunctionalityManager
+    {
+        int VersionCode();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Draradex.Foundation.Base
+{
+    public interface SocialSharingService
+    {
+        void Share(string message);
+        void Share(string message, string imagePath);
+    }
+}

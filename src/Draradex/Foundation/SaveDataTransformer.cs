@@ -1,0 +1,7 @@
+namespace Draradex.Foundation
+{
+    public interface SaveDataTransformer
+    {
+        void Transform(int saveDataVersion);
+    }
+}

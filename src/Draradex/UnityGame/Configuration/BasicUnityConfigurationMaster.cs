@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Draradex.UnityGame.Configuration
+{
+    public class BasicUnityConfigurationMaster : ScriptableObject
+    {
+    }
+}

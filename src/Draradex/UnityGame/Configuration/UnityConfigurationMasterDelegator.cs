@@ -1,0 +1,6 @@
+namespace Draradex.UnityGame.Configuration
+{
+    public class UnityConfigurationMasterDelegator : BasicUnityConfigurationMaster
+    {
+    }
+}

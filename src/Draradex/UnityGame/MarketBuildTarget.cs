@@ -1,0 +1,9 @@
+namespace Draradex.UnityGame
+{
+    public enum MarketBuildTarget
+    {
+        GooglePlay,
+        CafeBazaar,
+        Myket
+    }
+}

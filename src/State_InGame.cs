@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using SeganX;
+using UnityEngine;
+using Draradex;
+using Draradex.Domain;
+using Draradex.Foundation;
+using Draradex.Presentation.UI;
+
+/// <summary>
+/// The in-game state: the board and its units, the tapper, double production, the bosses, the
+/// attack bar and the soldier shop. Everything is set up in Start, once the state is on top.
+/// </summary>
+public class State_InGame : GameState
+{
+    public GameObject shopButton;
+    public AttackManager attackManager;
+    public Tapper tapper;
+    public DoubleProductManager doubleProductManager;
+    public UnitManager unitManager;
+    public BoardPresenter boardPresenter;
+    public List<UnitPresenter> unitPresenters = new List<UnitPresenter>();
+    public BossManager bossManager;
+
+    public BoardModel boardModel;
+    RateRewardManager rateRewardManager;
+
+    void Awake()
+    {
+        unitPresenters = new List<UnitPresenter>();
+    }
+
+    void Start()
+    {
+        boardModel = gameManager.boardModel;
+        tapper.state = this;
+        boardPresenter.Setup(boardModel);
+        unitManager.Setup(this, boardModel);
+        rateRewardManager = new RateRewardManager(unitManager.GetRealProduceRate);
+
+        var invitationRewardManager = ServiceLocator.Find<InvitationRewardManager>();
+        if (invitationRewardManager != null)
+            invitationRewardManager.Setup(boardModel.SetGoldTile);
+
+        attackManager.Setup(this);
+        shopButton.SetActive(true);
+
+        CommonServices.EventManager().Propagate(new UnitManagerInitializedEvent(boardModel.EmptyTileCount()), this);
+
+        if (!StateManager.Instance.GetIsFinishedTutorial())
+        {
+            gameManager.OpenPopup<Popup_Tutorial>().Setup(this, boardModel, unitManager.unitModels);
+        }
+    }
+
+    /// <summary>
+    /// Opens (true) or closes (false) the soldier shop; returns the open shop or null.
+    /// </summary>
+    public Popup_SoldierShop EnableWarehousePanel(bool enable)
+    {
+        if (!enable)
+        {
+            var open = gameManager.CurrentPopup as Popup_SoldierShop;
+            if (open != null)
+                open.Back();
+            return null;
+        }
+        var shop = gameManager.OpenPopup<Popup_SoldierShop>().Setup(this);
+        ServiceLocator.Find<IntrestitialAdvertismentPolicyManager>()?.TryShowSoldierShopIntrestialAd();
+        return shop;
+    }
+
+    public int ProductionCoefficient()
+    {
+        return doubleProductManager != null && doubleProductManager.IsActive() ? 2 : 1;
+    }
+
+    public RateRewardManager RateRewardManager()
+    {
+        return rateRewardManager;
+    }
+
+    public void InvitationButton()
+    {
+        gameManager.OpenPopup<Popup_UserInvitation>().Setup(ServiceLocator.Find<InvitationRewardManager>(), ServiceLocator.Find<SocialSharingManager>());
+    }
+
+    public void RateButton()
+    {
+        if (rateRewardManager == null)
+            rateRewardManager = new RateRewardManager(unitManager.GetRealProduceRate);
+        if (rateRewardManager.IsEnable && !StateManager.Instance.IsRatedBefore())
+        {
+            gameManager.OpenPopup<Popup_Rate>().Setup(rateRewardManager.GetReward(), rateRewardManager.RequestRate);
+        }
+    }
+
+    public void AttackButton()
+    {
+        attackManager.AttackButtonCallback(true);
+    }
+
+    public void ShopButton()
+    {
+        EnableWarehousePanel(true);
+    }
+
+    public void TapButton()
+    {
+        tapper.Tap();
+    }
+
+    public void DoubleCoinButton()
+    {
+        doubleProductManager.DoubleCoinButton();
+    }
+}

@@ -1,0 +1,122 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Draradex.Data.Configuration;
+using Draradex.Foundation;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Starts the game as the example host does, in a fresh data folder, against the game server stand-in.
+    /// </summary>
+    public static class TestGame
+    {
+        static string serverUrl;
+
+        /// <summary>
+        /// The game server stand-in, started once in this process on a free loopback port.
+        /// </summary>
+        public static string ServerUrl()
+        {
+            if (serverUrl == null)
+            {
+                var port = FreePort();
+                new Thread(() => GameServer.Program.Main(new[] { port.ToString() })) { IsBackground = true }.Start();
+                serverUrl = "http://127.0.0.1:" + port;
+                Thread.Sleep(200);
+            }
+            return serverUrl;
+        }
+
+        /// <summary>
+        /// A loopback address where nothing listens.
+        /// </summary>
+        public static string ClosedUrl()
+        {
+            return "http://127.0.0.1:" + FreePort();
+        }
+
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// A new empty save folder: the next start is a first start on a new device.
+        /// </summary>
+        public static void NewDevice()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", folder);
+            Environment.SetEnvironmentVariable("GAME_CACHE_PATH", Path.Combine(folder, "cache"));
+            Reset();
+        }
+
+        /// <summary>
+        /// Ends the running program (its objects and services); saved data stays.
+        /// </summary>
+        public static void Reset()
+        {
+            Engine.Reset();
+            ServiceLocator.Clear();
+        }
+
+        /// <summary>
+        /// Creates the Main object and runs frames until the in-game state is open.
+        /// </summary>
+        public static Main Start(string server = null)
+        {
+            Resources.Load<ServerConnectionConfigurer>("Configurations/ServerConnectionConfigurer").serverDomain = server ?? ServerUrl();
+            var main = new GameObject("Main").AddComponent<Main>();
+            if (!RunUntil(() => main.IsStarted))
+            {
+                throw new TimeoutException("the game did not start");
+            }
+            Engine.Step(1 / 30f);
+            return main;
+        }
+
+        /// <summary>
+        /// Quits the program (it saves) and starts it again on the same device.
+        /// </summary>
+        public static Main Restart(string server = null)
+        {
+            Engine.Quit();
+            Reset();
+            return Start(server);
+        }
+
+        public static State_InGame InGame()
+        {
+            return (State_InGame)Base.gameManager.CurrentState;
+        }
+
+        /// <summary>
+        /// Runs 1/30 s frames, with a short real pause each, until the condition holds (false after 10 real seconds).
+        /// </summary>
+        public static bool RunUntil(Func<bool> condition, double realSeconds = 10)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.Elapsed.TotalSeconds > realSeconds)
+                {
+                    return false;
+                }
+                Engine.Step(1 / 30f);
+                Thread.Sleep(1);
+            }
+            return true;
+        }
+    }
+}
