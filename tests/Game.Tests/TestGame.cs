@@ -76,7 +76,10 @@ namespace Game.Tests
         /// </summary>
         public static Main Start(string server = null)
         {
-            Resources.Load<ServerConnectionConfigurer>("Configurations/ServerConnectionConfigurer").serverDomain = server ?? ServerUrl();
+            var connection = Resources.Load<ServerConnectionConfigurer>("Configurations/ServerConnectionConfigurer");
+            connection.serverDomain = server ?? ServerUrl();
+            // Frames here take far less real time than their game time, so the request timeout is stretched.
+            connection.timeOut = 600;
             var main = new GameObject("Main").AddComponent<Main>();
             if (!RunUntil(() => main.IsStarted))
             {
