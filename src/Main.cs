@@ -132,6 +132,7 @@ public class Main : MonoBehaviour
         ServiceLocator.Find<SpecialOfferPolicyManager>().Check();
 
         Base.gameManager.OpenState<State_InGame>();
+        Debug.Log("Main: in-game state open (session " + StateManager.Instance.GetGameSession() + ")");
         IsStarted = true;
     }
 

@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+using System.Linq;
+using com.adjust.sdk;
+using SeganX;
+using UnityEngine;
+using Xunit;
+using Draradex;
+using Draradex.BaseGame.Configuration;
+using Draradex.Data.Configuration;
+using Draradex.Domain;
+using Draradex.Foundation;
+using Draradex.Foundation.Base;
+using Draradex.Foundation.Unity;
+using Draradex.UnityGame;
+
+namespace Game.Tests
+{
+    public class StartTests
+    {
+        class Listener : EventListener
+        {
+            public List<GameEvent> events = new List<GameEvent>();
+            public void OnEvent(GameEvent evt, object sender) { events.Add(evt); }
+        }
+
+        static Listener Listen()
+        {
+            var listener = new Listener();
+            CommonServices.EventManager().Register(listener);
+            return listener;
+        }
+
+        [Fact]
+        public void StartRegistersServicesConfiguresFromAssetsAndOpensInGame()
+        {
+            TestGame.NewDevice();
+            Adjust.TrackedEvents.Clear();
+            var main = TestGame.Start();
+
+            Assert.NotNull(ServiceLocator.Find<ConfigurationManager>());
+            Assert.Same(main.GetComponent<Clock>(), ServiceLocator.Find<Clock>());
+            Assert.IsType<RealServerConnection>(ServiceLocator.Find<ServerConnection>());
+            Assert.IsType<RealServerCommunicationManager>(ServiceLocator.Find<ServerCommunicationManager>());
+            Assert.IsType<StorePurchaseManager>(ServiceLocator.Find<PurchaseManager>());
+            Assert.NotNull(ServiceLocator.Find<PersistentDataManager>());
+            Assert.NotNull(ServiceLocator.Find<AdvertismentPlayer>());
+            Assert.NotNull(TestGame.InGame());
+
+            Assert.Equal(Resources.Load<StateManagerConfigurer>("Configurations/StateManagerConfigurer").attackTime, StateManager.Instance.GameConfig().attackTime);
+            Assert.Equal(10, StateManager.Instance.GameConfig().attackTime);
+            Assert.Equal(1, StateManager.Instance.GetGameSession());
+            Assert.NotEqual(-1, ServiceLocator.Find<UserCohortAssignmentManager>().AssignedCohortVersion());
+            // AppOpenedEvent reached the analytics listener: first open of the device.
+            Assert.Contains(Adjust.TrackedEvents, e => e.eventToken == "zfzug8");
+        }
+
+        [Fact]
+        public void PauseAndQuitSaveWhatTheNextStartReads()
+        {
+            TestGame.NewDevice();
+            TestGame.Start();
+            var cohort = ServiceLocator.Find<UserCohortAssignmentManager>().AssignedCohortVersion();
+            var listener = Listen();
+            StateManager.Instance.GlobalConfig().gameSharedTimes = 3;
+            Engine.Pause(true);
+            Assert.Contains(listener.events, e => e is AppPausedEvent);
+
+            // Killed after the pause, no quit: the pause saved.
+            TestGame.Reset();
+            Adjust.TrackedEvents.Clear();
+            TestGame.Start(TestGame.ClosedUrl());
+            Assert.Equal(2, StateManager.Instance.GetGameSession());
+            Assert.Equal(3, StateManager.Instance.GlobalConfig().gameSharedTimes);
+            Assert.Equal(cohort, ServiceLocator.Find<UserCohortAssignmentManager>().AssignedCohortVersion());
+            Assert.DoesNotContain(Adjust.TrackedEvents, e => e.eventToken == "zfzug8");
+
+            listener = Listen();
+            StateManager.Instance.GlobalConfig().gameSharedTimes = 5;
+            TestGame.Restart(TestGame.ClosedUrl());
+            Assert.Contains(listener.events, e => e is AppClosedEvent);
+            Assert.Equal(3, StateManager.Instance.GetGameSession());
+            Assert.Equal(5, StateManager.Instance.GlobalConfig().gameSharedTimes);
+            Assert.Equal(cohort, ServiceLocator.Find<UserCohortAssignmentManager>().AssignedCohortVersion());
+        }
+
+        static void OldSave(int version)
+        {
+            TestGame.NewDevice();
+            PlayerPrefsEx.SetInt("SaveVersion", version);
+            PlayerPrefsEx.SetString("TileExData", "{\"tileData\":[{\"id\":1,\"isGold\":true},{\"id\":6,\"isGold\":false}]}");
+            PlayerPrefsEx.SetString("UnitExData", "{\"unitData\":[{\"tileId\":6,\"level\":0,\"boxType\":0}]}");
+            TestGame.Start();
+        }
+
+        static void AssertBoard(int goldTile, int unitTile)
+        {
+            var board = Base.gameManager.boardModel;
+            Assert.Equal(new[] { goldTile }, board.tileModels.Where(t => t.isGold).Select(t => t.id));
+            Assert.Equal(new[] { unitTile }, board.unitModels.Select(u => u.tileModel.id));
+        }
+
+        [Fact]
+        public void VersionOneSaveIsRemappedOnceAndVersionTwoSaveIsLeftAlone()
+        {
+            // Old ids 1 -> 0 and 6 -> 4.
+            OldSave(1);
+            AssertBoard(0, 4);
+            Assert.Equal(2, PlayerPrefsEx.GetInt("SaveVersion", 0));
+            TestGame.Restart();
+            AssertBoard(0, 4);
+
+            OldSave(2);
+            AssertBoard(1, 6);
+        }
+
+        [Fact]
+        public void BuildProfilesPickByTarget()
+        {
+            TestGame.NewDevice();
+            var configurations = Resources.Load<BuildProfilesConfigurations>("BuildProfilesConfigurations");
+            var cafeBazaar = configurations.ConfigsFor(MarketBuildTarget.CafeBazaar).ToList();
+            Assert.Contains(cafeBazaar, c => c is StateManagerConfigurer);
+            Assert.Contains(cafeBazaar, c => c is ApplicationServicesManagerConfigurer);
+            Assert.Null(configurations.ConfigsFor(MarketBuildTarget.Myket));
+
+            var meta = Resources.Load<BuildProfilesMeta>("BuildProfilesMeta");
+            Assert.Equal("CAFE_BAZAAR", meta.ProfileFor(MarketBuildTarget.CafeBazaar).ScriptingSymbol);
+            Assert.Equal(MarketBuildTarget.GooglePlay, meta.ProfileFor(MarketBuildTarget.GooglePlay).profileTarget);
+            Assert.Null(meta.ProfileFor(MarketBuildTarget.Myket));
+            Assert.Equal(new[] { "GOOGLE_PLAY", "CAFE_BAZAAR" }, meta.ProfileSymbols());
+        }
+    }
+}
