@@ -49,7 +49,13 @@ public class Main : MonoBehaviour
         ServiceLocator.Register(new UnityResourceDatabase());
 
         var profiles = Resources.Load<BuildProfilesConfigurations>("BuildProfilesConfigurations");
-        foreach (var configuration in profiles.ConfigsFor(buildTarget))
+        var configurations = profiles.ConfigsFor(buildTarget);
+        if (configurations == null)
+        {
+            Debug.LogErrorFormat("Main: no build profile for {0}", buildTarget);
+            return;
+        }
+        foreach (var configuration in configurations)
         {
             configuration.RegisterSelf(configurationManager);
         }
