@@ -1,0 +1,95 @@
+using System;
+using SeganX;
+using UnityEngine;
+using Xunit;
+using Draradex.Data.Configuration;
+using Draradex.Domain;
+using Draradex.Foundation;
+using Draradex.Foundation.Base;
+using Draradex.Presentation.UI;
+
+namespace Game.Tests
+{
+    public class RateAndOfferTests
+    {
+        [Fact]
+        public void RatingAddsCoinsOnceAndIsRememberedAfterARestart()
+        {
+            TestGame.NewDevice();
+            TestGame.Start();
+            AppStore.RatingRequests.Clear();
+            var game = TestGame.InGame();
+            game.unitManager.GenerateUnit(game.boardModel.GetFreeTile(), 2, false, BoxType.Normal);
+            var recorder = EventRecorder.Register();
+            var coins = UserSystem.Instance.GetCurrency();
+            var reward = Resources.Load<RateRewardConfigurer>("Configurations/RateRewardConfigurer").coefficient * game.unitManager.GetRealProduceRate();
+
+            game.RateButton();
+            ((Popup_Rate)Base.gameManager.CurrentPopup).RateButton();
+
+            Assert.Equal(coins + reward, UserSystem.Instance.GetCurrency());
+            Assert.Equal(new[] { "GooglePlay" }, AppStore.RatingRequests);
+            Assert.Equal(reward, Assert.Single(recorder.Of<RateSuccessFullEvent>()).amount);
+            var message = (Popup_Message)Base.gameManager.CurrentPopup;
+            Assert.Equal(LanguageManager.Instance.GetStringByKey("ADD_COIN").Replace("%d", UtilitySystem.GetCurrencyWithMetric(reward)), message.messageText.text);
+            message.OkButton();
+            Assert.IsNotType<Popup_Rate>(Base.gameManager.CurrentPopup);
+
+            game.RateRewardManager().RequestRate(() => throw new InvalidOperationException("rewarded twice"));
+            Assert.Equal(coins + reward, UserSystem.Instance.GetCurrency());
+            Assert.Single(AppStore.RatingRequests);
+
+            TestGame.Restart();
+            TestGame.InGame().RateButton();
+            Assert.IsNotType<Popup_Rate>(Base.gameManager.CurrentPopup);
+        }
+
+        /// <summary>
+        /// Quits (the game saves) and starts again offline (asset balance: the shop opens at level 1) with small offer timings.
+        /// </summary>
+        static void StartAgain(int minimumPlayingTime, Action whileClosed = null)
+        {
+            UnityEngine.Engine.Quit();
+            TestGame.Reset();
+            whileClosed?.Invoke();
+            var offer = Resources.Load<SpecialOfferPolicyConfigurer>("Configurations/SpecialOfferPolicyConfigurer");
+            offer.minimumPlayingTime = minimumPlayingTime;
+            offer.minimumSessionTime = 0;
+            offer.activePeriod = 60;
+            offer.deactivePeriod = 120;
+            TestGame.Start(TestGame.ClosedUrl());
+        }
+
+        static bool Discount()
+        {
+            return ServiceLocator.Find<PurchaseManager>().IsDiscountActive();
+        }
+
+        [Fact]
+        public void SpecialOfferWaitsForTimeAndSessionsThenCyclesAndIsRebuiltAfterARestart()
+        {
+            TestGame.NewDevice();
+            StartAgain(0);
+            Assert.False(Discount());
+            StartAgain(3600);
+            Assert.False(Discount());
+            StartAgain(0);
+            Assert.True(Discount());
+
+            var recorder = EventRecorder.Register();
+            UnityEngine.Engine.Run(61);
+            Assert.False(Discount());
+            Assert.Single(recorder.Of<SpecialOfferExpiredEvent>());
+            UnityEngine.Engine.Run(120);
+            Assert.True(Discount());
+            Assert.Single(recorder.Of<SpecialOfferActivatedEvent>());
+
+            StartAgain(3600);
+            Assert.True(Discount());
+            // As if the player came back 61 s after the offer started: the active period is over.
+            StartAgain(3600, () => PlayerPrefsEx.SetString("PackShopPolicyDataEx", JsonUtility.ToJson(
+                new PackShopPolicyData { isInitializedPackDiscount = true, lastActivatedTime = DateTime.Now.AddSeconds(-61).ToString() })));
+            Assert.False(Discount());
+        }
+    }
+}
