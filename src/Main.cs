@@ -73,6 +73,8 @@ public class Main : MonoBehaviour
             ServiceLocator.Register(baseType, Activator.CreateInstance(implementationType));
         }
 
+        ServiceLocator.Register<MarketFunctionalityManager>(new StoreMarketFunctionalityManager(buildTarget));
+
         persistentDataManager = new BasicPersistentDataManager();
         ServiceLocator.Register(persistentDataManager);
         var saveDataTransformManager = new SaveDataTransformManager();
@@ -135,11 +137,24 @@ public class Main : MonoBehaviour
         CommonServices.EventManager().Propagate(new AppOpenedEvent(), this);
 
         ServiceLocator.Find<SpecialOfferPolicyManager>().Setup();
-        ServiceLocator.Find<SpecialOfferPolicyManager>().Check();
+        CheckSpecialOffer();
 
         Base.gameManager.OpenState<State_InGame>();
         Debug.Log("Main: in-game state open (session " + StateManager.Instance.GetGameSession() + ")");
         IsStarted = true;
+    }
+
+    /// <summary>
+    /// The shop may unlock during a session, so the first activation is checked again every minute until it happens.
+    /// </summary>
+    void CheckSpecialOffer()
+    {
+        var specialOffer = ServiceLocator.Find<SpecialOfferPolicyManager>();
+        specialOffer.Check();
+        if (!specialOffer.Data.isInitializedPackDiscount)
+        {
+            ServiceLocator.Find<Clock>().Register(60, CheckSpecialOffer);
+        }
     }
 
     void OnApplicationQuit()

@@ -10,10 +10,6 @@ namespace Draradex.Foundation.Unity
     {
         private MarketBuildTarget buildTarget;
 
-        public StoreMarketFunctionalityManager() : this(MarketBuildTarget.GooglePlay)
-        {
-        }
-
         public StoreMarketFunctionalityManager(MarketBuildTarget buildTarget)
         {
             this.buildTarget = buildTarget;
