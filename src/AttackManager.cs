@@ -61,7 +61,8 @@ public class AttackManager : Base
     }
 
     /// <summary>
-    /// The fullfill button: a rewarded ad (FullfillAttack) fills the bar at once.
+    /// The fullfill button (shown by the strategy's CheckFullfillButton): a rewarded ad
+    /// (FullfillAttack) fills the bar at once (AttackFullfilledByAdEvent).
     /// </summary>
     public void FullfillButton()
     {
@@ -75,6 +76,7 @@ public class AttackManager : Base
             isAttackFullfill = false;
             strategy.SetValueToMax();
             strategy.CheckFullfillButton();
+            CommonServices.EventManager().Propagate(new AttackFullfilledByAdEvent(), this);
         }, reason => { });
     }
 

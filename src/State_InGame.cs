@@ -108,9 +108,4 @@ public class State_InGame : GameState
     {
         tapper.Tap();
     }
-
-    public void DoubleCoinButton()
-    {
-        doubleProductManager.DoubleCoinButton();
-    }
 }
