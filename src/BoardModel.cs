@@ -94,11 +94,6 @@ public class BoardModel
         mergeCallbacks.Add(callback);
     }
 
-    public void UnRegisterMergeEvent(Action<int, int, int> callback)
-    {
-        mergeCallbacks.Remove(callback);
-    }
-
     public void NotifyMerge(int level, int startTileId, int endTileId)
     {
         foreach (var callback in mergeCallbacks.ToArray())

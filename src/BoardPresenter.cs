@@ -53,16 +53,6 @@ public class BoardPresenter : Base
         return new Vector3(origin.x + (column - (columns - 1) / 2f) * tileSpacing, origin.y - row * tileSpacing, origin.z);
     }
 
-    public TilePresenter GetTilePresenter(TileModel tile)
-    {
-        foreach (var presenter in tilePresenters)
-        {
-            if (presenter.model == tile)
-                return presenter;
-        }
-        return null;
-    }
-
     /// <summary>
     /// The tile whose presenter is nearest to the given position.
     /// </summary>

@@ -25,11 +25,6 @@ public class DoubleProductManager : Base
         return isActive;
     }
 
-    public float RemainedTime()
-    {
-        return isActive ? remainedTime : 0;
-    }
-
     /// <summary>
     /// The double-coin button: a rewarded ad (X2Product) turns double production on.
     /// </summary>
