@@ -99,7 +99,7 @@ namespace Game.Tests
             Assert.Equal(Attack() + "\n00:07", presenter.attackButtonText.text);
             Assert.Equal(0.3f, presenter.attackFillerImage.fillAmount, 3);
 
-            state = RestartAfter(4);
+            state = RestartAfter(4.5);
             bar = state.attackManager.strategy;
             Assert.Equal(7, bar.GetCurrentValue());
             Assert.Equal(Attack() + "\n00:03", state.attackManager.presenter.attackButtonText.text);
@@ -209,12 +209,13 @@ namespace Game.Tests
             }
             var coins = UserSystem.Instance.GetCurrency();
             report = AttackNow(state);
+            Assert.Equal(0.8f, report.handler.fillAmount, 3);
             Assert.Equal(coins + 200, UserSystem.Instance.GetCurrency());
             Assert.Equal(1, StateManager.Instance.GetCurrentBoss());
             Assert.Equal("500", StateManager.Instance.GetBossRemainingHP().ToString());
             Assert.Equal("200", report.rewardText.text);
             Engine.Run(10f);
-            Assert.InRange(report.handler.fillAmount, -0.01f, 0.2f);
+            Assert.Equal(0f, report.handler.fillAmount);
             Assert.Equal(string.Empty, report.bossNameText.text);
         }
 
