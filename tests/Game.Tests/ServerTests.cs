@@ -1,0 +1,225 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using NiceJson;
+using SeganX;
+using UnityEngine;
+using Xunit;
+using Draradex;
+using Draradex.BaseGame.Configuration;
+using Draradex.Data.Configuration;
+using Draradex.Domain;
+using Draradex.Foundation;
+using Draradex.Foundation.Base;
+using Draradex.Foundation.Unity;
+using Draradex.UnityGame;
+using Draradex.UnityGame.Configuration;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Test-only answers for FakeServerConnection: the shipped data has no configurer for it.
+    /// </summary>
+    public class FakeServerAnswers : ScriptableConfiguration, Configurer<FakeServerConnection>
+    {
+        public string cohortResponse;
+        public string configsResponse;
+
+        public void Configure(FakeServerConnection entity)
+        {
+            entity.cohortResponse = cohortResponse;
+            entity.configsResponse = configsResponse;
+        }
+
+        public override void RegisterSelf(ConfigurationManager manager)
+        {
+            manager.Register<FakeServerConnection>(this);
+        }
+    }
+
+    public class ServerTests
+    {
+        static JsonObject Cohorts()
+        {
+            return JsonNode.ParseJsonString(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "cohorts.json")))["cohorts"].As<JsonObject>();
+        }
+
+        static int DefaultCohort()
+        {
+            return Resources.Load<CohortConfigurationMaster>("Configurations/CohortConfigurationMaster").id;
+        }
+
+        /// <summary>
+        /// A cohort of the server's data file that is not the default one.
+        /// </summary>
+        static int OtherCohort()
+        {
+            return Cohorts().Keys.Select(int.Parse).First(id => id != DefaultCohort());
+        }
+
+        static int Cohort()
+        {
+            return ServiceLocator.Find<UserCohortAssignmentManager>().AssignedCohortVersion();
+        }
+
+        /// <summary>
+        /// The balance values the running game uses.
+        /// </summary>
+        static int[] Applied()
+        {
+            var game = StateManager.Instance.GameConfig();
+            var giftBox = Base.gameManager.giftBoxModel.config;
+            return new[] { ServiceLocator.Find<ServerBalanceInitializer>().BalanceConfigVersion(), game.doubleProductTime, game.packShopStartLevel,
+                game.royalCourierGenerateTime, giftBox.baseGenerationScore, (int)Math.Round(giftBox.randomVar[0] * 100), AdManager.Instance.x2CoinPeriodTime };
+        }
+
+        static int[] Expected(JsonNode config)
+        {
+            var configs = config["configs"];
+            return new[] { int.Parse((string)config["configVersion"]), (int)configs["adConfigs"]["adRewarded"]["doubleCoin"]["effectDurationSecond"],
+                (int)configs["minLevels"]["IAP"], (int)configs["royalCourierConfigs"]["generationValues"]["minPassedTimeMinutes"] * 60,
+                (int)configs["giftBoxConfigs"]["generationValues"]["baseGenerationScore"], (int)configs["giftBoxConfigs"]["giftBoxChances"]["parameter1"],
+                (int)configs["adConfigs"]["adRewarded"]["doubleCoin"]["coolDownTimeSecond"] };
+        }
+
+        /// <summary>
+        /// Frames here run much faster than real time, so the request timeout (in game seconds) is raised for the real server.
+        /// </summary>
+        static void Start(string server)
+        {
+            Resources.Load<ServerConnectionConfigurer>("Configurations/ServerConnectionConfigurer").timeOut = 60;
+            TestGame.Start(server);
+        }
+
+        static int[] AssetValues()
+        {
+            var game = Resources.Load<StateManagerConfigurer>("Configurations/StateManagerConfigurer");
+            var giftBox = Resources.Load<GiftBoxConfigurer>("Configurations/GiftBoxConfigurer");
+            return new[] { 0, game.doubleProductTime, game.packShopStartLevel, game.royalCourierGenerateTime, giftBox.baseGenerationScore,
+                (int)Math.Round(giftBox.randomVar[0] * 100), Resources.Load<AdManagerConfigurer>("Configurations/AdManagerConfigurer").x2CoinPeriodTime };
+        }
+
+        [Fact]
+        public void FirstStartRegistersTheCohortAppliesItsBalanceAndKeepsBothWhenTheServerIsDown()
+        {
+            TestGame.NewDevice();
+            var cohort = OtherCohort();
+            // The server has this device in a cohort other than the default, so a register that did not happen shows.
+            var body = "{\"identity\":\"" + new AndroidDeviceInformation().DeviceID() + "\",\"cohort\":\"" + cohort + "\"}";
+            // Retried: the server stand-in may still be starting.
+            Assert.True(TestGame.RunUntil(() =>
+            {
+                try
+                {
+                    return new HttpClient().PostAsync(TestGame.ServerUrl() + "/register/offline", new StringContent(body, Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode;
+                }
+                catch (AggregateException)
+                {
+                    return false;
+                }
+            }));
+
+            Start(TestGame.ServerUrl());
+            Assert.Equal(cohort, Cohort());
+            Assert.Equal(Expected(Cohorts()[cohort.ToString()]), Applied());
+
+            TestGame.Restart(TestGame.ClosedUrl());
+            Assert.Equal(cohort, Cohort());
+            Assert.Equal(Expected(Cohorts()[cohort.ToString()]), Applied());
+            Assert.NotNull(TestGame.InGame());
+        }
+
+        [Fact]
+        public void FirstStartWithTheServerDownTakesTheDefaultCohortReportsItAndOpensWithTheAssetValues()
+        {
+            TestGame.NewDevice();
+            var log = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                TestGame.Start(TestGame.ClosedUrl());
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            Assert.Equal(DefaultCohort(), Cohort());
+            Assert.Contains("requesting register/offline", log.ToString());
+            Assert.Equal(AssetValues(), Applied());
+            Assert.NotNull(TestGame.InGame());
+        }
+
+        [Fact]
+        public void AnUnknownCohortCountsAsFailureAndTheSavedBalanceIsApplied()
+        {
+            TestGame.NewDevice();
+            var saved = Cohorts()[OtherCohort().ToString()];
+            PlayerPrefsEx.SetString("CohortData", "{\"cohortVersion\":99}");
+            PlayerPrefsEx.SetString("BalanceConfigData", saved.ToJsonString());
+
+            Start(TestGame.ServerUrl());
+
+            Assert.Equal(99, Cohort());
+            Assert.Equal(Expected(saved), Applied());
+        }
+
+        [Fact]
+        public void APayloadWithMissingKeysOrBadValuesAppliesItsOtherValues()
+        {
+            TestGame.NewDevice();
+            var manager = new ConfigurationManager();
+            ServiceLocator.Register(manager);
+            foreach (var asset in new[] { "StateManagerConfigurer", "GiftBoxConfigurer" })
+            {
+                Resources.Load<ScriptableConfiguration>("Configurations/" + asset).RegisterSelf(manager);
+            }
+            var initializer = new ServerBalanceInitializer();
+
+            // No configVersion, a bad and a missing gift box score, a chance that is not a number, no ad section, a courier section that is not an object.
+            new ServerBalanceConfigParseManager().Parse(JsonNode.ParseJsonString(@"{""configs"":{
+                ""giftBoxConfigs"":{""generationValues"":{""baseGenerationScore"":""many"",""shopPurchaseScore"":12},
+                                    ""giftBoxChances"":{""parameter1"":{},""parameter2"":35}},
+                ""royalCourierConfigs"":7,
+                ""minLevels"":{""IAP"":6,""giftBox"":5}}}").As<JsonObject>(), manager, initializer);
+
+            var state = new StateManager();
+            manager.Configure(state);
+            var giftBox = new GiftBoxModel();
+            Assert.Equal(-1, initializer.BalanceConfigVersion());
+            Assert.Equal(new[] { 6, 5, 300 }, new[] { state.GameConfig().packShopStartLevel, state.GameConfig().giftBoxStartLevel, state.GameConfig().royalCourierGenerateTime });
+            Assert.Equal(new[] { 100, 5, 12 }, new[] { giftBox.config.baseGenerationScore, giftBox.config.generateUnitScore, giftBox.config.buyFromShopScore });
+            Assert.Equal(new[] { 0.6f, 0.35f, 0.1f, 0.05f }, giftBox.config.randomVar);
+        }
+
+        [Fact]
+        public void FakeServerConnectionDrivesTheSamePath()
+        {
+            TestGame.NewDevice();
+            var cohort = OtherCohort();
+            var config = Cohorts()[cohort.ToString()];
+            var services = Resources.Load<ApplicationServicesManagerConfigurer>("Configurations/ApplicationServicesManagerConfigurer").services;
+            for (var i = 0; i < services.Length; i++)
+            {
+                if (services[i].serviceBaseType == typeof(ServerConnection).FullName)
+                {
+                    services[i].serviceImplementationType = typeof(FakeServerConnection).FullName;
+                }
+            }
+            var answers = ScriptableObject.CreateInstance<FakeServerAnswers>();
+            answers.cohortResponse = "{\"data\":{\"cohort\":" + cohort + "}}";
+            answers.configsResponse = "{\"msg\":\"ok\",\"data\":{\"config\":" + config.ToJsonString() + "}}";
+            var profile = Resources.Load<BuildProfilesConfigurations>("BuildProfilesConfigurations").buildConfigs.First(p => p.profileTarget == MarketBuildTarget.GooglePlay);
+            profile.configurations = profile.configurations.Append(answers).ToArray();
+
+            TestGame.Start(TestGame.ClosedUrl());
+
+            Assert.IsType<FakeServerConnection>(ServiceLocator.Find<ServerConnection>());
+            Assert.Equal(cohort, Cohort());
+            Assert.Equal(Expected(config), Applied());
+        }
+    }
+}
