@@ -29,7 +29,7 @@ namespace Game.Tests
                 var port = FreePort();
                 new Thread(() => GameServer.Program.Main(new[] { port.ToString() })) { IsBackground = true }.Start();
                 serverUrl = "http://127.0.0.1:" + port;
-                Thread.Sleep(200);
+                WaitUntilListening(port);
             }
             return serverUrl;
         }
@@ -40,6 +40,24 @@ namespace Game.Tests
         public static string ClosedUrl()
         {
             return "http://127.0.0.1:" + FreePort();
+        }
+
+        static void WaitUntilListening(int port)
+        {
+            for (var tries = 0; tries < 100; tries++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port))
+                    {
+                        return;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(50);
+                }
+            }
         }
 
         static int FreePort()

@@ -20,7 +20,16 @@ namespace Draradex.BaseGame.Configuration
         {
             foreach (var configAction in configActions)
             {
-                configAction(entity);
+                // A server value is converted only here, so a bad one fails its own action and the
+                // others still apply, as the balance parsers promise.
+                try
+                {
+                    configAction(entity);
+                }
+                catch (Exception e)
+                {
+                    UnityEngine.Debug.LogException(e);
+                }
             }
         }
     }
