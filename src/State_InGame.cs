@@ -74,11 +74,6 @@ public class State_InGame : GameState
         return doubleProductManager != null && doubleProductManager.IsActive() ? 2 : 1;
     }
 
-    public RateRewardManager RateRewardManager()
-    {
-        return rateRewardManager;
-    }
-
     public void InvitationButton()
     {
         gameManager.OpenPopup<Popup_UserInvitation>().Setup(ServiceLocator.Find<InvitationRewardManager>(), ServiceLocator.Find<SocialSharingManager>());
@@ -86,8 +81,6 @@ public class State_InGame : GameState
 
     public void RateButton()
     {
-        if (rateRewardManager == null)
-            rateRewardManager = new RateRewardManager(unitManager.GetRealProduceRate);
         if (rateRewardManager.IsEnable && !StateManager.Instance.IsRatedBefore())
         {
             gameManager.OpenPopup<Popup_Rate>().Setup(rateRewardManager.GetReward(), rateRewardManager.RequestRate);
@@ -102,10 +95,5 @@ public class State_InGame : GameState
     public void ShopButton()
     {
         EnableWarehousePanel(true);
-    }
-
-    public void TapButton()
-    {
-        tapper.Tap();
     }
 }

@@ -35,7 +35,7 @@ namespace Game.Tests
             message.OkButton();
             Assert.IsNotType<Popup_Rate>(Base.gameManager.CurrentPopup);
 
-            game.RateRewardManager().RequestRate(() => throw new InvalidOperationException("rewarded twice"));
+            new RateRewardManager(game.unitManager.GetRealProduceRate).RequestRate(() => throw new InvalidOperationException("rewarded twice"));
             Assert.Equal(coins + reward, UserSystem.Instance.GetCurrency());
             Assert.Single(AppStore.RatingRequests);
 
