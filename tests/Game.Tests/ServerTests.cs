@@ -14,31 +14,10 @@ using Draradex.Domain;
 using Draradex.Foundation;
 using Draradex.Foundation.Base;
 using Draradex.Foundation.Unity;
-using Draradex.UnityGame;
 using Draradex.UnityGame.Configuration;
 
 namespace Game.Tests
 {
-    /// <summary>
-    /// Test-only answers for FakeServerConnection: the shipped data has no configurer for it.
-    /// </summary>
-    public class FakeServerAnswers : ScriptableConfiguration, Configurer<FakeServerConnection>
-    {
-        public string cohortResponse;
-        public string configsResponse;
-
-        public void Configure(FakeServerConnection entity)
-        {
-            entity.cohortResponse = cohortResponse;
-            entity.configsResponse = configsResponse;
-        }
-
-        public override void RegisterSelf(ConfigurationManager manager)
-        {
-            manager.Register<FakeServerConnection>(this);
-        }
-    }
-
     public class ServerTests
     {
         static JsonObject Cohorts()
@@ -209,11 +188,9 @@ namespace Game.Tests
                     services[i].serviceImplementationType = typeof(FakeServerConnection).FullName;
                 }
             }
-            var answers = ScriptableObject.CreateInstance<FakeServerAnswers>();
+            var answers = Resources.Load<FakeServerConnectionConfigurer>("Configurations/FakeServerConnectionConfigurer");
             answers.cohortResponse = "{\"data\":{\"cohort\":" + cohort + "}}";
             answers.configsResponse = "{\"msg\":\"ok\",\"data\":{\"config\":" + config.ToJsonString() + "}}";
-            var profile = Resources.Load<BuildProfilesConfigurations>("BuildProfilesConfigurations").buildConfigs.First(p => p.profileTarget == MarketBuildTarget.GooglePlay);
-            profile.configurations = profile.configurations.Append(answers).ToArray();
 
             TestGame.Start(TestGame.ClosedUrl());
 
