@@ -26,10 +26,6 @@ namespace NiceJson
 			{
 				return ((JsonObject)this)[key];
 			}
-			set
-			{
-				((JsonObject)this)[key] = value;
-			}
 		}
 
 		/// <summary>
@@ -38,17 +34,11 @@ namespace NiceJson
 		public bool ContainsKey(string key)
 		{
 			var jsonObject = this as JsonObject;
-			if (jsonObject == null)
-				return false;
-
-			return jsonObject.ContainsKey(key);
+			return jsonObject != null && jsonObject.ContainsKey(key);
 		}
 
 		protected static string EscapeString(string value)
 		{
-			if (value == null)
-				return string.Empty;
-
 			StringBuilder stringBuilder = new StringBuilder(value.Length + 2);
 			foreach (char c in value)
 			{
@@ -98,44 +88,13 @@ namespace NiceJson
 			return new JsonBasic(value);
 		}
 
-		public static implicit operator JsonNode(int value)
-		{
-			return new JsonBasic(value);
-		}
-
-		public static implicit operator JsonNode(long value)
-		{
-			return new JsonBasic(value);
-		}
-
-		public static implicit operator JsonNode(float value)
-		{
-			return new JsonBasic(value);
-		}
-
-		public static implicit operator JsonNode(double value)
-		{
-			return new JsonBasic(value);
-		}
-
-		public static implicit operator JsonNode(bool value)
-		{
-			return new JsonBasic(value);
-		}
-
 		/// <summary>
 		/// A string value as it is; any other scalar as its invariant text; JSON null as null.
 		/// </summary>
 		public static explicit operator string(JsonNode node)
 		{
-			if (node == null)
-				return null;
-
 			object value = BasicValue(node);
-			if (value == null)
-				return null;
-
-			return Convert.ToString(value, CultureInfo.InvariantCulture);
+			return value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
 		}
 
 		public static explicit operator int(JsonNode node)
@@ -143,24 +102,9 @@ namespace NiceJson
 			return Convert.ToInt32(BasicValue(node), CultureInfo.InvariantCulture);
 		}
 
-		public static explicit operator long(JsonNode node)
-		{
-			return Convert.ToInt64(BasicValue(node), CultureInfo.InvariantCulture);
-		}
-
 		public static explicit operator float(JsonNode node)
 		{
 			return Convert.ToSingle(BasicValue(node), CultureInfo.InvariantCulture);
-		}
-
-		public static explicit operator double(JsonNode node)
-		{
-			return Convert.ToDouble(BasicValue(node), CultureInfo.InvariantCulture);
-		}
-
-		public static explicit operator bool(JsonNode node)
-		{
-			return Convert.ToBoolean(BasicValue(node), CultureInfo.InvariantCulture);
 		}
 
 		private static object BasicValue(JsonNode node)
@@ -177,19 +121,16 @@ namespace NiceJson
 		#region Parser
 
 		/// <summary>
-		/// Objects become JsonObject, arrays JsonArray, everything else JsonBasic (string, int, long,
+		/// Objects become JsonObject, arrays JsonArray, everything else JsonBasic (string, long,
 		/// double, bool or null). Throws FormatException on malformed text.
 		/// </summary>
 		public static JsonNode ParseJsonString(string jsonString)
 		{
-			if (jsonString == null)
-				throw new ArgumentNullException("jsonString");
-
 			int index = 0;
 			JsonNode node = ParseValue(jsonString, ref index);
 			SkipWhitespace(jsonString, ref index);
 			if (index < jsonString.Length)
-				throw ParseError(jsonString, index, "unexpected text after the value");
+				throw ParseError(index, "unexpected text after the value");
 
 			return node;
 		}
@@ -198,7 +139,7 @@ namespace NiceJson
 		{
 			SkipWhitespace(json, ref index);
 			if (index >= json.Length)
-				throw ParseError(json, index, "unexpected end");
+				throw ParseError(index, "unexpected end");
 
 			char c = json[index];
 			switch (c)
@@ -222,7 +163,7 @@ namespace NiceJson
 					if (c == '-' || (c >= '0' && c <= '9'))
 						return ParseNumber(json, ref index);
 
-					throw ParseError(json, index, "unexpected character '" + c + "'");
+					throw ParseError(index, "unexpected character '" + c + "'");
 			}
 		}
 
@@ -230,47 +171,20 @@ namespace NiceJson
 		{
 			var jsonObject = new JsonObject();
 			index++; // '{'
-
-			SkipWhitespace(json, ref index);
-			if (index < json.Length && json[index] == '}')
-			{
-				index++;
+			if (TryClose(json, ref index, '}'))
 				return jsonObject;
-			}
 
 			while (true)
 			{
-				SkipWhitespace(json, ref index);
-				if (index >= json.Length || json[index] != '"')
-					throw ParseError(json, index, "expected a key string");
-
 				string key = ParseString(json, ref index);
-
-				SkipWhitespace(json, ref index);
-				if (index >= json.Length || json[index] != ':')
-					throw ParseError(json, index, "expected ':'");
-				index++;
+				Expect(json, ref index, ':');
 
 				// A repeated key keeps the last value.
 				jsonObject[key] = ParseValue(json, ref index);
 
-				SkipWhitespace(json, ref index);
-				if (index >= json.Length)
-					throw ParseError(json, index, "unexpected end in object");
-
-				if (json[index] == ',')
-				{
-					index++;
-				}
-				else if (json[index] == '}')
-				{
-					index++;
+				if (TryClose(json, ref index, '}'))
 					return jsonObject;
-				}
-				else
-				{
-					throw ParseError(json, index, "expected ',' or '}'");
-				}
+				Expect(json, ref index, ',');
 			}
 		}
 
@@ -278,41 +192,44 @@ namespace NiceJson
 		{
 			var jsonArray = new JsonArray();
 			index++; // '['
-
-			SkipWhitespace(json, ref index);
-			if (index < json.Length && json[index] == ']')
-			{
-				index++;
+			if (TryClose(json, ref index, ']'))
 				return jsonArray;
-			}
 
 			while (true)
 			{
 				jsonArray.Add(ParseValue(json, ref index));
 
-				SkipWhitespace(json, ref index);
-				if (index >= json.Length)
-					throw ParseError(json, index, "unexpected end in array");
-
-				if (json[index] == ',')
-				{
-					index++;
-				}
-				else if (json[index] == ']')
-				{
-					index++;
+				if (TryClose(json, ref index, ']'))
 					return jsonArray;
-				}
-				else
-				{
-					throw ParseError(json, index, "expected ',' or ']'");
-				}
+				Expect(json, ref index, ',');
 			}
+		}
+
+		/// <summary>
+		/// Steps past the closing character when it comes next.
+		/// </summary>
+		private static bool TryClose(string json, ref int index, char close)
+		{
+			SkipWhitespace(json, ref index);
+			if (index >= json.Length || json[index] != close)
+				return false;
+
+			index++;
+			return true;
+		}
+
+		private static void Expect(string json, ref int index, char expected)
+		{
+			SkipWhitespace(json, ref index);
+			if (index >= json.Length || json[index] != expected)
+				throw ParseError(index, "expected '" + expected + "'");
+
+			index++;
 		}
 
 		private static string ParseString(string json, ref int index)
 		{
-			index++; // opening quote
+			Expect(json, ref index, '"');
 			StringBuilder stringBuilder = new StringBuilder();
 
 			while (index < json.Length)
@@ -362,69 +279,48 @@ namespace NiceJson
 						if (index + 4 > json.Length ||
 							!int.TryParse(json.Substring(index, 4), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out code))
 						{
-							throw ParseError(json, index, "bad \\u escape");
+							throw ParseError(index, "bad \\u escape");
 						}
 						stringBuilder.Append((char)code);
 						index += 4;
 						break;
 					default:
-						throw ParseError(json, index - 1, "bad escape '\\" + escaped + "'");
+						throw ParseError(index - 1, "bad escape '\\" + escaped + "'");
 				}
 			}
 
-			throw ParseError(json, index, "unterminated string");
+			throw ParseError(index, "unterminated string");
 		}
 
+		/// <summary>
+		/// Takes the run of number characters after the sign or first digit; a whole number that
+		/// fits becomes a long, any other number a double.
+		/// </summary>
 		private static JsonBasic ParseNumber(string json, ref int index)
 		{
-			int start = index;
-			bool isInteger = true;
-
-			if (json[index] == '-')
-				index++;
-
-			while (index < json.Length)
+			int start = index++;
+			while (index < json.Length && "0123456789.eE+-".IndexOf(json[index]) >= 0)
 			{
-				char c = json[index];
-				if (c >= '0' && c <= '9')
-				{
-					index++;
-				}
-				else if (c == '.' || c == 'e' || c == 'E' || c == '+' || c == '-')
-				{
-					isInteger = false;
-					index++;
-				}
-				else
-				{
-					break;
-				}
+				index++;
 			}
 
 			string text = json.Substring(start, index - start);
 
-			if (isInteger)
-			{
-				int intValue;
-				if (int.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out intValue))
-					return new JsonBasic(intValue);
-
-				long longValue;
-				if (long.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out longValue))
-					return new JsonBasic(longValue);
-			}
+			long longValue;
+			if (long.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out longValue))
+				return new JsonBasic(longValue);
 
 			double doubleValue;
 			if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out doubleValue))
 				return new JsonBasic(doubleValue);
 
-			throw ParseError(json, start, "bad number '" + text + "'");
+			throw ParseError(start, "bad number '" + text + "'");
 		}
 
 		private static void ExpectLiteral(string json, ref int index, string literal)
 		{
 			if (string.CompareOrdinal(json, index, literal, 0, literal.Length) != 0)
-				throw ParseError(json, index, "expected '" + literal + "'");
+				throw ParseError(index, "expected '" + literal + "'");
 
 			index += literal.Length;
 		}
@@ -437,7 +333,7 @@ namespace NiceJson
 			}
 		}
 
-		private static FormatException ParseError(string json, int index, string message)
+		private static FormatException ParseError(int index, string message)
 		{
 			return new FormatException("Invalid JSON at " + index + ": " + message);
 		}
