@@ -13,27 +13,14 @@ public static class AdNetwork
 
     public static List<ShownAd> ShownAds = new List<ShownAd>();
 
-    public static bool IsShowing
-    {
-        get { return false; }
-    }
-
     /// <summary>
-    /// A unit with no id has no ad to give (onNoAd); any other unit is recorded and completes.
+    /// The unit is recorded and completes; onNoAd is never called (the caller answers "no ad" itself
+    /// for a unit with no id).
     /// </summary>
     public static void ShowAd(string network, string unitId, Action onCompleted, Action onNoAd)
     {
-        if (string.IsNullOrEmpty(unitId))
-        {
-            Debug.Log("AdNetwork: no ad for " + network);
-            if (onNoAd != null)
-                onNoAd();
-            return;
-        }
-
         ShownAds.Add(new ShownAd { network = network, unitId = unitId });
         Debug.Log("AdNetwork: shown " + network + " " + unitId);
-        if (onCompleted != null)
-            onCompleted();
+        onCompleted();
     }
 }

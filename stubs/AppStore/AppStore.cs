@@ -1,5 +1,4 @@
 // Stand-in for the app store billing and the market's rating page: nothing is paid for here.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,7 +8,6 @@ public static class AppStore
     /// Products bought; only RecordPurchase (called by tests) adds to it.
     /// </summary>
     public static HashSet<string> PurchasedProducts = new HashSet<string>();
-    public static List<string> PurchaseRequests = new List<string>();
     public static List<string> RatingRequests = new List<string>();
 
     public static bool IsPurchased(string productId)
@@ -20,17 +18,6 @@ public static class AppStore
     public static void RecordPurchase(string productId)
     {
         PurchasedProducts.Add(productId);
-    }
-
-    /// <summary>
-    /// Billing always answers unpaid.
-    /// </summary>
-    public static void Purchase(string productId, Action<bool> done)
-    {
-        PurchaseRequests.Add(productId);
-        Debug.Log("AppStore: purchase of " + productId + " not paid");
-        if (done != null)
-            done(false);
     }
 
     public static void OpenRatingPage(string market)

@@ -1,11 +1,10 @@
 // Stand-in for the Keiwando.BigInteger library: a class over System.Numerics.BigInteger.
-using System;
 using System.Globalization;
 using Numeric = System.Numerics.BigInteger;
 
 namespace Keiwando.BigInteger
 {
-    public class BigInteger : IComparable<BigInteger>, IEquatable<BigInteger>
+    public class BigInteger
     {
         private readonly Numeric value;
 
@@ -20,11 +19,6 @@ namespace Keiwando.BigInteger
         }
 
         public static implicit operator BigInteger(long value)
-        {
-            return new BigInteger(value);
-        }
-
-        public static implicit operator BigInteger(Numeric value)
         {
             return new BigInteger(value);
         }
@@ -49,14 +43,6 @@ namespace Keiwando.BigInteger
             return new BigInteger(a.value * b.value);
         }
 
-        /// <summary>
-        /// Integer division, truncated toward zero.
-        /// </summary>
-        public static BigInteger operator /(BigInteger a, BigInteger b)
-        {
-            return new BigInteger(a.value / b.value);
-        }
-
         public static bool operator <(BigInteger a, BigInteger b)
         {
             return a.value < b.value;
@@ -79,10 +65,8 @@ namespace Keiwando.BigInteger
 
         public static bool operator ==(BigInteger a, BigInteger b)
         {
-            if (ReferenceEquals(a, b))
-                return true;
             if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
-                return false;
+                return ReferenceEquals(a, b);
             return a.value == b.value;
         }
 
@@ -91,21 +75,9 @@ namespace Keiwando.BigInteger
             return !(a == b);
         }
 
-        public int CompareTo(BigInteger other)
-        {
-            if (ReferenceEquals(other, null))
-                return 1;
-            return value.CompareTo(other.value);
-        }
-
-        public bool Equals(BigInteger other)
-        {
-            return this == other;
-        }
-
         public override bool Equals(object obj)
         {
-            return Equals(obj as BigInteger);
+            return this == obj as BigInteger;
         }
 
         public override int GetHashCode()

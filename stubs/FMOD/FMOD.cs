@@ -1,23 +1,13 @@
 // Stand-in for the FMOD Studio audio engine's event API (no audio here: it keeps what was started and the parameter values set).
-namespace FMOD
-{
-    public enum RESULT
-    {
-        OK,
-        ERR_INVALID_HANDLE
-    }
-}
-
 namespace FMOD.Studio
 {
     public enum STOP_MODE
     {
-        ALLOWFADEOUT,
-        IMMEDIATE
+        ALLOWFADEOUT
     }
 
     /// <summary>
-    /// A handle to one created event; copies share the same record. A default handle is invalid.
+    /// A handle to one created event; copies share the same record.
     /// </summary>
     public struct EventInstance
     {
@@ -28,45 +18,29 @@ namespace FMOD.Studio
             this.record = record;
         }
 
-        public RESULT getParameter(string name, out ParameterInstance instance)
+        public void getParameter(string name, out ParameterInstance instance)
         {
-            if (record == null)
-            {
-                instance = default(ParameterInstance);
-                return RESULT.ERR_INVALID_HANDLE;
-            }
             instance = new ParameterInstance(record, name);
-            return RESULT.OK;
         }
 
-        public RESULT start()
+        public void start()
         {
-            if (record == null)
-                return RESULT.ERR_INVALID_HANDLE;
             record.started = true;
-            return RESULT.OK;
         }
 
-        public RESULT stop(STOP_MODE mode)
+        public void stop(STOP_MODE mode)
         {
-            if (record == null)
-                return RESULT.ERR_INVALID_HANDLE;
             record.stopped = true;
-            record.stopMode = mode;
-            return RESULT.OK;
         }
 
-        public RESULT release()
+        public void release()
         {
-            if (record == null)
-                return RESULT.ERR_INVALID_HANDLE;
-            record.released = true;
-            return RESULT.OK;
         }
     }
 
     /// <summary>
-    /// A handle to one named parameter of an event; values land in the event's record.
+    /// A handle to one named parameter of an event; values land in the event's record. A default
+    /// handle (no event yet) does nothing.
     /// </summary>
     public struct ParameterInstance
     {
@@ -79,21 +53,10 @@ namespace FMOD.Studio
             this.name = name;
         }
 
-        public RESULT setValue(float value)
+        public void setValue(float value)
         {
-            if (record == null)
-                return RESULT.ERR_INVALID_HANDLE;
-            record.parameters[name] = value;
-            return RESULT.OK;
-        }
-
-        public RESULT getValue(out float value)
-        {
-            value = 0f;
-            if (record == null)
-                return RESULT.ERR_INVALID_HANDLE;
-            record.parameters.TryGetValue(name, out value);
-            return RESULT.OK;
+            if (record != null)
+                record.parameters[name] = value;
         }
     }
 }

@@ -14,8 +14,6 @@ namespace FMODUnity
             public string path;
             public bool started;
             public bool stopped;
-            public STOP_MODE stopMode;
-            public bool released;
             public Dictionary<string, float> parameters = new Dictionary<string, float>();
         }
 

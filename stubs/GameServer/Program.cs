@@ -67,11 +67,11 @@ namespace GameServer
         private static void Handle(HttpListenerRequest request, out int status, out string answer)
         {
             status = 200;
-            var path = request.Url.AbsolutePath.TrimEnd('/');
+            var path = request.Url.AbsolutePath;
 
             if (request.HttpMethod == "POST" && path == "/register")
             {
-                var identity = Identity(ReadBody(request));
+                var identity = (string)ReadBody(request)["identity"];
                 int cohort;
                 if (!assignments.TryGetValue(identity, out cohort))
                 {
@@ -85,7 +85,7 @@ namespace GameServer
             else if (request.HttpMethod == "POST" && path == "/register/offline")
             {
                 var body = ReadBody(request);
-                assignments[Identity(body)] = int.Parse((string)body["cohort"]);
+                assignments[(string)body["identity"]] = int.Parse((string)body["cohort"]);
                 answer = Message("ok");
             }
             else if (request.HttpMethod == "GET" && path == "/data")
@@ -114,19 +114,6 @@ namespace GameServer
             {
                 return JsonNode.Parse(reader.ReadToEnd());
             }
-        }
-
-        /// <summary>
-        /// The device's identity, or its android id when the identity is missing.
-        /// </summary>
-        private static string Identity(JsonNode body)
-        {
-            var identity = (string)body["identity"];
-            if (string.IsNullOrEmpty(identity))
-            {
-                identity = (string)body["androidId"] ?? string.Empty;
-            }
-            return identity;
         }
 
         private static string Message(string msg)

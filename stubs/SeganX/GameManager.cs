@@ -1,4 +1,4 @@
-// Stand-in for the SeganX framework's GameManager: a stack of states and a stack of popups opened from prefabs.
+// Stand-in for the SeganX framework's GameManager: a state and a stack of popups opened from prefabs.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,15 +6,15 @@ namespace SeganX
 {
     public class GameManager : Base
     {
-        private List<GameState> states = new List<GameState>();
+        private GameState state;
         private List<GameState> popups = new List<GameState>();
 
         /// <summary>
-        /// Top of the state stack; popups are not counted.
+        /// The open state; popups are not counted.
         /// </summary>
         public GameState CurrentState
         {
-            get { return Top(states); }
+            get { return state; }
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace SeganX
         /// </summary>
         public GameState CurrentPopup
         {
-            get { return Top(popups); }
+            get { return popups.Count > 0 ? popups[popups.Count - 1] : null; }
         }
 
         /// <summary>
@@ -30,22 +30,14 @@ namespace SeganX
         /// </summary>
         public T OpenState<T>() where T : GameState
         {
-            var previous = CurrentState;
-            if (previous != null)
-            {
-                CloseState(previous);
-            }
-
-            var state = Open<T>();
-            if (state != null)
-            {
-                states.Add(state);
-            }
-            return state;
+            CloseState(state);
+            var opened = Open<T>();
+            state = opened;
+            return opened;
         }
 
         /// <summary>
-        /// Opens Prefabs/&lt;T&gt; on top of the popup stack; the states stay as they are.
+        /// Opens Prefabs/&lt;T&gt; on top of the popup stack; the state stays as it is.
         /// </summary>
         public T OpenPopup<T>() where T : GameState
         {
@@ -58,21 +50,21 @@ namespace SeganX
         }
 
         /// <summary>
-        /// Removes the state or popup from its stack and destroys its object.
+        /// Removes the state or popup and destroys its object; one already closed is left alone.
         /// </summary>
-        public void CloseState(GameState state)
+        public void CloseState(GameState closed)
         {
-            if (ReferenceEquals(state, null))
+            if (closed == null)
             {
                 return;
             }
 
-            states.Remove(state);
-            popups.Remove(state);
-            if (state != null)
+            if (closed == state)
             {
-                Destroy(state.gameObject);
+                state = null;
             }
+            popups.Remove(closed);
+            Destroy(closed.gameObject);
         }
 
         private T Open<T>() where T : GameState
@@ -84,13 +76,6 @@ namespace SeganX
                 return null;
             }
             return Instantiate(prefab, transform, false);
-        }
-
-        private static GameState Top(List<GameState> stack)
-        {
-            // States destroyed from outside the manager are dropped.
-            stack.RemoveAll(s => s == null);
-            return stack.Count > 0 ? stack[stack.Count - 1] : null;
         }
     }
 }

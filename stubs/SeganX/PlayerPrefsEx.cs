@@ -7,12 +7,12 @@ namespace SeganX
     {
         public static string GetString(string key)
         {
-            return GetString(key, string.Empty);
+            return PlayerPrefs.GetString(key);
         }
 
         public static string GetString(string key, string defaultValue)
         {
-            return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : defaultValue;
+            return PlayerPrefs.GetString(key, defaultValue);
         }
 
         public static void SetString(string key, string value)
@@ -22,7 +22,7 @@ namespace SeganX
 
         public static int GetInt(string key, int defaultValue)
         {
-            return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) : defaultValue;
+            return PlayerPrefs.GetInt(key, defaultValue);
         }
 
         public static void SetInt(string key, int value)
