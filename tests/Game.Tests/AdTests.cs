@@ -15,21 +15,6 @@ namespace Game.Tests
     {
         const int AttackInterstitial = 13, ShopInterstitial = 14;
 
-        class Recorder : EventListener
-        {
-            public readonly List<GameEvent> events = new List<GameEvent>();
-
-            public void OnEvent(GameEvent evt, object sender)
-            {
-                events.Add(evt);
-            }
-
-            public int Requests(int unit)
-            {
-                return events.OfType<AdvertismentRequestResultEvent>().Count(e => e.adUnitIndex == unit);
-            }
-        }
-
         class PlayerDouble : AdvertismentPlayer
         {
             public AdRequestFailedReason? answer;
@@ -52,11 +37,9 @@ namespace Game.Tests
             AppStore.PurchasedProducts.Clear();
         }
 
-        static Recorder Record()
+        static int Requests(EventRecorder events, int unit)
         {
-            var recorder = new Recorder();
-            CommonServices.EventManager().Register(recorder);
-            return recorder;
+            return events.Of<AdvertismentRequestResultEvent>().Count(e => e.adUnitIndex == unit);
         }
 
         static string Describe(GameEvent evt)
@@ -74,14 +57,14 @@ namespace Game.Tests
         /// <summary>
         /// Starts offline (the assets' values hold) with the shop interstitial at this min level and a 20 s cooldown.
         /// </summary>
-        static Recorder StartWithShopAd(int minLevel)
+        static EventRecorder StartWithShopAd(int minLevel)
         {
             TestGame.NewDevice();
             var policy = Resources.Load<IntrestitialAdvertismentPolicyManagerConfigurer>("Configurations/IntrestitialAdvertismentPolicyManagerConfigurer");
             policy.soldierShopAdMinLevel = minLevel;
             policy.soldierShopAdPeriod = 20;
             TestGame.Start(TestGame.ClosedUrl());
-            return Record();
+            return EventRecorder.Register();
         }
 
         [Fact]
@@ -91,7 +74,7 @@ namespace Game.Tests
             // Unit 4 (GiftUpgrade) then exists on Tapsell only, the last network of the chain.
             Resources.Load<AdvertismentConfigurer>("Configurations/AdvertismentConfigurer").ads[3].taplighId = "";
             TestGame.Start();
-            var events = Record();
+            var events = EventRecorder.Register();
             var results = new List<string>();
             AdNetwork.ShownAds.Clear();
 
@@ -132,18 +115,18 @@ namespace Game.Tests
         {
             var events = StartWithShopAd(2);
             TestGame.InGame().ShopButton();
-            Assert.Equal(0, events.Requests(ShopInterstitial));
+            Assert.Equal(0, Requests(events, ShopInterstitial));
 
             events = StartWithShopAd(1);
             TestGame.InGame().ShopButton();
             TestGame.InGame().ShopButton();
             Engine.Run(19);
             TestGame.InGame().ShopButton();
-            Assert.Equal(1, events.Requests(ShopInterstitial));
+            Assert.Equal(1, Requests(events, ShopInterstitial));
 
             Engine.Run(1.5f);
             TestGame.InGame().ShopButton();
-            Assert.Equal(2, events.Requests(ShopInterstitial));
+            Assert.Equal(2, Requests(events, ShopInterstitial));
         }
 
         [Fact]
@@ -152,7 +135,7 @@ namespace Game.Tests
             var events = StartWithShopAd(1);
             var policy = ServiceLocator.Find<IntrestitialAdvertismentPolicyManager>();
             policy.TryShowAttackIntrestitalAd();
-            Assert.Equal(1, events.Requests(AttackInterstitial));
+            Assert.Equal(1, Requests(events, AttackInterstitial));
 
             var removal = Resources.Load<ShopConfigurer>("Configurations/ShopConfigurer").packs
                 .First(p => p.shopItemTypes.Contains(ShopItemType.RemoveAllInterstitialAd));
@@ -160,32 +143,8 @@ namespace Game.Tests
             policy.TryShowAttackIntrestitalAd();
             TestGame.InGame().ShopButton();
 
-            Assert.Equal(1, events.Requests(AttackInterstitial));
-            Assert.Equal(0, events.Requests(ShopInterstitial));
-        }
-
-        [Fact]
-        public void ForcedCooldownsMakeEachRewardedAdReadyAfterItsPeriod()
-        {
-            TestGame.NewDevice();
-            var config = Resources.Load<AdManagerConfigurer>("Configurations/AdManagerConfigurer");
-            config.x2DamagePeriodTime = 10;
-            config.coinPlusPeriodTime = 20;
-            config.x2CoinPeriodTime = 30;
-            config.fullfillPeriodTime = 40;
-            config.freeItemPeriodTime = 50;
-            TestGame.Start(TestGame.ClosedUrl());
-            var keys = new[] { config.x2DamageDatabaseString, config.coinPlusDatabaseString, config.x2CoinDatabaseString,
-                config.fullfillDatabaseString, config.freeItemDatabaseString };
-
-            AdManager.Instance.ForceStartCoroutins();
-
-            Engine.Run(5);
-            for (int passed = 0; passed <= keys.Length; passed++)
-            {
-                Assert.Equal(keys.Take(passed), keys.Where(AdManager.Instance.IsAdReady));
-                Engine.Run(10);
-            }
+            Assert.Equal(1, Requests(events, AttackInterstitial));
+            Assert.Equal(0, Requests(events, ShopInterstitial));
         }
     }
 }

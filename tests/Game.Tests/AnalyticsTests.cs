@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 using com.adjust.sdk;
 using Draradex;
@@ -73,22 +70,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AppEventsSendFirstOpenInTheFirstSessionOnlyAndCloseTypes()
+        public void AppEventsSendTheCloseTypes()
         {
-            TestGame.NewDevice();
-            Adjust.TrackedEvents.Clear();
-            TestGame.Start();
-            Assert.Single(Adjust.TrackedEvents, e => e.eventToken == "zfzug8" && e.callbackParameters.Count == 0);
+            StartGame();
 
             Assert.Equal(new[] { "vqkboo Type=minimize" }, Sent(new AppPausedEvent()));
             Assert.Equal(new[] { "vqkboo Type=no" }, Sent(new AppClosingCanceledEvent()));
             Assert.Equal(new[] { "vqkboo", "n8nl0w" }, Sent(new AppClosedEvent()).Select(s => s.Split(' ')[0]));
-
-            Engine.Quit();
-            TestGame.Reset();
-            Adjust.TrackedEvents.Clear();
-            TestGame.Start();
-            Assert.DoesNotContain(Adjust.TrackedEvents, e => e.eventToken == "zfzug8");
         }
 
         [Fact]
@@ -176,19 +164,9 @@ namespace Game.Tests
                 Sent(new ShowingAdvertismentEvent(AdvertismentRewardType.GiftUpgrade, 3),
                     new AdvertismentDisabledEvent(AdvertismentRewardType.RoyalCourierFirstOption, 2)));
 
-            var log = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(log);
-            try
-            {
-                // StatValueFor rejects a reward type of None.
-                Assert.Empty(Sent(new ShowingAdvertismentEvent(AdvertismentRewardType.None)));
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Contains("There was an error in AdjustAnalyticsManager", log.ToString());
+            // StatValueFor rejects a reward type of None.
+            var log = TestGame.Log(() => Assert.Empty(Sent(new ShowingAdvertismentEvent(AdvertismentRewardType.None))));
+            Assert.Contains("There was an error in AdjustAnalyticsManager", log);
         }
     }
 }

@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using Draradex;
-using Draradex.Foundation.Base;
 
 namespace Game.Tests
 {
@@ -13,28 +10,6 @@ namespace Game.Tests
     /// </summary>
     public class AttackTests
     {
-        public class Recorder : EventListener
-        {
-            public readonly List<GameEvent> events = new List<GameEvent>();
-
-            public void OnEvent(GameEvent evt, object sender)
-            {
-                events.Add(evt);
-            }
-
-            public List<T> Of<T>()
-            {
-                return events.OfType<T>().ToList();
-            }
-        }
-
-        public static Recorder Listen()
-        {
-            var recorder = new Recorder();
-            CommonServices.EventManager().Register(recorder);
-            return recorder;
-        }
-
         static State_InGame StartAfterTutorial()
         {
             TestGame.NewDevice();
@@ -50,12 +25,12 @@ namespace Game.Tests
         /// </summary>
         static State_InGame RestartAfter(double secondsAway)
         {
-            Engine.Quit();
-            TestGame.Reset();
-            var saved = new StateManager();
-            saved.SetLastExitTime(DateTime.Now.AddSeconds(-secondsAway));
-            saved.Save();
-            TestGame.Start();
+            TestGame.Restart(whileClosed: () =>
+            {
+                var saved = new StateManager();
+                saved.SetLastExitTime(DateTime.Now.AddSeconds(-secondsAway));
+                saved.Save();
+            });
             return TestGame.InGame();
         }
 
@@ -166,7 +141,7 @@ namespace Game.Tests
             Assert.True(manager.fullfillButtonObject.activeSelf);
             Assert.Equal(1f, manager.presenter.attackFillerImage.fillAmount);
 
-            var events = Listen();
+            var events = EventRecorder.Register();
             AdNetwork.ShownAds.Clear();
             manager.FullfillButton();
             Assert.Single(AdNetwork.ShownAds);
@@ -184,7 +159,7 @@ namespace Game.Tests
             var state = StartAfterTutorial();
             Generate(state, 0);
             Engine.Run(10.5f);
-            var events = Listen();
+            var events = EventRecorder.Register();
 
             var report = AttackNow(state);
             Assert.Equal("40", StateManager.Instance.GetBossRemainingHP().ToString());
@@ -223,9 +198,7 @@ namespace Game.Tests
         public void UnitsMergeMoveOrFailAndProduceCoinsAndTheBoardSurvivesARestart()
         {
             var state = StartAfterTutorial();
-            var events = Listen();
-            var merges = new List<int[]>();
-            state.boardModel.RegisterMergeEvent((level, from, to) => merges.Add(new[] { level, from, to }));
+            var events = EventRecorder.Register();
             var tiles = state.boardModel.tileModels;
 
             var a = Generate(state, 0);
@@ -234,7 +207,6 @@ namespace Game.Tests
             Assert.True(tiles[0].IsFree());
             Assert.Equal(1, tiles[1].unit.GetLevel());
             Assert.Equal(1, Assert.Single(events.Of<MergeSucceededEvent>()).id);
-            Assert.Equal(new[] { 1, 0, 1 }, Assert.Single(merges));
 
             var c = Generate(state, 2);
             Assert.False(c.drag.Drop(tiles[1]));

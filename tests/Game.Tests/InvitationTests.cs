@@ -14,31 +14,6 @@ using Draradex.Presentation.UI;
 
 namespace Game.Tests
 {
-    /// <summary>
-    /// Keeps every event propagated after it is registered.
-    /// </summary>
-    public class EventRecorder : EventListener
-    {
-        public List<GameEvent> events = new List<GameEvent>();
-
-        public static EventRecorder Register()
-        {
-            var recorder = new EventRecorder();
-            CommonServices.EventManager().Register(recorder);
-            return recorder;
-        }
-
-        public void OnEvent(GameEvent evt, object sender)
-        {
-            events.Add(evt);
-        }
-
-        public List<T> Of<T>() where T : GameEvent
-        {
-            return events.OfType<T>().ToList();
-        }
-    }
-
     public class InvitationTests
     {
         static InvitationCodeGeneratorAndValidator Device()

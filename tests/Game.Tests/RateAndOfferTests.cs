@@ -49,15 +49,15 @@ namespace Game.Tests
         /// </summary>
         static void StartAgain(int minimumPlayingTime, Action whileClosed = null)
         {
-            UnityEngine.Engine.Quit();
-            TestGame.Reset();
-            whileClosed?.Invoke();
-            var offer = Resources.Load<SpecialOfferPolicyConfigurer>("Configurations/SpecialOfferPolicyConfigurer");
-            offer.minimumPlayingTime = minimumPlayingTime;
-            offer.minimumSessionTime = 0;
-            offer.activePeriod = 60;
-            offer.deactivePeriod = 120;
-            TestGame.Start(TestGame.ClosedUrl());
+            TestGame.Restart(TestGame.ClosedUrl(), () =>
+            {
+                whileClosed?.Invoke();
+                var offer = Resources.Load<SpecialOfferPolicyConfigurer>("Configurations/SpecialOfferPolicyConfigurer");
+                offer.minimumPlayingTime = minimumPlayingTime;
+                offer.minimumSessionTime = 0;
+                offer.activePeriod = 60;
+                offer.deactivePeriod = 120;
+            });
         }
 
         static bool Discount()

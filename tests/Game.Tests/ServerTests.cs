@@ -1,13 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using NiceJson;
 using SeganX;
 using UnityEngine;
 using Xunit;
-using Draradex;
 using Draradex.BaseGame.Configuration;
 using Draradex.Data.Configuration;
 using Draradex.Domain;
@@ -51,25 +51,19 @@ namespace Game.Tests
             var game = StateManager.Instance.GameConfig();
             var giftBox = Base.gameManager.giftBoxModel.config;
             return new[] { ServiceLocator.Find<ServerBalanceInitializer>().BalanceConfigVersion(), game.doubleProductTime, game.packShopStartLevel,
-                game.royalCourierGenerateTime, giftBox.baseGenerationScore, (int)Math.Round(giftBox.randomVar[0] * 100), AdManager.Instance.x2CoinPeriodTime };
+                game.royalCourierGenerateTime, giftBox.baseGenerationScore, giftBox.generateUnitScore, giftBox.buyFromShopScore,
+                (int)Math.Round(giftBox.randomVar[0] * 100), AdManager.Instance.x2CoinPeriodTime };
         }
 
         static int[] Expected(JsonNode config)
         {
             var configs = config["configs"];
+            var generation = configs["giftBoxConfigs"]["generationValues"];
             return new[] { int.Parse((string)config["configVersion"]), (int)configs["adConfigs"]["adRewarded"]["doubleCoin"]["effectDurationSecond"],
                 (int)configs["minLevels"]["IAP"], (int)configs["royalCourierConfigs"]["generationValues"]["minPassedTimeMinutes"] * 60,
-                (int)configs["giftBoxConfigs"]["generationValues"]["baseGenerationScore"], (int)configs["giftBoxConfigs"]["giftBoxChances"]["parameter1"],
+                (int)generation["baseGenerationScore"], (int)generation["unitGenerationScore"], (int)generation["shopPurchaseScore"],
+                (int)configs["giftBoxConfigs"]["giftBoxChances"]["parameter1"],
                 (int)configs["adConfigs"]["adRewarded"]["doubleCoin"]["coolDownTimeSecond"] };
-        }
-
-        /// <summary>
-        /// Frames here run much faster than real time, so the request timeout (in game seconds) is raised for the real server.
-        /// </summary>
-        static void Start(string server)
-        {
-            Resources.Load<ServerConnectionConfigurer>("Configurations/ServerConnectionConfigurer").timeOut = 60;
-            TestGame.Start(server);
         }
 
         static int[] AssetValues()
@@ -77,7 +71,7 @@ namespace Game.Tests
             var game = Resources.Load<StateManagerConfigurer>("Configurations/StateManagerConfigurer");
             var giftBox = Resources.Load<GiftBoxConfigurer>("Configurations/GiftBoxConfigurer");
             return new[] { 0, game.doubleProductTime, game.packShopStartLevel, game.royalCourierGenerateTime, giftBox.baseGenerationScore,
-                (int)Math.Round(giftBox.randomVar[0] * 100), Resources.Load<AdManagerConfigurer>("Configurations/AdManagerConfigurer").x2CoinPeriodTime };
+                giftBox.generateUnitScore, giftBox.buyFromShopScore, (int)Math.Round(giftBox.randomVar[0] * 100), Resources.Load<AdManagerConfigurer>("Configurations/AdManagerConfigurer").x2CoinPeriodTime };
         }
 
         [Fact]
@@ -87,20 +81,9 @@ namespace Game.Tests
             var cohort = OtherCohort();
             // The server has this device in a cohort other than the default, so a register that did not happen shows.
             var body = "{\"identity\":\"" + new AndroidDeviceInformation().DeviceID() + "\",\"cohort\":\"" + cohort + "\"}";
-            // Retried: the server stand-in may still be starting.
-            Assert.True(TestGame.RunUntil(() =>
-            {
-                try
-                {
-                    return new HttpClient().PostAsync(TestGame.ServerUrl() + "/register/offline", new StringContent(body, Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode;
-                }
-                catch (AggregateException)
-                {
-                    return false;
-                }
-            }));
+            new HttpClient().PostAsync(TestGame.ServerUrl() + "/register/offline", new StringContent(body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
 
-            Start(TestGame.ServerUrl());
+            TestGame.Start();
             Assert.Equal(cohort, Cohort());
             Assert.Equal(Expected(Cohorts()[cohort.ToString()]), Applied());
 
@@ -114,20 +97,10 @@ namespace Game.Tests
         public void FirstStartWithTheServerDownTakesTheDefaultCohortReportsItAndOpensWithTheAssetValues()
         {
             TestGame.NewDevice();
-            var log = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(log);
-            try
-            {
-                TestGame.Start(TestGame.ClosedUrl());
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
+            var log = TestGame.Log(() => TestGame.Start(TestGame.ClosedUrl()));
 
             Assert.Equal(DefaultCohort(), Cohort());
-            Assert.Contains("requesting register/offline", log.ToString());
+            Assert.Contains("requesting register/offline", log);
             Assert.Equal(AssetValues(), Applied());
             Assert.NotNull(TestGame.InGame());
         }
@@ -140,7 +113,7 @@ namespace Game.Tests
             PlayerPrefsEx.SetString("CohortData", "{\"cohortVersion\":99}");
             PlayerPrefsEx.SetString("BalanceConfigData", saved.ToJsonString());
 
-            Start(TestGame.ServerUrl());
+            TestGame.Start();
 
             Assert.Equal(99, Cohort());
             Assert.Equal(Expected(saved), Applied());
@@ -197,6 +170,29 @@ namespace Game.Tests
             Assert.IsType<FakeServerConnection>(ServiceLocator.Find<ServerConnection>());
             Assert.Equal(cohort, Cohort());
             Assert.Equal(Expected(config), Applied());
+        }
+
+        [Fact]
+        public void RealServerConnectionFailsWhenTheServerNeverAnswers()
+        {
+            TestGame.NewDevice();
+            var url = TestGame.ClosedUrl();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(url + "/");
+            listener.Start();
+            var manager = new ConfigurationManager();
+            ServiceLocator.Register(manager);
+            ServiceLocator.Register(new GameObject("Clock").AddComponent<Clock>());
+            var configurer = ScriptableObject.CreateInstance<ServerConnectionConfigurer>();
+            configurer.serverDomain = url;
+            configurer.timeOut = 1;
+            configurer.RegisterSelf(manager);
+            bool failed = false;
+            new RealServerConnection().Request(new HTTPRequestBuilder().SetType(HTTPRequestType.GET).SetPath("data").Build(), t => Assert.Fail("answered " + t), () => failed = true);
+            Engine.Run(0.9f);
+            Assert.False(failed);
+            Assert.True(TestGame.RunUntil(() => failed, 3));
+            listener.Close();
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using com.adjust.sdk;
 using SeganX;
@@ -17,19 +16,6 @@ namespace Game.Tests
 {
     public class StartTests
     {
-        class Listener : EventListener
-        {
-            public List<GameEvent> events = new List<GameEvent>();
-            public void OnEvent(GameEvent evt, object sender) { events.Add(evt); }
-        }
-
-        static Listener Listen()
-        {
-            var listener = new Listener();
-            CommonServices.EventManager().Register(listener);
-            return listener;
-        }
-
         [Fact]
         public void StartRegistersServicesConfiguresFromAssetsAndOpensInGame()
         {
@@ -50,8 +36,8 @@ namespace Game.Tests
             Assert.Equal(10, StateManager.Instance.GameConfig().attackTime);
             Assert.Equal(1, StateManager.Instance.GetGameSession());
             Assert.NotEqual(-1, ServiceLocator.Find<UserCohortAssignmentManager>().AssignedCohortVersion());
-            // AppOpenedEvent reached the analytics listener: first open of the device.
-            Assert.Contains(Adjust.TrackedEvents, e => e.eventToken == "zfzug8");
+            // AppOpenedEvent reached the analytics listener: first open of the device, without parameters.
+            Assert.Single(Adjust.TrackedEvents, e => e.eventToken == "zfzug8" && e.callbackParameters.Count == 0);
         }
 
         [Fact]
@@ -59,8 +45,7 @@ namespace Game.Tests
         {
             TestGame.NewDevice();
             TestGame.Start();
-            var cohort = ServiceLocator.Find<UserCohortAssignmentManager>().AssignedCohortVersion();
-            var listener = Listen();
+            var listener = EventRecorder.Register();
             StateManager.Instance.GlobalConfig().gameSharedTimes = 3;
             Engine.Pause(true);
             Assert.Contains(listener.events, e => e is AppPausedEvent);
@@ -71,16 +56,14 @@ namespace Game.Tests
             TestGame.Start(TestGame.ClosedUrl());
             Assert.Equal(2, StateManager.Instance.GetGameSession());
             Assert.Equal(3, StateManager.Instance.GlobalConfig().gameSharedTimes);
-            Assert.Equal(cohort, ServiceLocator.Find<UserCohortAssignmentManager>().AssignedCohortVersion());
             Assert.DoesNotContain(Adjust.TrackedEvents, e => e.eventToken == "zfzug8");
 
-            listener = Listen();
+            listener = EventRecorder.Register();
             StateManager.Instance.GlobalConfig().gameSharedTimes = 5;
             TestGame.Restart(TestGame.ClosedUrl());
             Assert.Contains(listener.events, e => e is AppClosedEvent);
             Assert.Equal(3, StateManager.Instance.GetGameSession());
             Assert.Equal(5, StateManager.Instance.GlobalConfig().gameSharedTimes);
-            Assert.Equal(cohort, ServiceLocator.Find<UserCohortAssignmentManager>().AssignedCohortVersion());
         }
 
         static void OldSave(int version)

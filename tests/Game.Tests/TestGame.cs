@@ -1,12 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Draradex.Data.Configuration;
 using Draradex.Foundation;
+using Draradex.Foundation.Base;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -108,12 +111,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Quits the program (it saves) and starts it again on the same device.
+        /// Quits the program (it saves), runs whileClosed, and starts it again on the same device.
         /// </summary>
-        public static Main Restart(string server = null)
+        public static Main Restart(string server = null, Action whileClosed = null)
         {
             Engine.Quit();
             Reset();
+            whileClosed?.Invoke();
             return Start(server);
         }
 
@@ -138,6 +142,50 @@ namespace Game.Tests
                 Thread.Sleep(1);
             }
             return true;
+        }
+
+        /// <summary>
+        /// Runs the action and gives what it wrote to the console.
+        /// </summary>
+        public static string Log(Action action)
+        {
+            var log = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return log.ToString();
+        }
+    }
+
+    /// <summary>
+    /// Keeps every event propagated after it is registered.
+    /// </summary>
+    public class EventRecorder : EventListener
+    {
+        public List<GameEvent> events = new List<GameEvent>();
+
+        public static EventRecorder Register()
+        {
+            var recorder = new EventRecorder();
+            CommonServices.EventManager().Register(recorder);
+            return recorder;
+        }
+
+        public void OnEvent(GameEvent evt, object sender)
+        {
+            events.Add(evt);
+        }
+
+        public List<T> Of<T>() where T : GameEvent
+        {
+            return events.OfType<T>().ToList();
         }
     }
 }

@@ -85,24 +85,29 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShippedTutorialRunsToItsEnd()
+        public void ShippedTutorialRunsToItsEndAndResumesAtItsLastCheckpointAfterARestart()
         {
             TestGame.NewDevice();
             Adjust.TrackedEvents.Clear();
             var tutorial = Tutorial();
-            Assert.Equal(1, Tracked(StartToken));
             WelcomeAndDrag(tutorial);
-
             Engine.Run(10.5f);
             TapTwiceAndMerge();
-            var state = TestGame.InGame();
             Assert.True(Shows(tutorial, "TUT_ATTACK"));
             Assert.True(tutorial.pointer.gameObject.activeSelf);
-            Assert.Equal(state.attackManager.attackButtonImage.transform.position, tutorial.pointer.transform.position);
+            Assert.Equal(TestGame.InGame().attackManager.attackButtonImage.transform.position, tutorial.pointer.transform.position);
+            tutorial.GoToNextState();
+            Assert.IsType<Popup_WarReport>(Base.gameManager.CurrentPopup);
+            Assert.Equal(1, StateManager.Instance.GetCurrentBoss());
+            Assert.Equal(new[] { "1", "2", "3", "4" }, Funnels());
 
+            tutorial = Tutorial(restart: true);
+            Assert.Equal(1, Tracked(StartToken));
+            Assert.True(Shows(tutorial, "TUT_MERGE"));
+            TapTwiceAndMerge();
+            Assert.True(Shows(tutorial, "TUT_ATTACK"));
             tutorial.GoToNextState();
             var report = Assert.IsType<Popup_WarReport>(Base.gameManager.CurrentPopup);
-            Assert.Equal(1, StateManager.Instance.GetCurrentBoss());
             Engine.Run(1.5f);
             Assert.True(Shows(tutorial, "TUT_END"));
             Assert.True(tutorial.goToNextLevelObject.activeSelf);
@@ -118,31 +123,6 @@ namespace Game.Tests
 
             TestGame.Restart();
             Assert.Null(Base.gameManager.CurrentPopup);
-        }
-
-        [Fact]
-        public void RestartResumesAtTheLastCheckpointWithoutASecondStartOrFunnel()
-        {
-            TestGame.NewDevice();
-            Adjust.TrackedEvents.Clear();
-            var tutorial = Tutorial();
-            WelcomeAndDrag(tutorial);
-            Engine.Run(10.5f);
-            TapTwiceAndMerge();
-            tutorial.GoToNextState();
-            Assert.IsType<Popup_WarReport>(Base.gameManager.CurrentPopup);
-            Assert.Equal(new[] { "1", "2", "3", "4" }, Funnels());
-
-            tutorial = Tutorial(restart: true);
-            Assert.Equal(1, Tracked(StartToken));
-            Assert.True(Shows(tutorial, "TUT_MERGE"));
-            TapTwiceAndMerge();
-            Assert.True(Shows(tutorial, "TUT_ATTACK"));
-            tutorial.GoToNextState();
-            Engine.Run(1.5f);
-            tutorial.GoToNextState();
-            Assert.True(StateManager.Instance.GetIsFinishedTutorial());
-            Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, Funnels());
         }
 
         [Fact]

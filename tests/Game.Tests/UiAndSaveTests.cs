@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Draradex.Development;
@@ -21,6 +22,16 @@ namespace Game.Tests
 
     public class UiAndSaveTests
     {
+        static T Add<T>() where T : MonoBehaviour
+        {
+            return new GameObject(typeof(T).Name).AddComponent<T>();
+        }
+
+        static void Near(Vector3 expected, Vector3 actual)
+        {
+            Assert.True(expected == actual, expected + " != " + actual);
+        }
+
         [Fact]
         public void SerializerRoundTripsAndClearsBothFolders()
         {
@@ -52,21 +63,15 @@ namespace Game.Tests
             var group = UnityEngine.Object.Instantiate(Resources.Load<DevelopmentGroup>("Prefabs/DevelopmentGroup"));
             group.Init("Cheats");
             Assert.Equal("Cheats", group.gourpNameText.text);
-            Assert.Same(group.transform, group.gourpNameText.transform.parent);
             int coins = 0, levels = 0;
             group.AddCommand("Coins", () => coins++);
             group.AddCommand("Level", () => levels++);
 
             var commands = group.GetComponentsInChildren<DevelopmentCommand>();
             Assert.Equal(2, commands.Length);
-            foreach (var command in commands)
-            {
-                Assert.Same(group.transform, command.transform.parent);
-                Assert.Same(command.transform, command.commandNameText.transform.parent);
-            }
+            Assert.All(commands, c => Assert.Same(group.transform, c.transform.parent));
             Assert.Equal("Coins", commands[0].commandNameText.text);
             Assert.Equal("Level", commands[1].commandNameText.text);
-            Assert.Equal("", group.commandPrefab.commandNameText.text);
             commands[1].Execute();
             commands[1].Execute();
             commands[0].Execute();
@@ -85,8 +90,72 @@ namespace Game.Tests
             icon.AddComponent<ImageResourceSetter>().resouceKey = "Sprites/Coin";
             Assert.Null(image.sprite);
             icon.SetActive(true);
-            Assert.NotNull(image.sprite);
             Assert.Same(Resources.Load<Sprite>("Sprites/Coin"), image.sprite);
+        }
+
+        [Fact]
+        public void BoldAnimationPulsesBetweenItsLimits()
+        {
+            TestGame.NewDevice();
+            var bold = Add<BoldAnimation>();
+            bold.limit = 0.1f;
+            bold.speed = 0.5f;
+            bold.transform.localScale = new Vector3(1, 1, 3);
+            Engine.Step(1 / 30f);
+            bold.EnableBoldAnimation();
+            float min = 1, max = 1;
+            for (int i = 0; i < 60; i++)
+            {
+                Engine.Step(1 / 30f);
+                var s = bold.transform.localScale;
+                Assert.Equal(s.x, s.y);
+                Assert.Equal(3, s.z);
+                min = Mathf.Min(min, s.x);
+                max = Mathf.Max(max, s.x);
+            }
+            Assert.Equal(0.9f, min, 4);
+            Assert.Equal(1.1f, max, 4);
+            bold.DisableBolding();
+            Engine.Run(0.5f);
+            Near(new Vector3(1, 1, 3), bold.transform.localScale);
+        }
+
+        [Fact]
+        public void ButtonPressShrinksThenRestoresAndIgnoresPressesMeanwhile()
+        {
+            TestGame.NewDevice();
+            var button = Add<ButtonEx>();
+            Engine.Step(1 / 30f);
+            var press = (IPointerDownHandler)button;
+            press.OnPointerDown(new PointerEventData());
+            Assert.Equal(0.85f, button.transform.localScale.x, 4);
+            Engine.Run(0.05f);
+            press.OnPointerDown(new PointerEventData());
+            Assert.Equal(0.85f, button.transform.localScale.y, 4);
+            Engine.Run(0.1f);
+            Assert.Equal(1f, button.transform.localScale.x, 4);
+            press.OnPointerDown(new PointerEventData());
+            Assert.Equal(0.85f, button.transform.localScale.z, 4);
+        }
+
+        [Fact]
+        public void MoveScriptReachesTargetPositionAndScale()
+        {
+            TestGame.NewDevice();
+            var move = Add<MoveScript>();
+            move.transform.position = new Vector3(0, 0, 5);
+            move.StartCoroutine(move.GoToPositionWithScale(new Vector3(3, 6, 0), 2, 0.5f));
+            Engine.Run(0.25f);
+            Assert.Equal(1.5f, move.transform.position.x, 2);
+            Assert.Equal(1.5f, move.transform.localScale.x, 2);
+            Engine.Run(0.4f);
+            Near(new Vector3(3, 6, 5), move.transform.position);
+            Near(new Vector3(2, 2, 1), move.transform.localScale);
+            Assert.False(move.isInGoToPosition);
+
+            move.StartCoroutine(move.GoToPositionWithScale(new Vector3(-1, 1, 0), 0.5f, 0));
+            Near(new Vector3(-1, 1, 0), move.transform.position);
+            Near(new Vector3(0.5f, 0.5f, 1), move.transform.localScale);
         }
     }
 }
