@@ -41,18 +41,13 @@ public class AttackManager : Base
     /// </summary>
     public float GetDeltaOpenedTime()
     {
-        DateTime last = StateManager.Instance.GetLastExitTime();
-        if (last == default(DateTime) || last == DateTime.MinValue)
-            return 0;
-        DateTime now = last.Kind == DateTimeKind.Utc ? DateTime.UtcNow : DateTime.Now;
-        double seconds = (now - last).TotalSeconds;
+        double seconds = (DateTime.Now - StateManager.Instance.GetLastExitTime()).TotalSeconds;
         return seconds > 0 ? (float)seconds : 0;
     }
 
     public void SetFullfillButtonState(bool state)
     {
-        if (fullfillButtonObject != null)
-            fullfillButtonObject.SetActive(state);
+        fullfillButtonObject.SetActive(state);
     }
 
     public int GetAttackBarValue()
@@ -68,10 +63,7 @@ public class AttackManager : Base
     {
         if (!strategy.CanFullFill() || !strategy.CanFullfillByLevel())
             return;
-        var player = ServiceLocator.Find<AdvertismentPlayer>();
-        if (player == null)
-            return;
-        player.RequestAd(FullfillAttackAdIndex, () =>
+        ServiceLocator.Find<AdvertismentPlayer>().RequestAd(FullfillAttackAdIndex, () =>
         {
             isAttackFullfill = false;
             strategy.SetValueToMax();
@@ -101,7 +93,7 @@ public class AttackManager : Base
         BigInteger fullHp = BigInteger.Parse(boss.hp);
         BigInteger hp = StateManager.Instance.GetBossRemainingHP();
         // Rule: a boss with no saved remaining HP (none, zero or more than its full HP) is at full HP.
-        if (ReferenceEquals(hp, null) || hp <= 0 || hp > fullHp)
+        if (hp <= 0 || hp > fullHp)
             hp = fullHp;
 
         long rateValue = state.unitManager.ProduceRateValue();
@@ -147,11 +139,10 @@ public class AttackManager : Base
     void OnAttackFinished(AttackResult result, int bossIndex, int rate, BigInteger rewardOrHP)
     {
         isAttacking = false;
-        if (x2CoinObject != null)
-            x2CoinObject.SetActive(false);
+        x2CoinObject.SetActive(false);
         strategy.AttackFinished();
         CommonServices.EventManager().Propagate(new AttackFinishedEvent(result, bossIndex, rate, rewardOrHP, false), this);
-        ServiceLocator.Find<IntrestitialAdvertismentPolicyManager>()?.TryShowAttackIntrestitalAd();
+        ServiceLocator.Find<IntrestitialAdvertismentPolicyManager>().TryShowAttackIntrestitalAd();
     }
 
     static float Fraction(BigInteger part, BigInteger whole)

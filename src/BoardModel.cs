@@ -112,15 +112,13 @@ public class BoardModel
 
     public void RemoveUnit(UnitModel unit)
     {
-        if (unit.tileModel != null && unit.tileModel.unit == unit)
-            unit.tileModel.unit = null;
+        unit.tileModel.unit = null;
         unitModels.Remove(unit);
     }
 
     public void MoveUnit(UnitModel unit, TileModel target)
     {
-        if (unit.tileModel != null && unit.tileModel.unit == unit)
-            unit.tileModel.unit = null;
+        unit.tileModel.unit = null;
         unit.tileModel = target;
         target.unit = unit;
     }
@@ -188,9 +186,7 @@ public class BoardModel
         var units = JsonUtility.FromJson<UnitDataList>(PlayerPrefsEx.GetString(UnitDataKey));
         if (units != null && units.unitData != null)
         {
-            int maxLevel = int.MaxValue;
-            if (Base.gameManager != null && Base.gameManager.unitConfigs != null)
-                maxLevel = Base.gameManager.unitConfigs.Length - 1;
+            int maxLevel = Base.gameManager.unitConfigs.Length - 1;
             foreach (var data in units.unitData)
             {
                 // Units on unknown or taken tiles, or of unknown levels, are dropped.

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class BossConfig : ScriptableObject
 {
-    public int id;
     public string bossName;
     public string hp;
     public string reward;

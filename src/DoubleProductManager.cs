@@ -32,10 +32,7 @@ public class DoubleProductManager : Base
     {
         if (isActive)
             return;
-        var player = ServiceLocator.Find<AdvertismentPlayer>();
-        if (player == null)
-            return;
-        player.RequestAd(X2ProductAdIndex, Activate, reason => { });
+        ServiceLocator.Find<AdvertismentPlayer>().RequestAd(X2ProductAdIndex, Activate, reason => { });
     }
 
     void Update()

@@ -59,8 +59,6 @@ public enum SettingsSoundState
 
 public enum SettingsInfoType
 {
-    About,
-    Credits
 }
 
 public enum SoldierPurchaseType

@@ -21,7 +21,6 @@ public class PointerScript : MonoBehaviour
 
     public void DisablePointer()
     {
-        isDragging = false;
         gameObject.SetActive(false);
     }
 

@@ -11,7 +11,6 @@ public class Popup_NewItem : GameState
     public static Action ForceDisableAction;
 
     public Text nameText;
-    public int level;
 
     void Awake()
     {
@@ -20,17 +19,8 @@ public class Popup_NewItem : GameState
 
     public Popup_NewItem Setup(int level)
     {
-        this.level = level;
-        var configs = gameManager.unitConfigs;
-        if (nameText != null && level >= 0 && level < configs.Length)
-            nameText.text = configs[level].unitName;
+        nameText.text = gameManager.unitConfigs[level].unitName;
         return this;
-    }
-
-    public override void Back()
-    {
-        ForceDisableAction = null;
-        base.Back();
     }
 
     void OnDestroy()

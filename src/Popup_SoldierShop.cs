@@ -22,12 +22,6 @@ public class Popup_SoldierShop : GameState
     public Popup_SoldierShop Setup(State_InGame state)
     {
         this.state = state;
-        foreach (var old in items)
-        {
-            if (old != null)
-                Destroy(old.gameObject);
-        }
-        items = new List<SoldierShopItem>();
         var configs = gameManager.unitConfigs;
         for (int level = 0; level < configs.Length; level++)
         {
@@ -35,8 +29,7 @@ public class Popup_SoldierShop : GameState
             item.gameObject.SetActive(true);
             var position = new Vector3(content.position.x, content.position.y - level * itemSpacing, content.position.z);
             item.transform.position = position;
-            if (item.buttonImage != null)
-                item.buttonImage.transform.position = new Vector3(position.x + 1.5f, position.y, position.z);
+            item.buttonImage.transform.position = new Vector3(position.x + 1.5f, position.y, position.z);
             items.Add(item.Setup(this, level));
         }
         CommonServices.EventManager().Propagate(new SoldierShopOpened(), this);
@@ -53,14 +46,6 @@ public class Popup_SoldierShop : GameState
         if (ignoreBack)
             return;
         CommonServices.EventManager().Propagate(new SoldierShopClosedEvent(PopupClosingType.Phone), this);
-        base.Back();
-    }
-
-    public void BackButton()
-    {
-        if (ignoreBack)
-            return;
-        CommonServices.EventManager().Propagate(new SoldierShopClosedEvent(PopupClosingType.Normal), this);
         base.Back();
     }
 
@@ -84,8 +69,7 @@ public class Popup_SoldierShop : GameState
             CommonServices.EventManager().Propagate(new SoldierItemPurchaseFailedEvent(data, model, SoldierPurchaseFailureReason.NoMoney), this);
             return false;
         }
-        var inGame = state != null ? state : gameManager.CurrentState.As<State_InGame>();
-        inGame.unitManager.GenerateUnit(tile, level, true, BoxType.Normal);
+        state.unitManager.GenerateUnit(tile, level, true, BoxType.Normal);
         CommonServices.EventManager().Propagate(new SoldierItemPurchaseSucceededEvent(data, model, SoldierPurchaseType.Normal), this);
         return true;
     }
@@ -108,10 +92,8 @@ public class SoldierShopItem : Base
         this.shop = shop;
         this.level = level;
         gameObject.name = "Item" + level;
-        if (nameText != null)
-            nameText.text = gameManager.unitConfigs[level].unitName;
-        if (priceText != null)
-            priceText.text = gameManager.shopItemModels[level].GetCurrentPrice().ToString();
+        nameText.text = gameManager.unitConfigs[level].unitName;
+        priceText.text = gameManager.shopItemModels[level].GetCurrentPrice().ToString();
         return this;
     }
 

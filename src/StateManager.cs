@@ -32,7 +32,7 @@ public class StateManagerData
     public bool isRated;
     public bool isAttackButtonActive;
     public int currentBoss;
-    public string bossRemainingHP = string.Empty;
+    public string bossRemainingHP = "0";
     public int maxUnitLevel;
     public string lastEnemyReward = "0";
     public int packShopState;
@@ -71,10 +71,6 @@ public class StateManager
         {
             data = new StateManagerData();
         }
-        if (data.globalConfig == null)
-        {
-            data.globalConfig = new GlobalConfig();
-        }
     }
 
     public void Save()
@@ -109,12 +105,12 @@ public class StateManager
 
     public string GetLastTutorialId()
     {
-        return data.lastTutorialId ?? string.Empty;
+        return data.lastTutorialId;
     }
 
     public void SetLastTutorialId(string id)
     {
-        data.lastTutorialId = id ?? string.Empty;
+        data.lastTutorialId = id;
     }
 
     public int GetLastTutorialState()
@@ -185,12 +181,12 @@ public class StateManager
     /// </summary>
     public BigInteger GetBossRemainingHP()
     {
-        return ParseOrZero(data.bossRemainingHP);
+        return BigInteger.Parse(data.bossRemainingHP);
     }
 
     public void SetBossRemainingHP(BigInteger hp)
     {
-        data.bossRemainingHP = (object)hp == null ? string.Empty : hp.ToString();
+        data.bossRemainingHP = hp.ToString();
     }
 
     public int GetMaxUnitLevel()
@@ -205,12 +201,12 @@ public class StateManager
 
     public BigInteger GetLastEnemyReward()
     {
-        return ParseOrZero(data.lastEnemyReward);
+        return BigInteger.Parse(data.lastEnemyReward);
     }
 
     public void SetLastEnemyReward(BigInteger reward)
     {
-        data.lastEnemyReward = (object)reward == null ? "0" : reward.ToString();
+        data.lastEnemyReward = reward.ToString();
     }
 
     public int GetPackShopState()
@@ -220,7 +216,7 @@ public class StateManager
 
     public BigInteger GetAddedCoinFromStart()
     {
-        return ParseOrZero(data.addedCoinFromStart);
+        return BigInteger.Parse(data.addedCoinFromStart);
     }
 
     public int GetUpgradeUnitLevelForAd()
@@ -258,14 +254,5 @@ public class StateManager
     public void SetLastExitTime(DateTime time)
     {
         data.lastExitTimeTicks = time.Ticks;
-    }
-
-    static BigInteger ParseOrZero(string value)
-    {
-        if (string.IsNullOrEmpty(value))
-        {
-            return 0;
-        }
-        return BigInteger.Parse(value);
     }
 }

@@ -24,11 +24,6 @@ public class State_InGame : GameState
     public BoardModel boardModel;
     RateRewardManager rateRewardManager;
 
-    void Awake()
-    {
-        unitPresenters = new List<UnitPresenter>();
-    }
-
     void Start()
     {
         boardModel = gameManager.boardModel;
@@ -37,9 +32,7 @@ public class State_InGame : GameState
         unitManager.Setup(this, boardModel);
         rateRewardManager = new RateRewardManager(unitManager.GetRealProduceRate);
 
-        var invitationRewardManager = ServiceLocator.Find<InvitationRewardManager>();
-        if (invitationRewardManager != null)
-            invitationRewardManager.Setup(boardModel.SetGoldTile);
+        ServiceLocator.Find<InvitationRewardManager>().Setup(boardModel.SetGoldTile);
 
         attackManager.Setup(this);
         shopButton.SetActive(true);
@@ -48,30 +41,23 @@ public class State_InGame : GameState
 
         if (!StateManager.Instance.GetIsFinishedTutorial())
         {
-            gameManager.OpenPopup<Popup_Tutorial>().Setup(this, boardModel, unitManager.unitModels);
+            gameManager.OpenPopup<Popup_Tutorial>().Setup(this, boardModel, boardModel.unitModels);
         }
     }
 
     /// <summary>
-    /// Opens (true) or closes (false) the soldier shop; returns the open shop or null.
+    /// Opens the soldier shop (every caller passes true).
     /// </summary>
     public Popup_SoldierShop EnableWarehousePanel(bool enable)
     {
-        if (!enable)
-        {
-            var open = gameManager.CurrentPopup as Popup_SoldierShop;
-            if (open != null)
-                open.Back();
-            return null;
-        }
         var shop = gameManager.OpenPopup<Popup_SoldierShop>().Setup(this);
-        ServiceLocator.Find<IntrestitialAdvertismentPolicyManager>()?.TryShowSoldierShopIntrestialAd();
+        ServiceLocator.Find<IntrestitialAdvertismentPolicyManager>().TryShowSoldierShopIntrestialAd();
         return shop;
     }
 
     public int ProductionCoefficient()
     {
-        return doubleProductManager != null && doubleProductManager.IsActive() ? 2 : 1;
+        return doubleProductManager.IsActive() ? 2 : 1;
     }
 
     public void InvitationButton()

@@ -31,11 +31,10 @@ public class Tapper : Base
         tapValue = value;
         if (tapValue < tapsPerUnit)
             return;
-        var inGame = state != null ? state : gameManager.CurrentState.As<State_InGame>();
         var tile = gameManager.boardModel.GetFreeTile();
-        if (tile == null || inGame == null)
+        if (tile == null)
             return;
         tapValue = 0;
-        inGame.unitManager.GenerateUnit(tile, 0, false, BoxType.Normal);
+        state.unitManager.GenerateUnit(tile, 0, false, BoxType.Normal);
     }
 }

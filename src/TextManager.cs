@@ -30,10 +30,6 @@ public class TextManager
         {
             return string.Empty;
         }
-        if (lineLength <= 0)
-        {
-            return text;
-        }
 
         var lines = new List<string>();
         foreach (var paragraph in text.Split('\n'))

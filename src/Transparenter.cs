@@ -5,22 +5,17 @@ using UnityEngine;
 /// </summary>
 public class Transparenter : MonoBehaviour
 {
-    public float width;
-    public float height;
-    public bool isEnabled;
-
+    /// <summary>
+    /// The cut-out's size is art only; here it is shown at the position.
+    /// </summary>
     public void EnableTransparent(Vector3 position, float width, float height)
     {
         gameObject.SetActive(true);
         transform.position = position;
-        this.width = width;
-        this.height = height;
-        isEnabled = true;
     }
 
     public void DisableTransparent()
     {
-        isEnabled = false;
         gameObject.SetActive(false);
     }
 }

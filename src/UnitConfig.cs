@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class UnitConfig : ScriptableObject
 {
-    public int level;
     public string unitName;
     public int production;
     public int price;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Keiwando.BigInteger;
 using SeganX;
 using UnityEngine;
@@ -15,7 +14,6 @@ public class UnitManager : Base
 
     public State_InGame state;
     public BoardModel boardModel;
-    public List<UnitModel> unitModels = new List<UnitModel>();
 
     double coinFraction;
 
@@ -26,8 +24,7 @@ public class UnitManager : Base
     {
         this.state = state;
         this.boardModel = boardModel;
-        unitModels = boardModel.unitModels;
-        foreach (var unit in unitModels)
+        foreach (var unit in boardModel.unitModels)
         {
             CreatePresenter(unit);
         }
@@ -36,8 +33,6 @@ public class UnitManager : Base
 
     void Update()
     {
-        if (boardModel == null || UserSystem.Instance == null)
-            return;
         // Rule: coins = produce rate (coins per second) x frame time; fractions carry over.
         coinFraction += (double)ProduceRateValue() * Time.deltaTime;
         if (coinFraction >= 1)
@@ -76,13 +71,10 @@ public class UnitManager : Base
     /// </summary>
     public bool TryMerge(TileModel from, TileModel to)
     {
-        if (from == null || from.unit == null)
-            return false;
         var presenter = GetPresenter(from);
         if (to == null || to == from)
         {
-            if (presenter != null)
-                presenter.Refresh();
+            presenter.Refresh();
             return false;
         }
 
@@ -91,38 +83,28 @@ public class UnitManager : Base
         {
             boardModel.MoveUnit(unit, to);
             boardModel.Save();
-            if (presenter != null)
-            {
-                presenter.Refresh();
-                RunDragTutorialAction(presenter);
-            }
+            presenter.Refresh();
+            RunDragTutorialAction(presenter);
             return true;
         }
 
         var target = to.unit;
         if (target.GetLevel() != unit.GetLevel() || unit.GetLevel() >= MaxLevel())
         {
-            if (presenter != null)
-                presenter.Refresh();
+            presenter.Refresh();
             Propagate(new MergeFailedEvent(from.id, to.id));
             return false;
         }
 
         // Rule: the dropped unit disappears and the unit on the target tile goes one level up.
-        Action dragAction = null;
-        if (presenter != null)
-        {
-            dragAction = presenter.drag.TutorialAction;
-            presenter.drag.TutorialAction = null;
-            state.unitPresenters.Remove(presenter);
-            Destroy(presenter.gameObject);
-        }
+        Action dragAction = presenter.drag.TutorialAction;
+        presenter.drag.TutorialAction = null;
+        state.unitPresenters.Remove(presenter);
+        Destroy(presenter.gameObject);
         boardModel.RemoveUnit(unit);
         int newLevel = target.GetLevel() + 1;
         target.SetLevel(newLevel);
-        var targetPresenter = GetPresenter(to);
-        if (targetPresenter != null)
-            targetPresenter.Refresh();
+        GetPresenter(to).Refresh();
         boardModel.Save();
 
         int mergeCount = PlayerPrefsEx.GetInt(MergeCountKey, 0) + 1;
@@ -165,7 +147,7 @@ public class UnitManager : Base
     {
         long rate = 0;
         var configs = gameManager.unitConfigs;
-        foreach (var unit in unitModels)
+        foreach (var unit in boardModel.unitModels)
         {
             rate += configs[unit.GetLevel()].production;
         }
@@ -174,14 +156,11 @@ public class UnitManager : Base
 
     public long ProduceRateValue()
     {
-        int coefficient = state != null ? state.ProductionCoefficient() : 1;
-        return RealProduceRateValue() * coefficient;
+        return RealProduceRateValue() * state.ProductionCoefficient();
     }
 
     public UnitPresenter GetPresenter(TileModel tile)
     {
-        if (state == null)
-            return null;
         foreach (var presenter in state.unitPresenters)
         {
             if (presenter.model.tileModel == tile)
@@ -192,9 +171,7 @@ public class UnitManager : Base
 
     public Vector3 TilePosition(TileModel tile)
     {
-        if (state != null && state.boardPresenter != null && tile != null)
-            return state.boardPresenter.TilePosition(tile.id);
-        return transform.position;
+        return state.boardPresenter.TilePosition(tile.id);
     }
 
     int MaxLevel()
@@ -206,7 +183,6 @@ public class UnitManager : Base
     {
         var unitObject = new GameObject("Unit");
         var presenter = unitObject.AddComponent<UnitPresenter>();
-        presenter.drag = unitObject.AddComponent<UnitDrag>();
         presenter.Setup(unit, this);
         state.unitPresenters.Add(presenter);
         return presenter;
@@ -223,8 +199,6 @@ public class UnitManager : Base
 
     void Propagate(Draradex.Foundation.Base.GameEvent evt)
     {
-        var eventManager = CommonServices.EventManager();
-        if (eventManager != null)
-            eventManager.Propagate(evt, this);
+        CommonServices.EventManager().Propagate(evt, this);
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Shows one unit on its tile. Its drag part (UnitDrag, on the same object) moves or merges it.
@@ -15,10 +14,7 @@ public class UnitPresenter : Base
     {
         this.model = model;
         this.unitManager = unitManager;
-        if (drag == null)
-            drag = gameObject.GetComponent<UnitDrag>();
-        if (drag == null)
-            drag = gameObject.AddComponent<UnitDrag>();
+        drag = gameObject.AddComponent<UnitDrag>();
         drag.presenter = this;
         Refresh();
         return this;
@@ -51,27 +47,11 @@ public class UnitPresenter : Base
 /// forceToDrop (a tile index, -1 for none) pins the drop target; TutorialAction runs once after a
 /// drop that moved or merged the unit.
 /// </summary>
-public class UnitDrag : Base, IBeginDragHandler, IDragHandler, IEndDragHandler
+public class UnitDrag : Base
 {
     public UnitPresenter presenter;
     public Action TutorialAction;
     public int forceToDrop = -1;
-    public bool isDragging;
-
-    public void OnBeginDrag(PointerEventData eventData)
-    {
-        isDragging = true;
-    }
-
-    public void OnDrag(PointerEventData eventData)
-    {
-        transform.position = new Vector3(eventData.position.x, eventData.position.y, 0);
-    }
-
-    public void OnEndDrag(PointerEventData eventData)
-    {
-        Drop(new Vector3(eventData.position.x, eventData.position.y, 0));
-    }
 
     /// <summary>
     /// Drops on the tile nearest to the position (or on the pinned tile).
@@ -83,7 +63,6 @@ public class UnitDrag : Base, IBeginDragHandler, IDragHandler, IEndDragHandler
 
     public bool Drop(TileModel target)
     {
-        isDragging = false;
         if (forceToDrop != -1)
         {
             target = presenter.unitManager.boardModel.GetTile(forceToDrop);

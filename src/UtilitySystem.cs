@@ -73,7 +73,7 @@ public static class UtilitySystem
 
     static bool SplitSign(BigInteger value, out string digits)
     {
-        digits = (object)value == null ? "0" : value.ToString();
+        digits = value.ToString();
         if (digits.StartsWith("-"))
         {
             digits = digits.Substring(1);

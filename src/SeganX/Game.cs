@@ -12,7 +12,6 @@ namespace SeganX
         public UnitConfig[] unitConfigs;
         public List<ShopItemModel> shopItemModels;
         public ShopModel shopModel;
-        public GiftBoxModel giftBoxModel;
         public BoardModel boardModel;
 
         void Awake()
@@ -21,15 +20,11 @@ namespace SeganX
             CommonServices.ConfigurationManager().Configure(this);
 
             shopItemModels = new List<ShopItemModel>();
-            if (unitConfigs != null)
+            foreach (var config in unitConfigs)
             {
-                foreach (var config in unitConfigs)
-                {
-                    shopItemModels.Add(new ShopItemModel(config));
-                }
+                shopItemModels.Add(new ShopItemModel(config));
             }
             shopModel = new ShopModel();
-            giftBoxModel = new GiftBoxModel();
             boardModel = new BoardModel();
         }
 

@@ -49,7 +49,7 @@ namespace Game.Tests
         static int[] Applied()
         {
             var game = StateManager.Instance.GameConfig();
-            var giftBox = Base.gameManager.giftBoxModel.config;
+            var giftBox = new GiftBoxModel().config;
             return new[] { ServiceLocator.Find<ServerBalanceInitializer>().BalanceConfigVersion(), game.doubleProductTime, game.packShopStartLevel,
                 game.royalCourierGenerateTime, giftBox.baseGenerationScore, (int)Math.Round(giftBox.randomVar[0] * 100), AdManager.Instance.x2CoinPeriodTime };
         }
