@@ -1,10 +1,8 @@
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Cooldowns of the rewarded ads. The periods and keys come from AdManagerConfigurer (and the
-/// server balance) when the manager wakes.
+/// Holds the cooldown settings of the rewarded ads, from AdManagerConfigurer (and the server
+/// balance) when the manager wakes; the ad buttons that would wait on them are not built.
 /// </summary>
 public class AdManager : MonoBehaviour
 {
@@ -27,8 +25,6 @@ public class AdManager : MonoBehaviour
     public string fullfillDatabaseString;
     public string freeItemDatabaseString;
 
-    Dictionary<string, bool> readyAds = new Dictionary<string, bool>();
-
     void Awake()
     {
         Instance = this;
@@ -36,28 +32,9 @@ public class AdManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts one cooldown per rewarded ad; each marks its ad ready when its period has passed.
+    /// The tutorial's end starts the cooldowns; nothing here waits on them.
     /// </summary>
     public void ForceStartCoroutins()
     {
-        StartCoroutine(Cooldown(x2DamagePeriodTime, x2DamageDatabaseString));
-        StartCoroutine(Cooldown(coinPlusPeriodTime, coinPlusDatabaseString));
-        StartCoroutine(Cooldown(x2CoinPeriodTime, x2CoinDatabaseString));
-        StartCoroutine(Cooldown(fullfillPeriodTime, fullfillDatabaseString));
-        StartCoroutine(Cooldown(freeItemPeriodTime, freeItemDatabaseString));
-    }
-
-    public bool IsAdReady(string databaseString)
-    {
-        bool ready;
-        return readyAds.TryGetValue(databaseString ?? string.Empty, out ready) && ready;
-    }
-
-    IEnumerator Cooldown(int periodTime, string databaseString)
-    {
-        string key = databaseString ?? string.Empty;
-        readyAds[key] = false;
-        yield return new WaitForSeconds(periodTime);
-        readyAds[key] = true;
     }
 }

@@ -63,14 +63,7 @@ public class Main : MonoBehaviour
         configurationManager.Configure(this);
         foreach (var service in services)
         {
-            var baseType = FindGameType(service.serviceBaseType);
-            var implementationType = FindGameType(service.serviceImplementationType);
-            if (baseType == null || implementationType == null)
-            {
-                Debug.LogErrorFormat("Main: unknown service type {0} -> {1}", service.serviceBaseType, service.serviceImplementationType);
-                continue;
-            }
-            ServiceLocator.Register(baseType, Activator.CreateInstance(implementationType));
+            ServiceLocator.Register(FindGameType(service.serviceBaseType), Activator.CreateInstance(FindGameType(service.serviceImplementationType)));
         }
 
         ServiceLocator.Register<MarketFunctionalityManager>(new StoreMarketFunctionalityManager(buildTarget));
@@ -82,8 +75,7 @@ public class Main : MonoBehaviour
         ServiceLocator.Register(new InvitationCodeGeneratorAndValidator());
         ServiceLocator.Register(new InvitationRewardManager());
         ServiceLocator.Register(new SpecialOfferPolicyManager());
-        var defaultCohort = (profiles.masterConfiguration as CohortConfigurationMaster)?.id ?? 1;
-        var cohortManager = new UserCohortAssignmentManager(defaultCohort);
+        var cohortManager = new UserCohortAssignmentManager(((CohortConfigurationMaster)profiles.masterConfiguration).id);
         ServiceLocator.Register(cohortManager);
         var balanceInitializer = new ServerBalanceInitializer();
         ServiceLocator.Register(balanceInitializer);

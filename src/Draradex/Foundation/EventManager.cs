@@ -12,11 +12,6 @@ namespace Draradex.Foundation
             listeners.Add(listener);
         }
 
-        public void UnRegister(EventListener listener)
-        {
-            listeners.Remove(listener);
-        }
-
         /// <summary>
         /// Listeners are called in registration order over a copy of the list, so a listener may
         /// register or unregister while an event is being sent.

@@ -5,7 +5,5 @@ namespace Draradex.Foundation.Base
         void Save();
         void Load();
         void Register(PersistentDataLoader loader);
-        void UnRegister(PersistentDataLoader loader);
-        bool Has(PersistentDataLoader loader);
     }
 }

@@ -2,7 +2,6 @@ namespace Draradex.Foundation.Base
 {
     public interface SocialSharingService
     {
-        void Share(string message);
         void Share(string message, string imagePath);
     }
 }

@@ -8,8 +8,6 @@ namespace Draradex.Foundation.Unity
     /// </summary>
     public class AdMobAdvertismentPlayer : NetworkAdvertismentPlayer
     {
-        private string appId;
-        private List<string> testDevices = new List<string>();
         private List<AdInfo> adInfos = new List<AdInfo>();
 
         public AdMobAdvertismentPlayer()
@@ -17,9 +15,11 @@ namespace Draradex.Foundation.Unity
             CommonServices.ConfigurationManager().Configure(this);
         }
 
+        /// <summary>
+        /// The ad network stand-in needs no app id and no test devices.
+        /// </summary>
         public void SetAppID(string appId)
         {
-            this.appId = appId;
         }
 
         public void AddAdInfo(AdInfo info)
@@ -29,12 +29,10 @@ namespace Draradex.Foundation.Unity
 
         public void SetTestDevices(string[] testDevices)
         {
-            SetTestDevices(new List<string>(testDevices ?? new string[0]));
         }
 
         public void SetTestDevices(List<string> testDevices)
         {
-            this.testDevices = testDevices;
         }
 
         public override string PlayerName()

@@ -10,13 +10,11 @@ namespace Draradex.Foundation.Unity
     /// </summary>
     public abstract class NetworkAdvertismentPlayer : AdvertismentPlayer, Service
     {
-        public readonly HashSet<int> cachedAds = new HashSet<int>();
-
-        private bool isShowingAd;
-
+        /// <summary>
+        /// The ad network stand-in shows each ad when asked, so there is nothing to load first.
+        /// </summary>
         public void CacheAd(int index)
         {
-            cachedAds.Add(index);
         }
 
         public void Init()
@@ -25,14 +23,13 @@ namespace Draradex.Foundation.Unity
 
         public bool IsShowingAd()
         {
-            return isShowingAd;
+            return AdNetwork.IsShowing;
         }
 
         public abstract string PlayerName();
 
         public void RequestAd(int index, Action onSuccess, Action<AdRequestFailedReason> onFailure)
         {
-            isShowingAd = true;
             Show(index, () => OnSuccess(index, onSuccess), () => OnFailure(index, onFailure));
         }
 
@@ -53,14 +50,12 @@ namespace Draradex.Foundation.Unity
         // The event is sent before the caller's callback, so events keep the order of the results.
         private void OnSuccess(int index, Action onSuccess)
         {
-            isShowingAd = false;
             CommonServices.EventManager().Propagate(new AdvertismentPlayerCompletedEvent(PlayerName(), index), this);
             onSuccess();
         }
 
         private void OnFailure(int index, Action<AdRequestFailedReason> onFailure)
         {
-            isShowingAd = false;
             CommonServices.EventManager().Propagate(new AdvertismentPlayerFailedEvent(PlayerName(), index, AdRequestFailedReason.NoAd), this);
             onFailure(AdRequestFailedReason.NoAd);
         }

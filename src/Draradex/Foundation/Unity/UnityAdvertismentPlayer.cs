@@ -8,7 +8,6 @@ namespace Draradex.Foundation.Unity
     /// </summary>
     public class UnityAdvertismentPlayer : NetworkAdvertismentPlayer
     {
-        private string appId;
         private List<AdInfo> adInfos = new List<AdInfo>();
 
         public UnityAdvertismentPlayer()
@@ -16,9 +15,11 @@ namespace Draradex.Foundation.Unity
             CommonServices.ConfigurationManager().Configure(this);
         }
 
+        /// <summary>
+        /// The ad network stand-in needs no app id.
+        /// </summary>
         public void SetAppID(string appId)
         {
-            this.appId = appId;
         }
 
         public void AddAdInfo(AdInfo info)
