@@ -173,7 +173,7 @@ public class BoardModel
     public void Load()
     {
         var tiles = JsonUtility.FromJson<TileDataList>(PlayerPrefsEx.GetString(TileDataKey));
-        if (tiles != null && tiles.tileData != null)
+        if (tiles != null)
         {
             foreach (var data in tiles.tileData)
             {
@@ -184,7 +184,7 @@ public class BoardModel
         }
 
         var units = JsonUtility.FromJson<UnitDataList>(PlayerPrefsEx.GetString(UnitDataKey));
-        if (units != null && units.unitData != null)
+        if (units != null)
         {
             int maxLevel = Base.gameManager.unitConfigs.Length - 1;
             foreach (var data in units.unitData)

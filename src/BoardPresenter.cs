@@ -28,13 +28,6 @@ public class BoardPresenter : Base
 
     public BoardPresenter Setup(BoardModel boardModel)
     {
-        foreach (var presenter in tilePresenters)
-        {
-            if (presenter != null)
-                Destroy(presenter.gameObject);
-        }
-        tilePresenters = new List<TilePresenter>();
-
         foreach (var tile in boardModel.tileModels)
         {
             var tileObject = new GameObject("Tile" + tile.id);

@@ -25,7 +25,7 @@ public class Main : MonoBehaviour
     /// </summary>
     public bool IsStarted;
 
-    ApplicationServicesManagerConfigurer.ServiceInfo[] services = new ApplicationServicesManagerConfigurer.ServiceInfo[0];
+    ApplicationServicesManagerConfigurer.ServiceInfo[] services;
     PersistentDataManager persistentDataManager;
 
     /// <summary>

@@ -21,7 +21,7 @@ public class ShopModel
 {
     const string SaveKey = "ShopModelData";
 
-    ShopConfigurer.PackConfig[] packConfigs = new ShopConfigurer.PackConfig[0];
+    ShopConfigurer.PackConfig[] packConfigs;
     ShopModelData data;
 
     public ShopModel()
@@ -36,7 +36,7 @@ public class ShopModel
 
     public void SetPackConfigs(ShopConfigurer.PackConfig[] packs)
     {
-        packConfigs = packs ?? new ShopConfigurer.PackConfig[0];
+        packConfigs = packs;
     }
 
     public ShopConfigurer.PackConfig[] PackConfigs()
@@ -51,7 +51,7 @@ public class ShopModel
     {
         foreach (var pack in packConfigs)
         {
-            if (pack.shopItemTypes != null && Array.IndexOf(pack.shopItemTypes, type) >= 0
+            if (Array.IndexOf(pack.shopItemTypes, type) >= 0
                 && AppStore.IsPurchased(pack.id.ToString()))
             {
                 return true;

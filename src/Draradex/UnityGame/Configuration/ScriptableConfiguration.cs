@@ -12,15 +12,10 @@ namespace Draradex.UnityGame.Configuration
         public abstract void RegisterSelf(ConfigurationManager manager);
 
         /// <summary>
-        /// A new array holding the same elements (the elements themselves are not copied); null
-        /// gives null.
+        /// A new array holding the same elements (the elements themselves are not copied).
         /// </summary>
         protected T[] ShallowCopy<T>(T[] array)
         {
-            if (array == null)
-            {
-                return null;
-            }
             return (T[])array.Clone();
         }
     }
