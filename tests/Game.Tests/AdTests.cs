@@ -146,5 +146,29 @@ namespace Game.Tests
             Assert.Equal(1, Requests(events, AttackInterstitial));
             Assert.Equal(0, Requests(events, ShopInterstitial));
         }
+
+        [Fact]
+        public void ForcedCooldownsMakeEachRewardedAdReadyAfterItsPeriod()
+        {
+            TestGame.NewDevice();
+            var config = Resources.Load<AdManagerConfigurer>("Configurations/AdManagerConfigurer");
+            config.x2DamagePeriodTime = 10;
+            config.coinPlusPeriodTime = 20;
+            config.x2CoinPeriodTime = 30;
+            config.fullfillPeriodTime = 40;
+            config.freeItemPeriodTime = 50;
+            TestGame.Start(TestGame.ClosedUrl());
+            var keys = new[] { config.x2DamageDatabaseString, config.coinPlusDatabaseString, config.x2CoinDatabaseString,
+                config.fullfillDatabaseString, config.freeItemDatabaseString };
+
+            AdManager.Instance.ForceStartCoroutins();
+
+            Engine.Run(5);
+            for (int passed = 0; passed <= keys.Length; passed++)
+            {
+                Assert.Equal(keys.Take(passed), keys.Where(AdManager.Instance.IsAdReady));
+                Engine.Run(10);
+            }
+        }
     }
 }

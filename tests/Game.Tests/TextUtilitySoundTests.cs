@@ -124,5 +124,30 @@ namespace Game.Tests
             SFXManager.Instance.StopMainMusic();
             Assert.True(music.stopped);
         }
+
+        [Fact]
+        public void LinesBreakAtSpacesWithinTheLength()
+        {
+            var lines = TextManager.Instance;
+            Assert.Equal("aa bb\ncc dd", lines.GetPersianTextWithEnter("aa bb cc dd", 5));
+            Assert.Equal("a\nlongword\nb", lines.GetPersianTextWithEnter("a longword b", 5));
+            Assert.Equal("ab\ncd ef", lines.GetPersianTextWithEnter("ab\ncd ef", 10));
+        }
+
+        [Fact]
+        public void CurrencyAndTimeFormats()
+        {
+            Assert.Equal("999", UtilitySystem.GetFormattedCurrency(999));
+            Assert.Equal("1,234,567", UtilitySystem.GetFormattedCurrency(1234567));
+            Assert.Equal("-1,234", UtilitySystem.GetFormattedCurrency(-1234));
+            Assert.Equal("999", UtilitySystem.GetCurrencyWithMetric(999));
+            Assert.Equal("1.5K", UtilitySystem.GetCurrencyWithMetric(1599));
+            Assert.Equal("1K", UtilitySystem.GetCurrencyWithMetric(1050));
+            Assert.Equal("2M", UtilitySystem.GetCurrencyWithMetric(2000000));
+            Assert.Equal("12.3B", UtilitySystem.GetCurrencyWithMetric(12345678901L));
+            Assert.Equal("01:05", UtilitySystem.ConvertSecondToFormatedTime(65));
+            Assert.Equal("59:59", UtilitySystem.ConvertSecondToFormatedTime(3599));
+            Assert.Equal("1:02:05", UtilitySystem.ConvertSecondToFormatedTime(3725));
+        }
     }
 }

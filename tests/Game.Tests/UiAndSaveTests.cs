@@ -5,6 +5,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using Draradex.BaseGame.Configuration;
+using Draradex.Data.Configuration;
 using Draradex.Development;
 using Draradex.Foundation;
 using Draradex.Foundation.Unity;
@@ -156,6 +158,37 @@ namespace Game.Tests
             move.StartCoroutine(move.GoToPositionWithScale(new Vector3(-1, 1, 0), 0.5f, 0));
             Near(new Vector3(-1, 1, 0), move.transform.position);
             Near(new Vector3(0.5f, 0.5f, 1), move.transform.localScale);
+        }
+
+        [Fact]
+        public void ClockCallsBackOnceAfterTheScaledDelay()
+        {
+            TestGame.NewDevice();
+            int calls = 0;
+            Time.timeScale = 0.5f;
+            Add<Clock>().Register(1f, () => calls++);
+            Engine.Run(1.9f);
+            Assert.Equal(0, calls);
+            Engine.Run(0.2f);
+            Engine.Run(1f);
+            Assert.Equal(1, calls);
+        }
+
+        [Fact]
+        public void ConfigurerCopyIsIndependentOfTheAsset()
+        {
+            TestGame.NewDevice();
+            var manager = new ConfigurationManager();
+            ServiceLocator.Register(manager);
+            var asset = Resources.Load<GiftBoxConfigurer>("Configurations/GiftBoxConfigurer");
+            asset.RegisterSelf(manager);
+            var model = new GiftBoxModel();
+            Assert.NotSame(asset, model.config);
+            Assert.Equal(asset.randomVar, model.config.randomVar);
+            model.config.randomVar[0] = 9;
+            model.config.baseGenerationScore = 1;
+            Assert.Equal(0.6f, asset.randomVar[0]);
+            Assert.Equal(100, asset.baseGenerationScore);
         }
     }
 }
