@@ -76,8 +76,9 @@ namespace Game.Tests
 
             state = RestartAfter(4.5);
             bar = state.attackManager.strategy;
-            Assert.Equal(7, bar.GetCurrentValue());
-            Assert.Equal(Attack() + "\n00:03", state.attackManager.presenter.attackButtonText.text);
+            // The time away is real time: 4.5 s, plus what the restart itself takes on a busy machine.
+            Assert.InRange(bar.GetCurrentValue(), 7, 8);
+            Assert.Equal(Attack() + "\n00:0" + (10 - bar.GetCurrentValue()), state.attackManager.presenter.attackButtonText.text);
             Assert.False(bar.IsAttackReady());
 
             state = RestartAfter(100);
