@@ -8,10 +8,6 @@ namespace TMPro
     {
         public string text = string.Empty;
         public TMP_FontAsset font;
-
-        public TextMeshProUGUI()
-        {
-        }
     }
 
     public class TMP_FontAsset : Object

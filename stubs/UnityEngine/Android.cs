@@ -43,13 +43,8 @@ namespace UnityEngine
 
         public T GetStatic<T>(string fieldName)
         {
-            Record(fieldName, null);
+            Record(fieldName, new object[0]);
             return Result<T>(fieldName);
-        }
-
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Record(methodName, args);
         }
 
         public T CallStatic<T>(string methodName, params object[] args)
@@ -64,7 +59,7 @@ namespace UnityEngine
 
         private void Record(string method, object[] args)
         {
-            Calls.Add(new CallRecord { className = className, method = method, args = args ?? new object[0] });
+            Calls.Add(new CallRecord { className = className, method = method, args = args });
         }
 
         // An object result is a new object named "<class>.<member>"; anything else is default.
@@ -73,10 +68,6 @@ namespace UnityEngine
             if (typeof(T) == typeof(AndroidJavaObject))
             {
                 return (T)(object)new AndroidJavaObject(className + "." + member, false);
-            }
-            if (typeof(T) == typeof(AndroidJavaClass))
-            {
-                return (T)(object)new AndroidJavaClass(className + "." + member);
             }
             return default(T);
         }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's player loop: frames, messages and coroutines (Unity cannot run here).
 using System;
 using System.Collections;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -20,10 +19,8 @@ namespace UnityEngine
         public static void Step(float seconds)
         {
             frameCount++;
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             time += Time.deltaTime;
-            Time.time = (float)time;
 
             var snapshot = behaviours.ToArray();
             foreach (var b in snapshot)
@@ -31,11 +28,7 @@ namespace UnityEngine
                 if (!b.started && IsRunning(b))
                 {
                     b.started = true;
-                    var routine = Messages.Send(b, "Start") as IEnumerator;
-                    if (routine != null)
-                    {
-                        b.StartCoroutine(routine);
-                    }
+                    Messages.Send(b, "Start");
                 }
             }
             foreach (var b in snapshot)
@@ -48,16 +41,7 @@ namespace UnityEngine
 
             foreach (var c in coroutines.ToArray())
             {
-                if (c.done)
-                {
-                    continue;
-                }
-                if (!OwnerLive(c.owner))
-                {
-                    c.done = true;
-                    continue;
-                }
-                if (c.waitFrame < frameCount && Ready(c))
+                if (!c.done && c.waitFrame < frameCount && Ready(c))
                 {
                     Advance(c);
                 }
@@ -65,12 +49,9 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        public static void Run(float seconds, float frame = 1f / 30f)
+        public static void Run(float seconds)
         {
-            if (frame <= 0)
-            {
-                frame = 1f / 30f;
-            }
+            const float frame = 1f / 30f;
             double left = seconds;
             while (left > 1e-6)
             {
@@ -82,24 +63,12 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            foreach (var b in behaviours.ToArray())
-            {
-                if (!b.destroyed && b.awoken)
-                {
-                    Messages.Send(b, "OnApplicationQuit");
-                }
-            }
+            SendToAwoken("OnApplicationQuit");
         }
 
         public static void Pause(bool paused)
         {
-            foreach (var b in behaviours.ToArray())
-            {
-                if (!b.destroyed && b.awoken)
-                {
-                    Messages.Send(b, "OnApplicationPause", paused);
-                }
-            }
+            SendToAwoken("OnApplicationPause", paused);
         }
 
         // Destroys every scene object and forgets loaded resources, saved-prefs cache and device calls.
@@ -107,58 +76,49 @@ namespace UnityEngine
         {
             foreach (var go in objects.ToArray())
             {
-                if (!go.destroyed && (object)go.transform.parentTransform == null)
+                if ((object)go.transform.parentTransform == null)
                 {
                     Object.Destroy(go);
                 }
             }
             objects.Clear();
             behaviours.Clear();
-            foreach (var c in coroutines)
-            {
-                c.done = true;
-            }
             coroutines.Clear();
             Resources.ClearCache();
             PlayerPrefs.ClearCache();
             AndroidJavaObject.Calls.Clear();
             Time.timeScale = 1f;
-            Time.time = 0f;
             Time.deltaTime = 0f;
-            Time.unscaledDeltaTime = 0f;
             time = 0;
             frameCount = 0;
         }
 
-        private static bool IsRunning(MonoBehaviour b)
+        private static void SendToAwoken(string message, params object[] args)
         {
-            return !b.destroyed && b.awoken && b.enabled && (object)b.owner != null && b.owner.IsLive;
+            foreach (var b in behaviours.ToArray())
+            {
+                if (!b.destroyed && b.awoken)
+                {
+                    Messages.Send(b, message, args);
+                }
+            }
         }
 
-        private static bool OwnerLive(MonoBehaviour owner)
+        private static bool IsRunning(MonoBehaviour b)
         {
-            if (owner.destroyed)
-            {
-                return false;
-            }
-            return (object)owner.owner == null || owner.owner.IsLive;
+            return b.awoken && b.enabled && b.owner.IsLive;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null)
+            if (!owner.gameObject.IsLive)
             {
-                Debug.LogError("StartCoroutine: routine is null");
-                return null;
-            }
-            if (!OwnerLive(owner))
-            {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.gameObject.name + "' is inactive!");
                 return null;
             }
             var c = new Coroutine();
             c.owner = owner;
-            c.stack.Push(routine);
+            c.routine = routine;
             coroutines.Add(c);
             Advance(c);
             return c;
@@ -166,104 +126,55 @@ namespace UnityEngine
 
         private static bool Ready(Coroutine c)
         {
-            var seconds = c.wait as WaitForSeconds;
-            if (seconds != null)
-            {
-                return time + 1e-5 >= c.resumeAt;
-            }
             var custom = c.wait as CustomYieldInstruction;
-            if (custom != null)
-            {
-                try
-                {
-                    return !custom.keepWaiting;
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    c.done = true;
-                    return false;
-                }
-            }
-            var inner = c.wait as Coroutine;
-            if (inner != null)
-            {
-                return inner.done;
-            }
-            return true;
+            return time + 1e-5 >= c.resumeAt && (custom == null || !custom.keepWaiting);
         }
 
-        // Runs the coroutine until its next wait (or its end); nested enumerators run at once.
+        // Runs the coroutine until its next wait (or its end).
         private static void Advance(Coroutine c)
         {
-            while (!c.done)
+            bool moved;
+            try
             {
-                var top = c.stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    c.done = true;
-                    return;
-                }
-                if (c.done)
-                {
-                    return;
-                }
-                if (!moved)
-                {
-                    c.stack.Pop();
-                    if (c.stack.Count == 0)
-                    {
-                        c.done = true;
-                        return;
-                    }
-                    continue;
-                }
-                var current = top.Current;
-                var nested = current as IEnumerator;
-                if (nested != null && !(current is CustomYieldInstruction))
-                {
-                    c.stack.Push(nested);
-                    continue;
-                }
-                c.wait = current;
-                c.waitFrame = frameCount;
-                var seconds = current as WaitForSeconds;
-                if (seconds != null)
-                {
-                    c.resumeAt = time + seconds.seconds;
-                }
+                moved = c.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                moved = false;
+            }
+            if (!moved)
+            {
+                c.done = true;
                 return;
             }
+            c.wait = c.routine.Current;
+            c.waitFrame = frameCount;
+            var seconds = c.wait as WaitForSeconds;
+            c.resumeAt = seconds != null ? time + seconds.seconds : 0;
         }
     }
 
     // Finds and calls Unity messages (Awake, Start, Update, ...) by reflection, as Unity does.
     internal static class Messages
     {
-        private static readonly ConcurrentDictionary<string, MethodInfo> found = new ConcurrentDictionary<string, MethodInfo>();
+        private static readonly Dictionary<string, MethodInfo> found = new Dictionary<string, MethodInfo>();
 
-        internal static object Send(MonoBehaviour target, string message, params object[] args)
+        internal static void Send(MonoBehaviour target, string message, params object[] args)
         {
             var method = Find(target.GetType(), message, args.Length == 0 ? Type.EmptyTypes : new[] { typeof(bool) });
             if (method == null)
             {
-                return null;
+                return;
             }
             try
             {
-                return method.Invoke(target, args);
+                method.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException ?? e);
             }
-            return null;
         }
 
         // The most-derived declaration of the message, any access level.
@@ -289,25 +200,17 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal object wait;
         internal int waitFrame;
         internal double resumeAt;
         internal bool done;
-
-        internal Coroutine()
-        {
-        }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -317,26 +220,12 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
     }
 }

@@ -6,10 +6,6 @@ namespace UnityEngine.EventSystems
         protected virtual void Awake()
         {
         }
-
-        protected virtual void Start()
-        {
-        }
     }
 
     public class PointerEventData
@@ -20,16 +16,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
-    }
-
-    public interface IPointerUpHandler
-    {
-        void OnPointerUp(PointerEventData eventData);
-    }
-
-    public interface IPointerClickHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
     }
 
     public interface IDragHandler

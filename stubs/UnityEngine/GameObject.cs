@@ -9,11 +9,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool isTemplate;
         internal bool active = true;
-        private readonly Transform ownTransform;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
+        private readonly Transform ownTransform = new Transform();
 
         public GameObject(string name) : this(name, false)
         {
@@ -23,9 +19,7 @@ namespace UnityEngine
         {
             this.name = name;
             isTemplate = template;
-            ownTransform = new Transform();
-            ownTransform.owner = this;
-            components.Add(ownTransform);
+            Attach(ownTransform);
             if (!template)
             {
                 Engine.objects.Add(this);
@@ -155,17 +149,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        public Component AddComponent(Type type)
-        {
-            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type == typeof(Transform))
-            {
-                Debug.LogError("AddComponent: cannot add " + type + " to " + name);
-                return null;
-            }
-            var component = (Component)Activator.CreateInstance(type, true);
+            var component = (T)Activator.CreateInstance(typeof(T), true);
             Attach(component);
             var mb = component as MonoBehaviour;
             if ((object)mb != null && IsLive)
@@ -189,21 +173,14 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (var c in components)
-            {
-                if (c is T && !c.destroyed)
-                {
-                    return (T)(object)c;
-                }
-            }
-            return default(T);
+            return (T)(object)GetComponent(typeof(T));
         }
 
         public Component GetComponent(Type type)
         {
             foreach (var c in components)
             {
-                if (type.IsInstanceOfType(c) && !c.destroyed)
+                if (type.IsInstanceOfType(c))
                 {
                     return c;
                 }
@@ -211,54 +188,30 @@ namespace UnityEngine
             return null;
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            var all = new List<T>();
-            Collect(all, includeInactive, true);
-            return all.Count > 0 ? all[0] : default(T);
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponentsInChildren<T>(false);
+            var found = new List<T>();
+            Collect(found);
+            return found.ToArray();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        // Active objects only, as Unity does by default.
+        private void Collect<T>(List<T> found)
         {
-            var all = new List<T>();
-            Collect(all, includeInactive, false);
-            return all.ToArray();
-        }
-
-        private void Collect<T>(List<T> found, bool includeInactive, bool firstOnly)
-        {
-            if (!includeInactive && !activeInHierarchy)
+            if (!activeInHierarchy)
             {
                 return;
             }
             foreach (var c in components)
             {
-                if (c is T && !c.destroyed)
+                if (c is T)
                 {
                     found.Add((T)(object)c);
-                    if (firstOnly)
-                    {
-                        return;
-                    }
                 }
             }
             foreach (var child in ownTransform.children)
             {
-                child.owner.Collect(found, includeInactive, firstOnly);
-                if (firstOnly && found.Count > 0)
-                {
-                    return;
-                }
+                child.owner.Collect(found);
             }
         }
     }

@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine's JsonUtility, over Newtonsoft.Json (Unity cannot run here).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
@@ -13,7 +11,6 @@ namespace UnityEngine
         private static readonly JsonSerializerSettings settings = new JsonSerializerSettings
         {
             ContractResolver = new FieldsResolver(),
-            ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
             ObjectCreationHandling = ObjectCreationHandling.Replace
         };
 
@@ -28,16 +25,7 @@ namespace UnityEngine
 
         public static string ToJson(object obj)
         {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null)
-            {
-                return string.Empty;
-            }
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+            return JsonConvert.SerializeObject(obj, settings);
         }
 
         // Unity's rule: public fields and [SerializeField] non-public fields, no properties.
@@ -57,17 +45,6 @@ namespace UnityEngine
                     properties.Add(property);
                 }
                 return properties;
-            }
-
-            protected override JsonObjectContract CreateObjectContract(Type objectType)
-            {
-                var contract = base.CreateObjectContract(objectType);
-                if (!objectType.IsValueType && !objectType.IsAbstract && contract.DefaultCreator == null)
-                {
-                    contract.DefaultCreator = () => RuntimeHelpers.GetUninitializedObject(objectType);
-                    contract.DefaultCreatorNonPublic = false;
-                }
-                return contract;
             }
         }
 

@@ -5,33 +5,13 @@ namespace UnityEngine
 {
     public class Object
     {
-        internal string objectName = string.Empty;
         internal bool destroyed;
 
-        public string name
-        {
-            get { return GetName(); }
-            set { SetName(value); }
-        }
-
-        internal virtual string GetName()
-        {
-            return objectName;
-        }
-
-        internal virtual void SetName(string value)
-        {
-            objectName = value;
-        }
+        public string name { get; set; } = string.Empty;
 
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloning.Instantiate(original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloning.Instantiate(original, parent);
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
@@ -39,28 +19,15 @@ namespace UnityEngine
             return (T)Cloning.Instantiate(original, parent);
         }
 
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject obj)
         {
-            if ((object)obj == null || obj.destroyed)
+            if (!obj.destroyed)
             {
-                return;
+                obj.DestroyTree();
             }
-            var go = obj as GameObject;
-            if ((object)go != null)
-            {
-                go.DestroyTree();
-                return;
-            }
-            var component = obj as Component;
-            if ((object)component != null)
-            {
-                component.DestroyComponent();
-                return;
-            }
-            obj.destroyed = true;
         }
 
-        public static void DestroyObject(Object obj)
+        public static void DestroyObject(GameObject obj)
         {
             Destroy(obj);
         }
@@ -95,23 +62,13 @@ namespace UnityEngine
         {
             return base.GetHashCode();
         }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
     }
 
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject
         {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            return (ScriptableObject)Activator.CreateInstance(type, true);
+            return (T)Activator.CreateInstance(typeof(T), true);
         }
     }
 }

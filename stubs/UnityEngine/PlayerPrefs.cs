@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's PlayerPrefs: one JSON file under Application.persistentDataPath (Unity cannot run here).
-using System;
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -19,18 +18,13 @@ namespace UnityEngine
 
         public static string GetString(string key)
         {
-            return GetString(key, string.Empty);
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
             object value;
-            return Values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
+            return Values.TryGetValue(key, out value) && value is string ? (string)value : string.Empty;
         }
 
         public static void SetString(string key, string value)
         {
-            Set(key, value ?? string.Empty);
+            Set(key, value);
         }
 
         public static int GetInt(string key)
@@ -49,51 +43,15 @@ namespace UnityEngine
             Set(key, value);
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object value;
-            return Values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-            {
-                Save();
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
-        public static void Save()
-        {
-            File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values, Formatting.Indented));
-        }
-
         internal static void ClearCache()
         {
             values = null;
-            loadedFrom = null;
         }
 
         private static void Set(string key, object value)
         {
             Values[key] = value;
-            Save();
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values, Formatting.Indented));
         }
 
         private static string FilePath
@@ -115,27 +73,16 @@ namespace UnityEngine
                 loadedFrom = path;
                 if (File.Exists(path))
                 {
-                    try
+                    foreach (var property in JObject.Parse(File.ReadAllText(path)).Properties())
                     {
-                        foreach (var property in JObject.Parse(File.ReadAllText(path)).Properties())
+                        if (property.Value.Type == JTokenType.Integer)
                         {
-                            switch (property.Value.Type)
-                            {
-                                case JTokenType.Integer:
-                                    values[property.Name] = (int)(long)property.Value;
-                                    break;
-                                case JTokenType.Float:
-                                    values[property.Name] = (float)(double)property.Value;
-                                    break;
-                                default:
-                                    values[property.Name] = (string)property.Value;
-                                    break;
-                            }
+                            values[property.Name] = (int)property.Value;
                         }
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogError("PlayerPrefs: cannot read " + path + ": " + e.Message);
+                        else
+                        {
+                            values[property.Name] = (string)property.Value;
+                        }
                     }
                 }
                 return values;

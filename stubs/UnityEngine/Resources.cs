@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json.Linq;
-using UnityEngine.Serialization;
 
 namespace UnityEngine
 {
@@ -24,36 +22,19 @@ namespace UnityEngine
 
         public static Object Load(string path, Type type)
         {
-            if (string.IsNullOrEmpty(path) || type == null)
-            {
-                return null;
-            }
             string kind = KindOf(type);
-            if (kind == null)
-            {
-                Debug.LogError("Resources.Load: cannot load '" + path + "' as " + type.FullName);
-                return null;
-            }
             string key = kind + "|" + path;
             Object loaded;
-            if (!cache.TryGetValue(key, out loaded) || loaded == null)
+            if (!cache.TryGetValue(key, out loaded))
             {
                 loaded = LoadNew(path, type, kind, key);
             }
-            if ((object)loaded == null)
-            {
-                return null;
-            }
-            if (type.IsInstanceOfType(loaded))
+            if ((object)loaded == null || type.IsInstanceOfType(loaded))
             {
                 return loaded;
             }
             var go = loaded as GameObject;
-            if (go != null && typeof(Component).IsAssignableFrom(type))
-            {
-                return go.GetComponent(type);
-            }
-            return null;
+            return (object)go != null ? go.GetComponent(type) : null;
         }
 
         internal static void ClearCache()
@@ -61,6 +42,7 @@ namespace UnityEngine
             cache.Clear();
         }
 
+        // Any other Object type (Sprite, Font, Texture2D, TMP_FontAsset) is a placeholder: there is no art here.
         private static string KindOf(Type type)
         {
             if (typeof(TextAsset).IsAssignableFrom(type))
@@ -71,15 +53,11 @@ namespace UnityEngine
             {
                 return "prefab";
             }
-            if (type == typeof(Sprite) || type == typeof(Font) || type == typeof(Texture2D) || type == typeof(TMPro.TMP_FontAsset))
-            {
-                return "placeholder " + type.FullName;
-            }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
                 return "asset";
             }
-            return null;
+            return "placeholder " + type.FullName;
         }
 
         private static Object LoadNew(string path, Type type, string kind, string key)
@@ -104,16 +82,7 @@ namespace UnityEngine
                 cache[key] = asset;
                 return asset;
             }
-            JObject json;
-            try
-            {
-                json = JObject.Parse(text);
-            }
-            catch (Exception e)
-            {
-                Debug.LogError("Resources: " + path + " is not a JSON object: " + e.Message);
-                return null;
-            }
+            var json = JObject.Parse(text);
             if (kind == "prefab")
             {
                 return BuildPrefab(json, path, name, key);
@@ -134,33 +103,21 @@ namespace UnityEngine
             return null;
         }
 
-        // A ScriptableObject from a JSON object of its fields ("$type" picks the concrete class).
+        // A ScriptableObject from a JSON object of its fields ("$type", a full class name, picks the concrete class).
         private static ScriptableObject CreateAsset(JObject json, Type requested, string name, string key, string where)
         {
-            var type = requested;
-            var typeName = json["$type"];
-            if (typeName != null)
-            {
-                type = Types.Find((string)typeName, requested);
-                if (type == null)
-                {
-                    Debug.LogError("Resources: " + where + ": no " + requested.Name + " type named '" + typeName + "'");
-                    return null;
-                }
-            }
-            if (type.IsAbstract || !typeof(ScriptableObject).IsAssignableFrom(type))
-            {
-                Debug.LogError("Resources: " + where + ": " + type.FullName + " is abstract or not a ScriptableObject; give \"$type\"");
-                return null;
-            }
+            var type = json["$type"] != null ? FindType((string)json["$type"]) : requested;
             var asset = (ScriptableObject)Activator.CreateInstance(type, true);
             asset.name = name;
-            if (key != null)
-            {
-                cache[key] = asset;
-            }
+            cache[key] = asset;
             Populate(asset, type, json, null, where);
             return asset;
+        }
+
+        // Every type a resource names is in this assembly (the game and its stand-ins).
+        private static Type FindType(string fullName)
+        {
+            return typeof(Resources).Assembly.GetType(fullName);
         }
 
         private class Prefab
@@ -186,31 +143,22 @@ namespace UnityEngine
         private static GameObject BuildObject(JObject json, string defaultName, Prefab prefab, Transform parent)
         {
             var go = new GameObject((string)json["name"] ?? defaultName, true);
-            if ((object)parent != null)
-            {
-                go.transform.parentTransform = parent;
-                parent.children.Add(go.transform);
-            }
+            go.transform.SetParent(parent);
             if (json["active"] != null)
             {
                 go.active = (bool)json["active"];
             }
-            if (json["position"] != null)
+            var position = json["position"] as JArray;
+            if (position != null)
             {
-                go.transform.position = (Vector3)ConvertToken(json["position"], typeof(Vector3), prefab, prefab.path);
+                go.transform.position = new Vector3((float)position[0], (float)position[1], (float)position[2]);
             }
             var components = json["components"] as JArray;
             if (components != null)
             {
                 foreach (var entry in components.OfType<JObject>())
                 {
-                    var type = Types.Find((string)entry["type"], typeof(Component));
-                    if (type == null || type.IsAbstract || type == typeof(Transform))
-                    {
-                        Debug.LogError("Resources: " + prefab.path + ": no component type named '" + entry["type"] + "'");
-                        continue;
-                    }
-                    var component = (Component)Activator.CreateInstance(type, true);
+                    var component = (Component)Activator.CreateInstance(FindType((string)entry["type"]), true);
                     go.Attach(component);
                     var fields = entry["fields"] as JObject;
                     if (fields != null)
@@ -238,32 +186,21 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                var field = Fields.FindField(type, property.Name);
+                var field = Fields.SerializedFields(type).FirstOrDefault(f => f.Name == property.Name);
                 if (field == null)
                 {
                     Debug.LogWarning("Resources: " + where + ": " + type.Name + " has no serialized field '" + property.Name + "'");
                     continue;
                 }
-                try
-                {
-                    field.SetValue(target, ConvertToken(property.Value, field.FieldType, prefab, where));
-                }
-                catch (Exception e)
-                {
-                    Debug.LogError("Resources: " + where + ": field '" + property.Name + "' of " + type.Name + ": " + e.Message);
-                }
+                field.SetValue(target, ConvertToken(property.Value, field.FieldType, prefab, where));
             }
         }
 
         private static object ConvertToken(JToken token, Type type, Prefab prefab, string where)
         {
-            if (token == null || token.Type == JTokenType.Null)
-            {
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
-            }
             if (typeof(Object).IsAssignableFrom(type))
             {
-                return ObjectReference(token, type, prefab, where);
+                return ObjectReference((string)token, type, prefab, where);
             }
             if (type.IsEnum)
             {
@@ -280,68 +217,35 @@ namespace UnityEngine
                 }
                 return array;
             }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var elementType = type.GetGenericArguments()[0];
-                var list = (IList)Activator.CreateInstance(type);
-                foreach (var item in (JArray)token)
-                {
-                    list.Add(ConvertToken(item, elementType, prefab, where));
-                }
-                return list;
-            }
-            if (type == typeof(Vector3) && token is JArray)
-            {
-                var xyz = (JArray)token;
-                return new Vector3((float)xyz[0], (float)xyz[1], xyz.Count > 2 ? (float)xyz[2] : 0f);
-            }
             var obj = token as JObject;
-            if (obj != null && !type.IsPrimitive && type != typeof(string) && type != typeof(object))
+            if (obj != null)
             {
-                object value = type.IsValueType ? Activator.CreateInstance(type) : Cloning.New(type);
+                object value = Activator.CreateInstance(type, true);
                 Populate(value, type, obj, prefab, where);
                 return value;
             }
             return token.ToObject(type);
         }
 
-        private static object ObjectReference(JToken token, Type type, Prefab prefab, string where)
+        // "#A/B" is an object of this prefab by its name path from the root; any other text is a resource path.
+        private static object ObjectReference(string text, Type type, Prefab prefab, string where)
         {
-            if (token.Type == JTokenType.String)
+            if (text.StartsWith("#"))
             {
-                string text = (string)token;
-                if (text.StartsWith("#") && prefab != null)
+                var go = FindInPrefab(prefab.root, text.Substring(1));
+                if (go == null)
                 {
-                    var go = FindInPrefab(prefab.root, text.Substring(1));
-                    if (go == null)
-                    {
-                        Debug.LogWarning("Resources: " + where + ": no object '" + text + "' in the prefab");
-                        return null;
-                    }
-                    if (type.IsAssignableFrom(typeof(GameObject)))
-                    {
-                        return go;
-                    }
-                    var component = typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
-                    if (component == null)
-                    {
-                        Debug.LogWarning("Resources: " + where + ": object '" + text + "' has no " + type.Name);
-                    }
-                    return component;
+                    Debug.LogWarning("Resources: " + where + ": no object '" + text + "' in the prefab");
+                    return null;
                 }
-                var loaded = Load(text, type);
-                if (loaded == null)
-                {
-                    Debug.LogWarning("Resources: " + where + ": resource '" + text + "' (" + type.Name + ") not found");
-                }
-                return loaded;
+                return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
             }
-            var json = token as JObject;
-            if (json != null && typeof(ScriptableObject).IsAssignableFrom(type))
+            var loaded = Load(text, type);
+            if (loaded == null)
             {
-                return CreateAsset(json, type, string.Empty, null, where);
+                Debug.LogWarning("Resources: " + where + ": resource '" + text + "' (" + type.Name + ") not found");
             }
-            throw new FormatException("a " + type.Name + " reference must be a resource path, a \"#path\" or an inline asset object");
+            return loaded;
         }
 
         private static GameObject FindInPrefab(GameObject root, string path)
@@ -357,74 +261,6 @@ namespace UnityEngine
                 current = next.owner;
             }
             return current;
-        }
-    }
-
-    // Finds a type by full name or unique short name across the loaded assemblies ('+' or '.' for nested types).
-    internal static class Types
-    {
-        private static readonly ConcurrentDictionary<string, Type> found = new ConcurrentDictionary<string, Type>();
-
-        internal static Type Find(string name, Type baseType)
-        {
-            if (string.IsNullOrEmpty(name))
-            {
-                return null;
-            }
-            string key = baseType.FullName + "|" + name;
-            Type type;
-            if (found.TryGetValue(key, out type))
-            {
-                return type;
-            }
-            string dotted = name.Replace('+', '.');
-            var exact = new List<Type>();
-            var partial = new List<Type>();
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type[] types;
-                try
-                {
-                    types = assembly.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    types = e.Types;
-                }
-                foreach (var t in types)
-                {
-                    if (t == null || t.FullName == null || !baseType.IsAssignableFrom(t))
-                    {
-                        continue;
-                    }
-                    string full = t.FullName.Replace('+', '.');
-                    if (full == dotted)
-                    {
-                        exact.Add(t);
-                    }
-                    else if (full.EndsWith("." + dotted))
-                    {
-                        partial.Add(t);
-                    }
-                }
-            }
-            if (exact.Count > 0)
-            {
-                type = exact[0];
-            }
-            else if (partial.Count == 1)
-            {
-                type = partial[0];
-            }
-            else if (partial.Count > 1)
-            {
-                Debug.LogError("Type name '" + name + "' is ambiguous: " + string.Join(", ", partial.Select(t => t.FullName)));
-            }
-            if (type != null)
-            {
-                found[key] = type;
-            }
-            return type;
         }
     }
 
@@ -478,29 +314,6 @@ namespace UnityEngine
                 return fields.ToArray();
             });
         }
-
-        internal static FieldInfo FindField(Type type, string name)
-        {
-            var fields = SerializedFields(type);
-            foreach (var f in fields)
-            {
-                if (f.Name == name)
-                {
-                    return f;
-                }
-            }
-            foreach (var f in fields)
-            {
-                foreach (FormerlySerializedAsAttribute old in f.GetCustomAttributes(typeof(FormerlySerializedAsAttribute), false))
-                {
-                    if (old.oldName == name)
-                    {
-                        return f;
-                    }
-                }
-            }
-            return null;
-        }
     }
 
     // Object.Instantiate: serialized copies of assets, hierarchy copies of GameObjects and components.
@@ -508,61 +321,37 @@ namespace UnityEngine
     {
         private static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal static object New(Type type)
-        {
-            if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-            {
-                return Activator.CreateInstance(type, true);
-            }
-            return RuntimeHelpers.GetUninitializedObject(type);
-        }
-
         internal static Object Instantiate(Object original, Transform parent)
         {
-            if ((object)original == null || original.destroyed)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            var go = original as GameObject;
-            var component = original as Component;
-            if ((object)go != null || (object)component != null)
-            {
-                var source = go ?? component.gameObject;
-                var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-                var copy = CopyTree(source, map);
-                copy.name = source.name + "(Clone)";
-                foreach (var pair in map.ToArray())
-                {
-                    if (pair.Key is Component && !(pair.Key is Transform))
-                    {
-                        foreach (var f in Fields.CopiedFields(pair.Key.GetType()))
-                        {
-                            f.SetValue(pair.Value, CopyValue(f.GetValue(pair.Key), map, 0));
-                        }
-                    }
-                }
-                if ((object)parent != null)
-                {
-                    copy.transform.parentTransform = parent;
-                    parent.children.Add(copy.transform);
-                }
-                copy.AwakeTree();
-                return (object)go != null ? copy : (Object)map[component];
-            }
             var asset = original as ScriptableObject;
-            if (asset != null)
+            if ((object)asset != null)
             {
                 var copy = (ScriptableObject)Activator.CreateInstance(asset.GetType(), true);
                 foreach (var f in Fields.SerializedFields(asset.GetType()))
                 {
-                    f.SetValue(copy, CopyValue(f.GetValue(asset), null, 0));
+                    f.SetValue(copy, CopyValue(f.GetValue(asset), null));
                 }
                 copy.name = asset.name + "(Clone)";
                 return copy;
             }
-            var clone = (Object)memberwiseClone.Invoke(original, null);
-            clone.name = original.name + "(Clone)";
-            return clone;
+            var component = original as Component;
+            var source = (object)component != null ? component.gameObject : (GameObject)original;
+            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            var root = CopyTree(source, map);
+            root.name = source.name + "(Clone)";
+            foreach (var pair in map)
+            {
+                if (pair.Key is Component && !(pair.Key is Transform))
+                {
+                    foreach (var f in Fields.CopiedFields(pair.Key.GetType()))
+                    {
+                        f.SetValue(pair.Value, CopyValue(f.GetValue(pair.Key), map));
+                    }
+                }
+            }
+            root.transform.SetParent(parent);
+            root.AwakeTree();
+            return (object)component != null ? (Object)map[component] : root;
         }
 
         private static GameObject CopyTree(GameObject source, Dictionary<object, object> map)
@@ -576,7 +365,7 @@ namespace UnityEngine
             map[source.transform] = copy.transform;
             foreach (var c in source.components)
             {
-                if (c is Transform || c.destroyed)
+                if (c is Transform)
                 {
                     continue;
                 }
@@ -586,16 +375,14 @@ namespace UnityEngine
             }
             foreach (var child in source.transform.children)
             {
-                var childCopy = CopyTree(child.owner, map);
-                childCopy.transform.parentTransform = copy.transform;
-                copy.transform.children.Add(childCopy.transform);
+                CopyTree(child.owner, map).transform.SetParent(copy.transform);
             }
             return copy;
         }
 
         // Arrays, List<T> and [Serializable] class values are copied; objects of the copied hierarchy
         // are replaced by their copies; anything else is shared.
-        private static object CopyValue(object value, Dictionary<object, object> map, int depth)
+        private static object CopyValue(object value, Dictionary<object, object> map)
         {
             if (value == null)
             {
@@ -607,21 +394,17 @@ namespace UnityEngine
                 return map != null && map.TryGetValue(value, out mapped) ? mapped : value;
             }
             var type = value.GetType();
-            if (type.IsValueType || value is string || depth > 16)
+            if (type.IsValueType || value is string)
             {
                 return value;
             }
             if (type.IsArray)
             {
                 var array = (Array)value;
-                if (array.Rank != 1)
-                {
-                    return array.Clone();
-                }
                 var copy = Array.CreateInstance(type.GetElementType(), array.Length);
                 for (int i = 0; i < array.Length; i++)
                 {
-                    copy.SetValue(CopyValue(array.GetValue(i), map, depth + 1), i);
+                    copy.SetValue(CopyValue(array.GetValue(i), map), i);
                 }
                 return copy;
             }
@@ -630,7 +413,7 @@ namespace UnityEngine
                 var copy = (IList)Activator.CreateInstance(type);
                 foreach (var item in (IList)value)
                 {
-                    copy.Add(CopyValue(item, map, depth + 1));
+                    copy.Add(CopyValue(item, map));
                 }
                 return copy;
             }
@@ -639,7 +422,7 @@ namespace UnityEngine
                 var copy = memberwiseClone.Invoke(value, null);
                 foreach (var f in Fields.CopiedFields(type))
                 {
-                    f.SetValue(copy, CopyValue(f.GetValue(value), map, depth + 1));
+                    f.SetValue(copy, CopyValue(f.GetValue(value), map));
                 }
                 return copy;
             }

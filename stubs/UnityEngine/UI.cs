@@ -7,18 +7,12 @@ namespace UnityEngine.UI
     {
         public string text = string.Empty;
         public Font font;
-
-        public Text()
-        {
-        }
     }
 
     public class Image : UIBehaviour
     {
         public Sprite sprite;
 
-        // Prefab JSON sets it as "m_FillAmount".
-        [SerializeField]
         private float m_FillAmount = 1f;
 
         public float fillAmount

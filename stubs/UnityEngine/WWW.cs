@@ -16,10 +16,6 @@ namespace UnityEngine
         private string responseText;
         private string errorText;
 
-        public WWW(string url) : this(url, null, null)
-        {
-        }
-
         // The request starts here: POST when postData is given, GET otherwise.
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
