@@ -18,8 +18,13 @@ namespace UnityEngine
 
         public static string GetString(string key)
         {
+            return GetString(key, string.Empty);
+        }
+
+        public static string GetString(string key, string defaultValue)
+        {
             object value;
-            return Values.TryGetValue(key, out value) && value is string ? (string)value : string.Empty;
+            return Values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
         }
 
         public static void SetString(string key, string value)
