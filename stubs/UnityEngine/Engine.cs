@@ -127,7 +127,8 @@ namespace UnityEngine
         private static bool Ready(Coroutine c)
         {
             var custom = c.wait as CustomYieldInstruction;
-            return time + 1e-5 >= c.resumeAt && (custom == null || !custom.keepWaiting);
+            var nested = c.wait as Coroutine;
+            return time + 1e-5 >= c.resumeAt && (custom == null || !custom.keepWaiting) && (nested == null || nested.done);
         }
 
         // Runs the coroutine until its next wait (or its end).
@@ -149,6 +150,12 @@ namespace UnityEngine
                 return;
             }
             c.wait = c.routine.Current;
+            // A yielded IEnumerator runs as a coroutine of its own that this one waits for.
+            var nested = c.wait as IEnumerator;
+            if (nested != null)
+            {
+                c.wait = StartCoroutine(c.owner, nested);
+            }
             c.waitFrame = frameCount;
             var seconds = c.wait as WaitForSeconds;
             c.resumeAt = seconds != null ? time + seconds.seconds : 0;
