@@ -10,7 +10,10 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-    // Reads Resources/<path>.json (or .txt) next to the program; see the team contract §2 for the formats.
+    // Reads Resources/<path>.json (or .txt) next to the program. A TextAsset is the text; a ScriptableObject is a JSON
+    // object of its fields ("$type" names the class); a prefab is {"name", "components": [{"type", "fields"}],
+    // "children"}, where "#A/B" wires a field to an object of the prefab and other strings in Object fields are
+    // resource paths. Sprites, fonts and textures are blank placeholders.
     public static class Resources
     {
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
