@@ -14,11 +14,15 @@ public static class AdNetwork
     public static List<ShownAd> ShownAds = new List<ShownAd>();
 
     /// <summary>
-    /// The unit is recorded and completes; onNoAd is never called (the caller answers "no ad" itself
-    /// for a unit with no id).
+    /// A unit with no id has no ad; any other unit is recorded and completes.
     /// </summary>
     public static void ShowAd(string network, string unitId, Action onCompleted, Action onNoAd)
     {
+        if (string.IsNullOrEmpty(unitId))
+        {
+            onNoAd();
+            return;
+        }
         ShownAds.Add(new ShownAd { network = network, unitId = unitId });
         Debug.Log("AdNetwork: shown " + network + " " + unitId);
         onCompleted();

@@ -5,8 +5,8 @@ using Draradex.Foundation.Base;
 namespace Draradex.Foundation.Unity
 {
     /// <summary>
-    /// Shows ads through the ad network. Ad slots are looked up by their index; a slot that is
-    /// missing or has no unit id fails with NoAd. Every result is also sent as an event.
+    /// Shows ads through the ad network. Ad slots are looked up by their index; a missing slot, or
+    /// one the network has no ad for, fails with NoAd. Every result is also sent as an event.
     /// </summary>
     public abstract class NetworkAdvertismentPlayer : AdvertismentPlayer, Service
     {
@@ -44,7 +44,7 @@ namespace Draradex.Foundation.Unity
         protected static void Show(string network, List<AdInfo> adInfos, int index, Action onCompleted, Action onNoAd)
         {
             var info = adInfos.Find(i => i.index == index);
-            if (info == null || string.IsNullOrEmpty(info.id))
+            if (info == null)
                 onNoAd();
             else
                 AdNetwork.ShowAd(network, info.id, onCompleted, onNoAd);
