@@ -29,8 +29,8 @@ public class TileModel
 /// </summary>
 public class BoardModel
 {
-    // Rule: the board has a fixed number of tiles, ids 0..TileCount-1.
-    public const int TileCount = 12;
+    // Rule: the board has 42 tiles, ids 0..41, the ids the save-data migration maps onto.
+    public const int TileCount = 42;
     public const string TileDataKey = "TileExData";
     public const string UnitDataKey = "UnitExData";
 
@@ -177,9 +177,7 @@ public class BoardModel
         {
             foreach (var data in tiles.tileData)
             {
-                var tile = GetTile(data.id);
-                if (tile != null)
-                    tile.isGold = data.isGold;
+                GetTile(data.id).isGold = data.isGold;
             }
         }
 
@@ -189,9 +187,9 @@ public class BoardModel
             int maxLevel = Base.gameManager.unitConfigs.Length - 1;
             foreach (var data in units.unitData)
             {
-                // Units on unknown or taken tiles, or of unknown levels, are dropped.
+                // Units on taken tiles, or of unknown levels, are dropped.
                 var tile = GetTile(data.tileId);
-                if (tile == null || !tile.IsFree() || data.level < 0 || data.level > maxLevel)
+                if (!tile.IsFree() || data.level < 0 || data.level > maxLevel)
                     continue;
                 AddUnit(tile, data.level, (BoxType)data.boxType, false);
             }

@@ -196,6 +196,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFullBoardTakesNoTapAndTheShopAnswersNoSlot()
+        {
+            var state = StartAfterTutorial();
+            for (int i = 0; i <= BoardModel.TileCount; i++)
+            {
+                state.tapper.Tap();
+            }
+            Assert.Equal(BoardModel.TileCount, state.boardModel.unitModels.Count);
+            Assert.NotNull(state.boardModel.tileModels[BoardModel.TileCount - 1].unit);
+
+            UserSystem.Instance.AddCurrency(1000000);
+            var events = EventRecorder.Register();
+            Assert.False(state.EnableWarehousePanel(true).Buy(0));
+            Assert.Equal(SoldierPurchaseFailureReason.NoSlot, Assert.Single(events.Of<SoldierItemPurchaseFailedEvent>()).reason);
+        }
+
+        [Fact]
         public void UnitsMergeMoveOrFailAndProduceCoinsAndTheBoardSurvivesARestart()
         {
             var state = StartAfterTutorial();
@@ -229,7 +246,7 @@ namespace Game.Tests
             tiles = state.boardModel.tileModels;
             Assert.Equal(1, tiles[1].unit.GetLevel());
             Assert.Equal(0, tiles[5].unit.GetLevel());
-            Assert.Equal(10, state.boardModel.EmptyTileCount());
+            Assert.Equal(BoardModel.TileCount - 2, state.boardModel.EmptyTileCount());
             Assert.Equal(2, state.unitPresenters.Count);
         }
     }

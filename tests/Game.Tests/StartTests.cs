@@ -70,30 +70,30 @@ namespace Game.Tests
         {
             TestGame.NewDevice();
             PlayerPrefsEx.SetInt("SaveVersion", version);
-            PlayerPrefsEx.SetString("TileExData", "{\"tileData\":[{\"id\":1,\"isGold\":true},{\"id\":6,\"isGold\":false}]}");
-            PlayerPrefsEx.SetString("UnitExData", "{\"unitData\":[{\"tileId\":6,\"level\":0,\"boxType\":0}]}");
+            PlayerPrefsEx.SetString("TileExData", "{\"tileData\":[{\"id\":1,\"isGold\":true},{\"id\":0,\"isGold\":true},{\"id\":6,\"isGold\":false},{\"id\":35,\"isGold\":false}]}");
+            PlayerPrefsEx.SetString("UnitExData", "{\"unitData\":[{\"tileId\":6,\"level\":2,\"boxType\":0},{\"tileId\":35,\"level\":1,\"boxType\":0},{\"tileId\":0,\"level\":3,\"boxType\":0}]}");
             TestGame.Start();
         }
 
-        static void AssertBoard(int goldTile, int unitTile)
+        static void AssertBoard(int[] goldTiles, string units)
         {
             var board = Base.gameManager.boardModel;
-            Assert.Equal(new[] { goldTile }, board.tileModels.Where(t => t.isGold).Select(t => t.id));
-            Assert.Equal(new[] { unitTile }, board.unitModels.Select(u => u.tileModel.id));
+            Assert.Equal(goldTiles, board.tileModels.Where(t => t.isGold).Select(t => t.id));
+            Assert.Equal(units, string.Join(" ", board.unitModels.OrderBy(u => u.tileModel.id).Select(u => u.tileModel.id + ":" + u.GetLevel())));
         }
 
         [Fact]
         public void VersionOneSaveIsRemappedOnceAndVersionTwoSaveIsLeftAlone()
         {
-            // Old ids 1 -> 0 and 6 -> 4.
+            // Old ids 1 -> 0, 35 -> 1, 6 -> 4 and 0 -> 37: a tile above 11 keeps its gold and its unit.
             OldSave(1);
-            AssertBoard(0, 4);
+            AssertBoard(new[] { 0, 37 }, "1:1 4:2 37:3");
             Assert.Equal(2, PlayerPrefsEx.GetInt("SaveVersion", 0));
             TestGame.Restart();
-            AssertBoard(0, 4);
+            AssertBoard(new[] { 0, 37 }, "1:1 4:2 37:3");
 
             OldSave(2);
-            AssertBoard(1, 6);
+            AssertBoard(new[] { 0, 1 }, "0:3 6:2 35:1");
         }
 
         [Fact]
