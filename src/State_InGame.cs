@@ -28,6 +28,7 @@ public class State_InGame : GameState
     {
         boardModel = gameManager.boardModel;
         tapper.state = this;
+        SFXManager.Instance.PlayMainMusic();
         boardPresenter.Setup(boardModel);
         unitManager.Setup(this, boardModel);
         rateRewardManager = new RateRewardManager(unitManager.GetRealProduceRate);

@@ -106,6 +106,7 @@ public class UnitManager : Base
         target.SetLevel(newLevel);
         GetPresenter(to).Refresh();
         boardModel.Save();
+        SFXManager.Instance.PlayMergeSound();
 
         int mergeCount = PlayerPrefsEx.GetInt(MergeCountKey, 0) + 1;
         PlayerPrefsEx.SetInt(MergeCountKey, mergeCount);

@@ -221,6 +221,7 @@ namespace Game.Tests
 
             var a = Generate(state, 0);
             Generate(state, 1);
+            FMODUnity.RuntimeManager.PlayedOneShots.Clear();
             Assert.True(a.drag.Drop(tiles[1]));
             Assert.True(tiles[0].IsFree());
             Assert.Equal(1, tiles[1].unit.GetLevel());
@@ -229,6 +230,7 @@ namespace Game.Tests
             var c = Generate(state, 2);
             Assert.False(c.drag.Drop(tiles[1]));
             Assert.Single(events.Of<MergeFailedEvent>());
+            Assert.Equal(new[] { "event:/New/Merge" }, FMODUnity.RuntimeManager.PlayedOneShots);
             Assert.Equal(0, tiles[2].unit.GetLevel());
             Assert.True(c.drag.Drop(state.boardPresenter.tilePresenters[5].transform.position));
             Assert.True(tiles[2].IsFree());

@@ -39,8 +39,21 @@ namespace Game.Tests
             Assert.NotEmpty(textPro.text);
 
             languages.ChangeLanguage(LanguageManager.GameLanguage.English);
-            Assert.Equal("en", PlayerPrefs.GetString("lang"));
-            languages.ChangeLanguage(LanguageManager.GameLanguage.Farsi);
+            try
+            {
+                Assert.Equal("en", PlayerPrefs.GetString("lang"));
+                Assert.Equal("Attack", languages.GetStringByKey("ATTACK"));
+                TestGame.Start(TestGame.ClosedUrl());
+                var game = TestGame.InGame();
+                game.unitManager.GenerateUnit(game.boardModel.GetFreeTile(), 2, false, BoxType.Normal);
+                game.RateButton();
+                var rate = Assert.IsType<Draradex.Presentation.UI.Popup_Rate>(Base.gameManager.CurrentPopup);
+                Assert.StartsWith("If you enjoy the game, rate us", rate.detailText.text);
+            }
+            finally
+            {
+                languages.ChangeLanguage(LanguageManager.GameLanguage.Farsi);
+            }
             Assert.Equal("fa", PlayerPrefs.GetString("lang"));
             Assert.Equal("حمله", languages.GetStringByKey("ATTACK"));
         }
@@ -91,6 +104,15 @@ namespace Game.Tests
         [Fact]
         public void SoundsFollowTheSettings()
         {
+            TestGame.NewDevice();
+            RuntimeManager.Instances.Clear();
+            TestGame.Start(TestGame.ClosedUrl());
+            Assert.True(Assert.Single(RuntimeManager.Instances, i => i.path == "event:/Music/MainMusic").started);
+            new SettingModel().SetMusicState(false);
+            RuntimeManager.Instances.Clear();
+            TestGame.Restart(TestGame.ClosedUrl());
+            Assert.Empty(RuntimeManager.Instances);
+
             TestGame.NewDevice();
             RuntimeManager.PlayedOneShots.Clear();
             RuntimeManager.Instances.Clear();
