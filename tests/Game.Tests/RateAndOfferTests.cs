@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using SeganX;
 using UnityEngine;
 using Xunit;
@@ -65,6 +66,12 @@ namespace Game.Tests
             return ServiceLocator.Find<PurchaseManager>().IsDiscountActive();
         }
 
+        static void MoveOfferStartBack(int seconds)
+        {
+            var data = ServiceLocator.Find<SpecialOfferPolicyManager>().Data;
+            data.lastActivatedTime = DateTime.Parse(data.lastActivatedTime).AddSeconds(-seconds).ToString();
+        }
+
         [Fact]
         public void SpecialOfferWaitsForTimeAndSessionsThenCyclesAndIsRebuiltAfterARestart()
         {
@@ -76,13 +83,24 @@ namespace Game.Tests
             StartAgain(0);
             Assert.True(Discount());
 
+            // The phases follow the time since the first activation: moving it back stands for time passing.
             var recorder = EventRecorder.Register();
+            Func<string> phases = () => string.Join(" ", recorder.events.Select(e => e is SpecialOfferActivatedEvent ? "on" : e is SpecialOfferExpiredEvent ? "off" : null).Where(e => e != null));
+            MoveOfferStartBack(61);
+            UnityEngine.Engine.Run(1.1f);
+            Assert.False(Discount());
+            UnityEngine.Engine.Run(120);
+            Assert.Equal("off", phases());
+            MoveOfferStartBack(120);
+            UnityEngine.Engine.Run(1.1f);
+            Assert.True(Discount());
+            MoveOfferStartBack(60);
             UnityEngine.Engine.Run(61);
             Assert.False(Discount());
-            Assert.Single(recorder.Of<SpecialOfferExpiredEvent>());
-            UnityEngine.Engine.Run(120);
+            MoveOfferStartBack(120);
+            UnityEngine.Engine.Run(1.1f);
             Assert.True(Discount());
-            Assert.Single(recorder.Of<SpecialOfferActivatedEvent>());
+            Assert.Equal("off on off on", phases());
 
             StartAgain(3600);
             Assert.True(Discount());

@@ -99,14 +99,12 @@ namespace Draradex.Domain
         public void ExpireSpecialOfferEvent()
         {
             ServiceLocator.Find<PurchaseManager>().SetDiscountActive(false);
-            ServiceLocator.Find<Clock>().Register(DeactivePeriod, ActiveSpecialOfferEvent);
             CommonServices.EventManager().Propagate(new SpecialOfferExpiredEvent(), this);
         }
 
         public void ActiveSpecialOfferEvent()
         {
             ServiceLocator.Find<PurchaseManager>().SetDiscountActive(true);
-            ServiceLocator.Find<Clock>().Register(ActivePeriod, ExpireSpecialOfferEvent);
             CommonServices.EventManager().Propagate(new SpecialOfferActivatedEvent(), this);
         }
 
