@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Cooldowns of the rewarded ads. The periods and keys come from AdManagerConfigurer (and the
-/// server balance) when the manager wakes.
+/// server balance) when the manager wakes. An ad is ready while its cooldown is not running.
 /// </summary>
 public class AdManager : MonoBehaviour
 {
@@ -40,17 +40,25 @@ public class AdManager : MonoBehaviour
     /// </summary>
     public void ForceStartCoroutins()
     {
-        StartCoroutine(Cooldown(x2DamagePeriodTime, x2DamageDatabaseString));
-        StartCoroutine(Cooldown(coinPlusPeriodTime, coinPlusDatabaseString));
-        StartCoroutine(Cooldown(x2CoinPeriodTime, x2CoinDatabaseString));
-        StartCoroutine(Cooldown(fullfillPeriodTime, fullfillDatabaseString));
-        StartCoroutine(Cooldown(freeItemPeriodTime, freeItemDatabaseString));
+        StartCooldown(x2DamagePeriodTime, x2DamageDatabaseString);
+        StartCooldown(coinPlusPeriodTime, coinPlusDatabaseString);
+        StartCooldown(x2CoinPeriodTime, x2CoinDatabaseString);
+        StartCooldown(fullfillPeriodTime, fullfillDatabaseString);
+        StartCooldown(freeItemPeriodTime, freeItemDatabaseString);
+    }
+
+    /// <summary>
+    /// Starts the ad's cooldown, as when its ad has been watched.
+    /// </summary>
+    public void StartCooldown(int periodTime, string databaseString)
+    {
+        StartCoroutine(Cooldown(periodTime, databaseString));
     }
 
     public bool IsAdReady(string databaseString)
     {
         bool ready;
-        return readyAds.TryGetValue(databaseString ?? string.Empty, out ready) && ready;
+        return !readyAds.TryGetValue(databaseString ?? string.Empty, out ready) || ready;
     }
 
     IEnumerator Cooldown(int periodTime, string databaseString)

@@ -15,6 +15,7 @@ using Draradex.Foundation.Base;
 public class AttackManager : Base
 {
     public const int FullfillAttackAdIndex = 10;
+    public const int DoubleAttackRewardAdIndex = 12;
 
     public GameObject attackButtonObject;
     public Image attackButtonImage;
@@ -57,14 +58,17 @@ public class AttackManager : Base
 
     /// <summary>
     /// The fullfill button (shown by the strategy's CheckFullfillButton): a rewarded ad
-    /// (FullfillAttack) fills the bar at once (AttackFullfilledByAdEvent).
+    /// (FullfillAttack), when its cooldown is not running, fills the bar at once
+    /// (AttackFullfilledByAdEvent) and starts the cooldown.
     /// </summary>
     public void FullfillButton()
     {
-        if (!strategy.CanFullFill() || !strategy.CanFullfillByLevel())
+        var ads = AdManager.Instance;
+        if (!strategy.CanFullFill() || !strategy.CanFullfillByLevel() || !ads.IsAdReady(ads.fullfillDatabaseString))
             return;
         ServiceLocator.Find<AdvertismentPlayer>().RequestAd(FullfillAttackAdIndex, () =>
         {
+            ads.StartCooldown(ads.fullfillPeriodTime, ads.fullfillDatabaseString);
             isAttackFullfill = false;
             strategy.SetValueToMax();
             strategy.CheckFullfillButton();
@@ -73,14 +77,15 @@ public class AttackManager : Base
     }
 
     /// <summary>
-    /// askFirst opens the confirm popup; otherwise, when the bar is full, attacks the current boss:
+    /// When the bar is full: askFirst opens the confirm popup, otherwise attacks the current boss:
     /// damage = produce rate x attackTime against its remaining HP, and shows the war report.
     /// </summary>
     public void AttackButtonCallback(bool askFirst)
     {
         if (askFirst)
         {
-            gameManager.OpenPopup<Popup_ConfirmAttack>().Setup(null, () => AttackButtonCallback(false), LanguageManager.Instance.GetStringByKey("ATTACK_CONFIRM"));
+            if (strategy.IsAttackReady())
+                gameManager.OpenPopup<Popup_ConfirmAttack>().Setup(null, () => AttackButtonCallback(false), LanguageManager.Instance.GetStringByKey("ATTACK_CONFIRM"));
             return;
         }
         if (isAttacking || !strategy.IsAttackReady())
@@ -111,6 +116,7 @@ public class AttackManager : Base
         float finalFraction = Fraction(remaining, fullHp);
         string rewardString = "0";
         BigInteger rewardOrHP;
+        Action doubleReward = null;
         if (isWin)
         {
             // Rule: a kill pays the boss's reward and brings the next boss (the last one stays).
@@ -122,6 +128,8 @@ public class AttackManager : Base
             StateManager.Instance.SetBossRemainingHP(BigInteger.Parse(configs[next].hp));
             rewardString = reward.ToString();
             rewardOrHP = reward;
+            // The war report's double button: a rewarded ad pays the reward once more.
+            doubleReward = () => ServiceLocator.Find<AdvertismentPlayer>().RequestAd(DoubleAttackRewardAdIndex, () => UserSystem.Instance.AddCurrency(reward), reason => { });
         }
         else
         {
@@ -130,7 +138,7 @@ public class AttackManager : Base
         }
 
         var result = isWin ? AttackResult.Win : AttackResult.Lose;
-        gameManager.OpenPopup<Popup_WarReport>().Setup(firstFraction, finalFraction, boss.bossName, null,
+        gameManager.OpenPopup<Popup_WarReport>().Setup(firstFraction, finalFraction, boss.bossName, doubleReward,
             damage.ToString(), rewardString, null,
             () => OnAttackFinished(result, bossIndex, rate, rewardOrHP),
             remaining.ToString() + "/" + fullHp.ToString(), bossIndex);
@@ -139,6 +147,7 @@ public class AttackManager : Base
     void OnAttackFinished(AttackResult result, int bossIndex, int rate, BigInteger rewardOrHP)
     {
         isAttacking = false;
+        Time.timeScale = 1f;
         x2CoinObject.SetActive(false);
         strategy.AttackFinished();
         CommonServices.EventManager().Propagate(new AttackFinishedEvent(result, bossIndex, rate, rewardOrHP, false), this);

@@ -26,13 +26,19 @@ public class DoubleProductManager : Base
     }
 
     /// <summary>
-    /// The double-coin button: a rewarded ad (X2Product) turns double production on.
+    /// The double-coin button: a rewarded ad (X2Product), when its cooldown is not running, turns
+    /// double production on and starts the cooldown.
     /// </summary>
     public void DoubleCoinButton()
     {
-        if (isActive)
+        var ads = AdManager.Instance;
+        if (isActive || !ads.IsAdReady(ads.x2CoinDatabaseString))
             return;
-        ServiceLocator.Find<AdvertismentPlayer>().RequestAd(X2ProductAdIndex, Activate, reason => { });
+        ServiceLocator.Find<AdvertismentPlayer>().RequestAd(X2ProductAdIndex, () =>
+        {
+            ads.StartCooldown(ads.x2CoinPeriodTime, ads.x2CoinDatabaseString);
+            Activate();
+        }, reason => { });
     }
 
     void Update()

@@ -348,7 +348,8 @@ public class Popup_Tutorial : GameState
             case TutorialState.AttackButtonOk:
                 {
                     state_InGame.attackManager.AttackButtonCallback(false);
-                    // Sets global game speed to 2.5x. This class never restores it.
+                    // Sets global game speed to 2.5x for the tutorial's attack; AttackManager sets it
+                    // back to 1x when that attack finishes.
                     Time.timeScale = 2.5f;
                     GoToNextState();
                     break;

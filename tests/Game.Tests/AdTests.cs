@@ -80,7 +80,7 @@ namespace Game.Tests
 
             var service = ServiceLocator.Find<AdvertismentPlayer>();
             service.RequestAd(4, () => results.Add("shown"), r => results.Add(r.ToString()));
-            service.RequestAd(12, () => results.Add("shown"), r => results.Add(r.ToString()));
+            service.RequestAd(5, () => results.Add("shown"), r => results.Add(r.ToString()));
             new GameObject("Tester").AddComponent<AdvertismentTestCaller>().TestAdvertisment();
 
             Assert.Equal(new[] { "shown", "NoAd" }, results);
@@ -88,7 +88,7 @@ namespace Game.Tests
             Assert.Equal(new[]
             {
                 "AdMob NoAd 4", "UnityAds NoAd 4", "Tabligh completed 4", "request completed 4",
-                "AdMob NoAd 12", "UnityAds NoAd 12", "Tabligh NoAd 12", "request NoAd 12",
+                "AdMob NoAd 5", "UnityAds NoAd 5", "Tabligh NoAd 5", "request NoAd 5",
                 "AdMob NoAd 0", "UnityAds NoAd 0", "Tabligh NoAd 0", "request NoAd 0",
             }, events.events.Select(Describe).Where(d => d != null));
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Draradex;
@@ -73,6 +74,8 @@ namespace Game.Tests
             Assert.Equal(3, bar.GetCurrentValue());
             Assert.Equal(Attack() + "\n00:07", presenter.attackButtonText.text);
             Assert.Equal(0.3f, presenter.attackFillerImage.fillAmount, 3);
+            state.AttackButton();
+            Assert.Null(Base.gameManager.CurrentPopup);
 
             state = RestartAfter(4.5);
             bar = state.attackManager.strategy;
@@ -165,6 +168,7 @@ namespace Game.Tests
             var report = AttackNow(state);
             Assert.Equal("40", StateManager.Instance.GetBossRemainingHP().ToString());
             Assert.False(report.rewardObject.activeSelf);
+            Assert.Null(report.okCallback);
             Assert.Equal(1f, report.handler.fillAmount);
             Engine.Run(0.9f);
             Assert.Equal(1f, report.handler.fillAmount);
@@ -193,6 +197,49 @@ namespace Game.Tests
             Engine.Run(10f);
             Assert.Equal(0f, report.handler.fillAmount);
             Assert.Equal(string.Empty, report.bossNameText.text);
+
+            // The double button: the reward once more through a rewarded ad, then the attack is finished as with Back.
+            events = EventRecorder.Register();
+            coins = UserSystem.Instance.GetCurrency();
+            report.DoubleButton();
+            Assert.Equal(coins + 200, UserSystem.Instance.GetCurrency());
+            Assert.Equal(AttackResult.Win, Assert.Single(events.Of<AttackFinishedEvent>()).result);
+            Assert.Equal(0, state.attackManager.GetAttackBarValue());
+            Assert.Null(Base.gameManager.CurrentPopup);
+        }
+
+        [Fact]
+        public void DoubleCoinAndFullfillAdsWaitForTheirCooldowns()
+        {
+            var state = StartAfterTutorial();
+            var ads = AdManager.Instance;
+            var manager = state.attackManager;
+            Func<string> shown = () => AdNetwork.ShownAds.Count(a => a.unitId.EndsWith("11")) + " " + AdNetwork.ShownAds.Count(a => a.unitId.EndsWith("10"));
+            // With the bar over half full, the player taps the double-coin and the fullfill buttons.
+            Action tapBoth = () =>
+            {
+                Engine.Run(6.5f);
+                state.doubleProductManager.DoubleCoinButton();
+                manager.FullfillButton();
+            };
+            AdNetwork.ShownAds.Clear();
+            tapBoth();
+            Assert.Equal("1 1", shown());
+
+            // Both cooldowns run: the taps request no ad and give nothing.
+            Engine.Run(StateManager.Instance.GameConfig().doubleProductTime);
+            AttackNow(state).Back();
+            tapBoth();
+            Assert.Equal("1 1", shown());
+            Assert.False(state.doubleProductManager.IsActive());
+            Assert.False(manager.strategy.IsAttackReady());
+
+            Engine.Run(Math.Max(ads.x2CoinPeriodTime, ads.fullfillPeriodTime));
+            AttackNow(state).Back();
+            tapBoth();
+            Assert.Equal("2 2", shown());
+            Assert.True(state.doubleProductManager.IsActive());
+            Assert.True(manager.strategy.IsAttackReady());
         }
 
         [Fact]

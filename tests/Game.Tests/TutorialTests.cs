@@ -120,6 +120,9 @@ namespace Game.Tests
             Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, Funnels());
             report.Back();
             Assert.Null(Base.gameManager.CurrentPopup);
+            // The tutorial's attack ran at 2.5x; once it is finished the bar fills one point a game second again.
+            Engine.Run(2.05f);
+            Assert.Equal(2, TestGame.InGame().attackManager.GetAttackBarValue());
 
             TestGame.Restart();
             Assert.Null(Base.gameManager.CurrentPopup);

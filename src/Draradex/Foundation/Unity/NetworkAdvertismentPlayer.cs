@@ -10,13 +10,10 @@ namespace Draradex.Foundation.Unity
     /// </summary>
     public abstract class NetworkAdvertismentPlayer : AdvertismentPlayer, Service
     {
-        public readonly HashSet<int> cachedAds = new HashSet<int>();
-
         private bool isShowingAd;
 
         public void CacheAd(int index)
         {
-            cachedAds.Add(index);
         }
 
         public void Init()
