@@ -486,7 +486,7 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 		{
 			var reason = evt.As<AdvertismentRequestFailedEvent>().failureReason;
 			if(reason == AdRequestFailedReason.PlayerCanceled)
-				token = PLAYER_AD_NO_CONNECTION_EVENT;
+				token = PLAYER_AD_INCOMPLETE_EVENT;
 			else if(reason == AdRequestFailedReason.NoAd)
 				token = PLAYER_NOAD_EVENT;
 			// A failed gift-upgrade request also sends a gift box upgrade event, tracked before

@@ -106,7 +106,7 @@ public class MoveScript : MonoBehaviour
         else
         {
             transform.position = _endPosition;
-            targetScale = scale;
+            targetScale = scale == -99 ? transform.localScale.x : scale;
             _tempScale = transform.localScale;
             _tempScale.x = targetScale;
             _tempScale.y = targetScale;

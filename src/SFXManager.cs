@@ -275,7 +275,7 @@ public class SFXManager
 
     /// <summary>
     /// Gated by GetMusiState rather than GetSoundState, so music and effects are switched
-    /// independently. Each call makes SoundManager create and start a new music instance.
+    /// independently. Each call makes SoundManager stop the music playing and start a new instance.
     /// </summary>
     public void PlayMainMusic()
     {
@@ -286,9 +286,8 @@ public class SFXManager
     }
 
     /// <summary>
-    /// Not gated by the settings, so music can still be stopped after it is switched off. Only the
-    /// instance started by PlayFightMusic is stopped, and one-shots and the danger sound keep
-    /// playing.
+    /// Not gated by the settings, so music can still be stopped after it is switched off. The
+    /// instance started by PlayFightMusic and the danger sound are stopped; one-shots keep playing.
     /// </summary>
     public void StopMainMusic()
     {

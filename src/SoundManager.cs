@@ -75,6 +75,9 @@ public class SoundManager
 
     public void PlayDangerOneShot(string eventSound)
     {
+        // The danger sound before this one is stopped and released, so no handle is lost.
+        dangerEventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        dangerEventInstance.release();
         dangerEventInstance = FMODUnity.RuntimeManager.CreateInstance(eventSound);
         // Each call replaces dangerEventInstance and dangerParameter, so the setters drive only
         // the latest danger sound. EndLoop starts at 0.
@@ -101,6 +104,9 @@ public class SoundManager
 
     public void PlayFightMusic(string soundType)
     {
+        // The music started before is stopped and released, so one music instance plays at a time.
+        fightSoundEventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        fightSoundEventInstance.release();
         fightSoundEventInstance = FMODUnity.RuntimeManager.CreateInstance(soundType);
         // musicPlayed is only ever set to true, never cleared. From the first PlayFightMusic on,
         // SetMusicProgress, SetDangerParam and StopAllSound stay active.
@@ -138,6 +144,7 @@ public class SoundManager
         {
             if(musicPlayed)
                 fightSoundEventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+            dangerEventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         }
         catch (Exception)
         {

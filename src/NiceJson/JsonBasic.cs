@@ -25,7 +25,7 @@ namespace NiceJson
 
 		public override string ToString()
 		{
-            return m_value.ToString();
+            return m_value == null ? STRING_LITERAL_NULL : m_value.ToString();
 		}
 
 		public override string ToJsonString()
@@ -50,8 +50,9 @@ namespace NiceJson
 					return STRING_LITERAL_FALSE;
 			}
 
-			// Numbers and any other values are written exactly as their ToString() text.
-			return m_value.ToString();
+			// Numbers and any other values are written as their invariant text, so a decimal point
+			// stays a point whatever the device's locale.
+			return System.Convert.ToString(m_value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }

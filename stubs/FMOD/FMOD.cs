@@ -7,7 +7,8 @@ namespace FMOD.Studio
     }
 
     /// <summary>
-    /// A handle to one created event; copies share the same record.
+    /// A handle to one created event; copies share the same record. Stopping or releasing a default
+    /// handle (no event yet) does nothing, as FMOD answers an invalid handle with an error code.
     /// </summary>
     public struct EventInstance
     {
@@ -30,11 +31,14 @@ namespace FMOD.Studio
 
         public void stop(STOP_MODE mode)
         {
-            record.stopped = true;
+            if (record != null)
+                record.stopped = true;
         }
 
         public void release()
         {
+            if (record != null)
+                record.released = true;
         }
     }
 

@@ -14,6 +14,7 @@ namespace FMODUnity
             public string path;
             public bool started;
             public bool stopped;
+            public bool released;
             public Dictionary<string, float> parameters = new Dictionary<string, float>();
         }
 

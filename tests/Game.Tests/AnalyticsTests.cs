@@ -141,7 +141,7 @@ namespace Game.Tests
             Assert.Equal(new[]
             {
                 "eqo7oz Measure=" + upgradeLevel + " Type=incomplte",
-                "p566ee Measure=" + upgradeLevel + " Type=Rewarded_2",
+                "8qrh81 Measure=" + upgradeLevel + " Type=Rewarded_2",
                 "e14dbc Measure=-1 Type=",
             }, Sent(new AdvertismentRequestFailedEvent(2, AdRequestFailedReason.PlayerCanceled),
                 new AdvertismentRequestFailedEvent(7, AdRequestFailedReason.NoAd)));

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -10,6 +11,7 @@ using UnityEngine;
 using Xunit;
 using Draradex.BaseGame.Configuration;
 using Draradex.Data.Configuration;
+using Draradex.Data.PersistentData;
 using Draradex.Domain;
 using Draradex.Foundation;
 using Draradex.Foundation.Base;
@@ -145,6 +147,28 @@ namespace Game.Tests
             Assert.Equal(new[] { 6, 5, 300 }, new[] { state.GameConfig().packShopStartLevel, state.GameConfig().giftBoxStartLevel, state.GameConfig().royalCourierGenerateTime });
             Assert.Equal(new[] { 100, 5, 12 }, new[] { giftBox.config.baseGenerationScore, giftBox.config.generateUnitScore, giftBox.config.buyFromShopScore });
             Assert.Equal(new[] { 0.6f, 0.35f, 0.1f, 0.05f }, giftBox.config.randomVar);
+        }
+
+        [Fact]
+        public void TheSavedBalanceStaysJsonWhereTheDecimalSeparatorIsAComma()
+        {
+            TestGame.NewDevice();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var initializer = new ServerBalanceInitializer();
+                initializer.SetLastBalanceConfigData(JsonNode.ParseJsonString("{\"configVersion\":\"3\",\"ratio\":1.5,\"msg\":null}").As<JsonObject>());
+                PersistentDataLoader loader = new ServerBalanceConfigInitializerImpPersistentLoader(initializer);
+                loader.Save();
+                loader.Load();
+                Assert.Equal(1.5f, (float)initializer.LastBalanceConfigData()["ratio"]);
+                Assert.Equal("null", initializer.LastBalanceConfigData()["msg"].ToString());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -143,8 +143,11 @@ namespace Game.Tests
             Assert.True(danger.started);
             SoundManager.Instance.SetDangerParam(1f);
             Assert.Equal(1f, danger.parameters["EndLoop"]);
+            settings.SetMusicState(true);
+            SFXManager.Instance.PlayMainMusic();
+            Assert.True(music.stopped && music.released);
             SFXManager.Instance.StopMainMusic();
-            Assert.True(music.stopped);
+            Assert.True(RuntimeManager.Instances.Last().stopped);
         }
 
         [Fact]

@@ -158,6 +158,8 @@ namespace Game.Tests
             move.StartCoroutine(move.GoToPositionWithScale(new Vector3(-1, 1, 0), 0.5f, 0));
             Near(new Vector3(-1, 1, 0), move.transform.position);
             Near(new Vector3(0.5f, 0.5f, 1), move.transform.localScale);
+            move.StartCoroutine(move.GoToPositionWithScale(new Vector3(2, 2, 0), -99, 0));
+            Near(new Vector3(0.5f, 0.5f, 1), move.transform.localScale);
         }
 
         [Fact]

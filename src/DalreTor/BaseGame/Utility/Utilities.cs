@@ -74,9 +74,8 @@ namespace DalreTor.BaseGame.Utility
 
         public static int Random(int min, int max)
         {
-            // The cast truncates, so max is never returned. For min 2 and max 5 the results are 2,
-            // 3 or 4.
-            return (int) (min + UnityEngine.Random.value * (max - min));
+            // The engine's int range leaves max out. For min 2 and max 5 the results are 2, 3 or 4.
+            return UnityEngine.Random.Range(min, max);
         }
 
         // returns weightedRandom based on an array of weights (Relative)

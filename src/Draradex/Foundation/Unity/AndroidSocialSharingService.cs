@@ -54,9 +54,9 @@ namespace Draradex.Foundation.Unity
                     {
                         if (filePaths.Length == 1)
                         {
-                            AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-                            AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", ("file://" + filePaths[0]));
-                            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
+                            using (AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri"))
+                            using (AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", ("file://" + filePaths[0])))
+                            using (intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject)) { }
                         }
                         else
                         {
@@ -81,11 +81,11 @@ namespace Draradex.Foundation.Unity
                         using (AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
                         {
                             int FLAG_GRANT_READ_URI_PERMISSION = intentObject.GetStatic<int>("FLAG_GRANT_READ_URI_PERMISSION");
-                            intentObject.Call<AndroidJavaObject>("addFlags", FLAG_GRANT_READ_URI_PERMISSION);
+                            using (intentObject.Call<AndroidJavaObject>("addFlags", FLAG_GRANT_READ_URI_PERMISSION)) { }
                             if (chooser)
                             {
-                                AndroidJavaObject chooserIntent = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, chooserText);
-                                currentActivity.Call("startActivity", chooserIntent);
+                                using (AndroidJavaObject chooserIntent = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, chooserText))
+                                    currentActivity.Call("startActivity", chooserIntent);
                             }
                             else
                             {
