@@ -74,7 +74,7 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 
 	private const string RATE_POPUP_EVENT = "zgs1gz";
 	private const string RATE_ACCEPT_EVENT = "zbaqju";
-	private const string RATE_POPUP_CLOSE_EVEMT = "6k4sd4";
+	private const string RATE_POPUP_CLOSE_EVENT = "6k4sd4";
 
 	private const string IAP_OPEN_EVENT = "qkzibw";
 	private const string IAP_CLOSE_EVENT = "2oez5w";
@@ -119,7 +119,7 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 			ProcessRoyalCourierEvent(evt.As<RoyalCourierEvent>());
 			
 		} else if(evt.Is<AdvertismentPlayerEvent>() )	{
-			ProcessTablighEvent(evt.As<AdvertismentPlayerEvent>());
+			ProcessAdvertismentPlayerEvent(evt.As<AdvertismentPlayerEvent>());
 
 		} else if(evt.Is<SoldierShopEvent>())	{
 			ProcessSoldierShopEvent(evt.As<SoldierShopEvent>());
@@ -192,7 +192,6 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 			evt is UnitManagerInitializedEvent ||
 			evt is SoldierItemPurchaseSucceededEvent)
 		{
-			var token = SOURCE_EVENT;
 			// MEASURE reads the shop item at the index of the highest unit level, so
 			// shopItemModels must hold an entry for every level GetMaxUnitLevel can return.
 			var param =	DefaultParams()
@@ -201,7 +200,7 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 						.SetParam(TYPE,StateManager.Instance.GetMaxUnitLevel())
 						.SetParam(MEASURE, Base.gameManager.shopItemModels[StateManager.Instance.GetMaxUnitLevel()].GetCurrentPrice());
 
-			Track(token, param);
+			Track(SOURCE_EVENT, param);
 		}
 	}
 	
@@ -233,10 +232,10 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 		var token = string.Empty;
 		var param = DefaultParams();
 
-		// MEASURE holds the progress id for every ProgressEvent. Only level-ups add coins.
+		// MEASURE holds the unit level for every ProgressEvent. Only level-ups add coins.
 		if (evt.Is<ProgressEvent>())
 		{		
-			param.SetParam(MEASURE, evt.As<ProgressEvent>().id);
+			param.SetParam(MEASURE, evt.As<ProgressEvent>().unitLevel);
 
 			if ( evt.As<ProgressEvent>().progressType == ProgressType.UnitLevelUp)
 			{
@@ -263,18 +262,18 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 		}else if (evt.Is<BugEvent>()){ 
 			token = BUG_EVENT;
 
-			var v = evt.As<BugEvent>().v;
+			var message = evt.As<BugEvent>().message;
 
 			param.SetParam(MEASURE, StateManager.Instance.GetMaxUnitLevel());
 			// TYPE is added only when the bug text is non-empty, so an empty report carries just
 			// the max unit level.
-			if( !v.Equals(string.Empty)) {
-				param.SetParam(TYPE, v); 
+			if( !message.Equals(string.Empty)) {
+				param.SetParam(TYPE, message); 
 			}
 		}else if (evt.Is<UnitGeneratedEvent>() && evt.As<UnitGeneratedEvent>().boxType == BoxType.Prize){
 			token = GIFT_BOX_AVAILABLE_EVENT;
-			var gift = evt.As<UnitGeneratedEvent>();
-			param.SetParam(MEASURE, gift.unit.GetLevel());
+			var unitGeneratedEvent = evt.As<UnitGeneratedEvent>();
+			param.SetParam(MEASURE, unitGeneratedEvent.unit.GetLevel());
 		}else if (evt.Is<UnitManagerInitializedEvent>()){
 			token = APP_LOAD_EVENT;
 
@@ -300,17 +299,17 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 		} else if (evt.Is<SoundSettingsChangedEvent>()) {
 
 			token = SETTING_MUSIC_EVENT;
-			var sondStateEvent = evt.As<SoundSettingsChangedEvent>();
+			var soundSettingsEvent = evt.As<SoundSettingsChangedEvent>();
 
-			if (sondStateEvent.soundType == SettingsSoundType.Effects) {
+			if (soundSettingsEvent.soundType == SettingsSoundType.Effects) {
 				token = SETTING_SFX_EVENT;
-			} else if (sondStateEvent.soundType == SettingsSoundType.Music) {
+			} else if (soundSettingsEvent.soundType == SettingsSoundType.Music) {
 				token = SETTING_MUSIC_EVENT;
 			}
 
-			if (sondStateEvent.soundState == SettingsSoundState.On) {
+			if (soundSettingsEvent.soundState == SettingsSoundState.On) {
 				param.SetParam(TYPE, "on");
-			} else if (sondStateEvent.soundState == SettingsSoundState.Off) {
+			} else if (soundSettingsEvent.soundState == SettingsSoundState.Off) {
 				param.SetParam(TYPE, "off");
 			}
 		}
@@ -328,37 +327,36 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 			token = ROYAL_OPEN_EVENT;
 			// TYPE is the two option ids joined by an underscore. For example, options 4 and 7
 			// give "4_7".
-			param.SetParam(TYPE, evt.As<RoyalCourierEvent>().royalCourierModel.GetOptionID1().ToString()+"_"+evt.As<RoyalCourierEvent>().royalCourierModel.GetOptionID2().ToString());
+			param.SetParam(TYPE, evt.royalCourierModel.GetOptionID1().ToString()+"_"+evt.royalCourierModel.GetOptionID2().ToString());
 
 		}else if (evt is RoyalCourierDestroyedEvent)
 		{
 			token = ROYAL_LEAVE_EVENT;
-			param.SetParam(TYPE, evt.As<RoyalCourierEvent>().royalCourierModel.GetOptionID1().ToString()+"_"+evt.As<RoyalCourierEvent>().royalCourierModel.GetOptionID2().ToString());
+			param.SetParam(TYPE, evt.royalCourierModel.GetOptionID1().ToString()+"_"+evt.royalCourierModel.GetOptionID2().ToString());
 		}else if (evt is RoyalCourierGeneratedEvent)
 		{
 			token = ROYAL_AVAILABLE_EVENT;
-			param.SetParam(TYPE, evt.As<RoyalCourierEvent>().royalCourierModel.GetOptionID1().ToString()+"_"+evt.As<RoyalCourierEvent>().royalCourierModel.GetOptionID2().ToString());
+			param.SetParam(TYPE, evt.royalCourierModel.GetOptionID1().ToString()+"_"+evt.royalCourierModel.GetOptionID2().ToString());
 
 		}else if (evt is RoyalCourierClosedEvent)
 		{
 			token = ROYAL_CLOSE_EVENT;
-			param.SetParam(TYPE, evt.As<RoyalCourierEvent>().royalCourierModel.GetOptionID1().ToString()+"_"+evt.As<RoyalCourierEvent>().royalCourierModel.GetOptionID2().ToString());	
+			param.SetParam(TYPE, evt.royalCourierModel.GetOptionID1().ToString()+"_"+evt.royalCourierModel.GetOptionID2().ToString());	
 		
 		}else if (evt is RoyalCourierAbilitiyActivatedEvent)
 		{
 			token = ROYAL_ACTIVE_EVENT;
-			var ev = evt.As<RoyalCourierAbilitiyActivatedEvent>();
+			var abilityEvent = evt.As<RoyalCourierAbilitiyActivatedEvent>();
 
-			var stateType = ev.state;
-			var stateTypeString = GetRoyalCourierStateString(stateType);
+			var stateTypeString = GetRoyalCourierStateString(abilityEvent.state);
 			// COMPONENT stays "purchase" unless the ability was activated with a video, which
 			// makes it "ad".
-			var componitTypeString = "purchase";
+			var componentTypeString = "purchase";
 			
-			if (ev.isWithVideo)
-				componitTypeString = "ad";
+			if (abilityEvent.isWithVideo)
+				componentTypeString = "ad";
 
-			param.SetParam(COMPONENT, componitTypeString);
+			param.SetParam(COMPONENT, componentTypeString);
 			param.SetParam(TYPE, stateTypeString);
 		}
 
@@ -383,7 +381,7 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 		Track (token, param);
 	}
 
-	void ProcessTablighEvent (AdvertismentPlayerEvent evt)
+	void ProcessAdvertismentPlayerEvent (AdvertismentPlayerEvent evt)
 	{
 		var param = DefaultParams ();
 		var token = string.Empty;
@@ -426,13 +424,13 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 
 			// TYPE on a win records whether the attack was skipped. On a loss it holds rewardOrHP
 			// instead.
-			var skipeType = "no skiped";
+			var skipType = "no skiped";
 			if(attackEvent.isSkiped)
-				skipeType = "skiped";
+				skipType = "skiped";
 
 			if (attackEvent.result == AttackResult.Win) {
 				token = ATTACK_WIN_EVENT;
-				param.SetParam(TYPE, skipeType)
+				param.SetParam(TYPE, skipType)
 					.SetParam (COIN_INVENTORY, PlayerCoins ())
 						.SetParam (COMPONENT, ProductionCoefficient())
 						.SetParam (MEASURE, attackEvent.bossLevel);
@@ -455,7 +453,6 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 			}
 
 		} else if (evt.Is<AttackStartedEvent>()) {
-			var attackEvent = evt.As<AttackStartedEvent>();
 			token = ATTACK_START_EVENT;
 
 			// The royal-courier start is a subtype of AttackStartedEvent, so it must be tested
@@ -491,7 +488,7 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 				token = PLAYER_NOAD_EVENT;
 			// A failed gift-upgrade request also sends a gift box upgrade event, tracked before
 			// the request event below. Its MEASURE is the upgrade unit level, not the ad value.
-			if(evt is AdvertismentRequestFailedEvent && AdUnitIndexToRewardType(evt.As<AdvertismentRequestFailedEvent>().adUnitIndex) == AdvertismentRewardType.GiftUpgrade)
+			if(AdUnitIndexToRewardType(evt.adUnitIndex) == AdvertismentRewardType.GiftUpgrade)
 			{
 				var giftUpgradeParam = DefaultParams()
 														.SetParam(MEASURE, StateManager.Instance.GetUpgradeUnitLevelForAd());
@@ -560,10 +557,9 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 	/// </summary>
 	void ProcessTabChangedEvent(TabChangedEvent evt)
 	{
-		var token = CHANGE_PAGE_EVENT;
 		var param = DefaultParams().SetParam(COMPONENT, evt.sourceTab)
 					.SetParam(TYPE,evt.destinationTab);
-		Track(token,param);
+		Track(CHANGE_PAGE_EVENT,param);
 	}
 
 	/// <summary>
@@ -652,7 +648,7 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 			token = RATE_POPUP_EVENT;
 		} else if (evt is RateClosedEvent) {
 
-			token = RATE_POPUP_CLOSE_EVEMT;
+			token = RATE_POPUP_CLOSE_EVENT;
 			param.SetParam (TYPE, ClosingTypeToString(evt.As<RateClosedEvent>().closingType));
 		}
 
@@ -780,12 +776,10 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 	{
 		// cohort-version joins three parts with underscores. For example, market "G", cohort 3 and
 		// balance config 12 give "G_3_12".
-		var defaultParams = EmptyParams()
+		return EmptyParams()
 			.SetParam(PLAYERLEVEL, PlayerLevel())
 			.SetParam(COHORT_VERSION, 
 				string.Format("{0}_{1}_{2}", MarketID(), ServiceLocator.Find<Draradex.Domain.UserCohortAssignmentManager>().AssignedCohortVersion(), ServiceLocator.Find<Draradex.Domain.ServerBalanceInitializer>().BalanceConfigVersion()));
-		
-		return defaultParams;
 	}
 
 	string MarketID()
@@ -821,7 +815,7 @@ public class AdjustAnalyticsManager : BasicAnalyticsManager
 
 		// The local log is written only when debug is set. The event is sent either way.
 		if(debug)
-			Debug.LogFormat("Sending Adjust event '{0}': {1}", token, StringFomratParameters(parameters));
+			Debug.LogFormat("Sending Adjust event '{0}': {1}", token, FormatParameters(parameters));
 
 		Adjust.trackEvent(adjustEvent);
 	}

@@ -69,9 +69,9 @@ public abstract class BasicAnalyticsManager : Base, EventListener
 	/// An unlisted reason yields an empty string, not an exception. ClosingTypeToString and
 	/// GetAdUnitNameString do the same.
 	/// </summary>
-	protected static string GetSoldierShopStatString(SoldierPurchaseFailureReason stat)
+	protected static string GetSoldierShopStatString(SoldierPurchaseFailureReason reason)
 	{
-		switch (stat)
+		switch (reason)
 		{
 			case SoldierPurchaseFailureReason.NoMoney:
 				return "no money";
@@ -107,9 +107,9 @@ public abstract class BasicAnalyticsManager : Base, EventListener
 		}
 	}
 
-	protected static string GetAdUnitNameString(AdvertismentRewardType state)
+	protected static string GetAdUnitNameString(AdvertismentRewardType rewardType)
 	{
-		switch (state)
+		switch (rewardType)
 		{
 			case AdvertismentRewardType.X2Product:
 				return "X2 Product";
@@ -154,11 +154,11 @@ public abstract class BasicAnalyticsManager : Base, EventListener
 				return AdvertismentRewardType.ShopVideoUnit;
 			case 9:
 				return AdvertismentRewardType.X2Damage;
-			case 10:
+			case AttackManager.FullfillAttackAdIndex:
 				return AdvertismentRewardType.FullfillAttack;
-			case 11:
+			case DoubleProductManager.X2ProductAdIndex:
 				return AdvertismentRewardType.X2Product;
-			case 12:
+			case AttackManager.DoubleAttackRewardAdIndex:
 				return AdvertismentRewardType.DoubleAttackReward;
 			default:
 				return AdvertismentRewardType.None;
@@ -204,22 +204,22 @@ public abstract class BasicAnalyticsManager : Base, EventListener
 	/// Each pair becomes "['key':'value'] " with a trailing space. For example, {level: 3} gives
 	/// "['level':'3'] ", and an empty dictionary gives "".
 	/// </summary>
-	protected string StringFomratParameters(Dictionary<string, object> parameters)
+	protected string FormatParameters(Dictionary<string, object> parameters)
 	{
-		var data = new StringBuilder();
-		foreach (var keyvalue in parameters)
+		var builder = new StringBuilder();
+		foreach (var parameter in parameters)
 		{
-			data.Append(string.Format("['{0}':'{1}'] ", keyvalue.Key, keyvalue.Value));
+			builder.Append(string.Format("['{0}':'{1}'] ", parameter.Key, parameter.Value));
 		}
-		return data.ToString();
+		return builder.ToString();
 	}
 
 	/// <summary>
 	/// An unmapped type, including None, returns -1 instead of throwing.
 	/// </summary>
-	protected static object GetAdValue(AdvertismentRewardType state)
+	protected static object GetAdValue(AdvertismentRewardType rewardType)
 	{
-		switch (state)
+		switch (rewardType)
 		{
 			case AdvertismentRewardType.X2Product:
 				return GetProduceRateString();

@@ -12,8 +12,8 @@ namespace Draradex {
 
 	public class AchievementClosedEvent : AchievementEvent {
 		public readonly PopupClosingType closingType;
-		public AchievementClosedEvent(PopupClosingType phone) {
-			closingType = phone;
+		public AchievementClosedEvent(PopupClosingType closingType) {
+			this.closingType = closingType;
 		}
 	}
 

@@ -9,17 +9,17 @@ namespace Draradex
 	public class ProgressEvent : LogicEvent
 	{
 		public readonly ProgressType progressType;
-		public readonly int id;
+		public readonly int unitLevel;
 		public readonly int unitSlot;
 
-		public ProgressEvent(ProgressType progressType, int id, int unitSlot)
+		public ProgressEvent(ProgressType progressType, int unitLevel, int unitSlot)
 		{
 			this.progressType = progressType;
-			this.id = id;
+			this.unitLevel = unitLevel;
 			this.unitSlot = unitSlot;
 		}
 
-		public ProgressEvent(ProgressType progressType, int id) : this(progressType, id, 0)
+		public ProgressEvent(ProgressType progressType, int unitLevel) : this(progressType, unitLevel, 0)
 		{
 		}
 	}
@@ -33,11 +33,11 @@ namespace Draradex
 
 	public class BugEvent : LogicEvent
 	{
-		public readonly string v;
+		public readonly string message;
 
-		public BugEvent(string v)
+		public BugEvent(string message)
 		{
-			this.v = v;
+			this.message = message;
 		}
 	}
 
@@ -55,12 +55,12 @@ namespace Draradex
 
 	public class MergeSucceededEvent : MergeEvent
 	{
-		public readonly int id;
+		public readonly int newLevel;
 		public readonly int mergeCount;
 
-		public MergeSucceededEvent(int id, int mergeCount, int startId, int endId) : base(startId, endId)
+		public MergeSucceededEvent(int newLevel, int mergeCount, int startId, int endId) : base(startId, endId)
 		{
-			this.id = id;
+			this.newLevel = newLevel;
 			this.mergeCount = mergeCount;
 		}
 	}

@@ -24,9 +24,9 @@ namespace Draradex
 		public readonly SettingsSoundState soundState;
 		public readonly SettingsSoundType soundType;
 
-		public SoundSettingsChangedEvent(SettingsSoundType soundType, SettingsSoundState state)
+		public SoundSettingsChangedEvent(SettingsSoundType soundType, SettingsSoundState soundState)
 		{
-			this.soundState = state;
+			this.soundState = soundState;
 			this.soundType = soundType;
 		}
 	}

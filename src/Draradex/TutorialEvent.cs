@@ -58,10 +58,10 @@ namespace Draradex
         /// <summary>
         /// The flag decides whether the step counts as a funnel step.
         /// </summary>
-        public TutorialStepEvent(int tut_funel, bool isFunnedl) : base()
+        public TutorialStepEvent(int tut_funel, bool isFunnel) : base()
         {
             this.tut_funel = tut_funel;
-            this.isFunnel = isFunnedl;
+            this.isFunnel = isFunnel;
         }
     }
 }

@@ -272,7 +272,7 @@ namespace Game.Tests
             Assert.True(a.drag.Drop(tiles[1]));
             Assert.True(tiles[0].IsFree());
             Assert.Equal(1, tiles[1].unit.GetLevel());
-            Assert.Equal(1, Assert.Single(events.Of<MergeSucceededEvent>()).id);
+            Assert.Equal(1, Assert.Single(events.Of<MergeSucceededEvent>()).newLevel);
 
             var c = Generate(state, 2);
             Assert.False(c.drag.Drop(tiles[1]));
