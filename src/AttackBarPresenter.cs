@@ -33,35 +33,35 @@ public class AttackBarPresenter : Base
 
         if (attackBarStrategy is AttackBarStrategyByTime)
         {
-            // The merge branch below also binds the starter event to SetStarterValueByTime,
+            // The merge branch below also binds the starter event to SetStarterValue,
             // because it only toggles the glow against the max value.
             attackBarStrategy.SetValueEvent += SetValueByTime;
-            attackBarStrategy.SetStarterValueEvent += SetStarterValueByTime;
+            attackBarStrategy.SetStarterValueEvent += SetStarterValue;
 
             SetValueByTime(attackBarStrategy.GetCurrentValue());
         }
         else
         {
             attackBarStrategy.SetValueEvent += SetValueByMerge;
-            attackBarStrategy.SetStarterValueEvent += SetStarterValueByTime;
+            attackBarStrategy.SetStarterValueEvent += SetStarterValue;
 
             SetValueByMerge(attackBarStrategy.GetCurrentValue());
         }
 
         // Subscribed after the first value is drawn, so a ready bar is handled by the check just
         // below.
-        attackBarStrategy.MaxValueReachedEvent += MaxValueReach;
+        attackBarStrategy.MaxValueReachedEvent += OnMaxValueReached;
 
         // Covers a bar that was already full before these handlers were attached.
         if (attackBarStrategy.IsAttackReady())
         {
-            MaxValueReach();
+            OnMaxValueReached();
         }
 
         return this;
     }
 
-    private void SetStarterValueByTime(int val)
+    private void SetStarterValue(int val)
     {
         if (val < attackBarStrategy.GetMaxValue())
         {
@@ -88,11 +88,11 @@ public class AttackBarPresenter : Base
         }
         else
         {
-            attackFillerImage.fillAmount = (float)val / (float)attackBarStrategy.GetMaxValue();
+            attackFillerImage.fillAmount = (float)val / attackBarStrategy.GetMaxValue();
         }
     }
 
-    void MaxValueReach()
+    void OnMaxValueReached()
     {
         attackFillerImage.fillAmount = 1;
         attackButtonBoldAnimation.EnableBoldAnimation();
@@ -102,16 +102,15 @@ public class AttackBarPresenter : Base
 
     private void SetValueByTime(int val)
     {
-        var duration = attackBarStrategy.GetMaxValue();
         // The time bar counts down, so with max 120 and val 45 the text shows the remaining 75
         // seconds.
-        duration = duration - val;
+        var remainingSeconds = attackBarStrategy.GetMaxValue() - val;
 
-        // Once an attack is ready the label set by MaxValueReach is kept.
+        // Once an attack is ready the label set by OnMaxValueReached is kept.
         if (!attackBarStrategy.IsAttackReady())
         {
             attackButtonText.text = TextManager.Instance.GetPersianTextWithEnter(LanguageManager.Instance.GetStringByKey("ATTACK"), 6) 
-            + "\n" + UtilitySystem.ConvertSecondToFormatedTime(duration) ;
+            + "\n" + UtilitySystem.ConvertSecondToFormatedTime(remainingSeconds) ;
         }
         if (attackBarStrategy.CanFullFill())
         {
@@ -120,7 +119,7 @@ public class AttackBarPresenter : Base
         else
         {
             // A max value of zero gives a non-finite fill, so GetMaxValue needs to stay positive.
-            attackFillerImage.fillAmount = (float)val / (float)attackBarStrategy.GetMaxValue();
+            attackFillerImage.fillAmount = (float)val / attackBarStrategy.GetMaxValue();
         }
     }
 }

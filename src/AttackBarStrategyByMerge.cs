@@ -7,7 +7,7 @@ public class AttackBarStrategyByMerge : AttackBarStrategy
 
     protected override void InternalSetup()
     {
-        gameManager.boardModel.RegisterMergeEvent((l, s, e) => MergeEvent());
+        gameManager.boardModel.RegisterMergeEvent((level, startTileId, endTileId) => OnMerge());
 
         if (StateManager.Instance.GetIsAttackButtonActive())
         {
@@ -20,7 +20,7 @@ public class AttackBarStrategyByMerge : AttackBarStrategy
         }
     }
 
-    public void MergeEvent()
+    public void OnMerge()
     {
         AddValue(mergeScore);
         // Clamp any overshoot so the bar never shows more than its cap, e.g. a merge score of 10

@@ -18,10 +18,10 @@ public class AttackBarStrategyByTime : AttackBarStrategy
             // Seconds spent away count as fill points. For example, with a cap of 60, a current
             // value of 20 and 15 seconds away, the bar starts at 35 and the coroutine runs for 25
             // more seconds.
-            var time = attackManager.GetDeltaOpenedTime();
-            if (GetCurrentValue() + time < GetMaxValue())
+            var secondsAway = attackManager.GetDeltaOpenedTime();
+            if (GetCurrentValue() + secondsAway < GetMaxValue())
             {
-                SetStarterValue(GetCurrentValue() + (int)time);
+                SetStarterValue(GetCurrentValue() + (int)secondsAway);
             }
             else
             {
@@ -40,23 +40,23 @@ public class AttackBarStrategyByTime : AttackBarStrategy
         CheckFullfillButton();
     }
 
-    public IEnumerator IEnableUnlockAttack(int _time)
+    public IEnumerator IEnableUnlockAttack(int remainingSeconds)
     {
         StateManager.Instance.SetIsAttackButtonActive(false);
 
         attackManager.isAttackFullfill = true;
         // Clearing isAttackFullfill elsewhere ends the countdown early.
-        while ((_time > 0) && attackManager.isAttackFullfill)
+        while ((remainingSeconds > 0) && attackManager.isAttackFullfill)
         {
             yield return new WaitForSeconds(1f);
             AddValue(1);
-            _time--;
+            remainingSeconds--;
             CheckFullfillButton();
         }
 
         // The ready event is sent only when the full countdown ran out. Either way, the bar is
         // then forced to max and the button activated.
-        if (_time < 1)
+        if (remainingSeconds < 1)
         {
             CommonServices.EventManager().Propagate(new AttackButtonActivatedEvent(), this);
         }

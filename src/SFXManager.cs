@@ -62,7 +62,7 @@ public class SFXManager
         }
     }
 
-    public void PlayDeletWeaponSound()
+    public void PlayDeleteWeaponSound()
     {
         if (model != null && model.GetSoundState())
         {
@@ -274,12 +274,12 @@ public class SFXManager
     }
 
     /// <summary>
-    /// Gated by GetMusiState rather than GetSoundState, so music and effects are switched
+    /// Gated by GetMusicState rather than GetSoundState, so music and effects are switched
     /// independently. Each call makes SoundManager stop the music playing and start a new instance.
     /// </summary>
     public void PlayMainMusic()
     {
-        if (model != null && model.GetMusiState())
+        if (model != null && model.GetMusicState())
         {
             SoundManager.Instance.PlayFightMusic("event:/Music/MainMusic");
         }

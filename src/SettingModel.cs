@@ -13,7 +13,7 @@ public class SettingModel
         return PlayerPrefs.GetInt(SoundKey, 1) == 1;
     }
 
-    public bool GetMusiState()
+    public bool GetMusicState()
     {
         return PlayerPrefs.GetInt(MusicKey, 1) == 1;
     }

@@ -40,7 +40,7 @@ public class SoundManager
     /// Bound to the music event's Progress parameter by PlayFightMusic and moved by
     /// SetMusicProgress.
     /// </summary>
-    public FMOD.Studio.ParameterInstance proximidadeEnemigoParameter;
+    public FMOD.Studio.ParameterInstance progressParameter;
     public FMOD.Studio.ParameterInstance dangerParameter;
 
     private FMOD.Studio.EventInstance fightSoundEventInstance;
@@ -102,28 +102,28 @@ public class SoundManager
     }
 
 
-    public void PlayFightMusic(string soundType)
+    public void PlayFightMusic(string eventPath)
     {
         // The music started before is stopped and released, so one music instance plays at a time.
         fightSoundEventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         fightSoundEventInstance.release();
-        fightSoundEventInstance = FMODUnity.RuntimeManager.CreateInstance(soundType);
+        fightSoundEventInstance = FMODUnity.RuntimeManager.CreateInstance(eventPath);
         // musicPlayed is only ever set to true, never cleared. From the first PlayFightMusic on,
         // SetMusicProgress, SetDangerParam and StopAllSound stay active.
         musicPlayed = true;
-        fightSoundEventInstance.getParameter("Progress", out proximidadeEnemigoParameter);
-        proximidadeEnemigoParameter.setValue(0);
+        fightSoundEventInstance.getParameter("Progress", out progressParameter);
+        progressParameter.setValue(0);
         fightSoundEventInstance.start();
            
     }    
 
     public void CreateInstance(string eventSound)
     {
-        FMOD.Studio.EventInstance instance = FMODUnity.RuntimeManager.CreateInstance(eventSound);
-        instance.start();
+        FMOD.Studio.EventInstance eventInstance = FMODUnity.RuntimeManager.CreateInstance(eventSound);
+        eventInstance.start();
         // Released right after start, so FMOD destroys the instance once it finishes and no handle
         // is kept.
-        instance.release();
+        eventInstance.release();
     }
 
     public void MainSoundChangeValue(float volume)
@@ -134,7 +134,7 @@ public class SoundManager
     {
         if(musicPlayed)
         {
-            proximidadeEnemigoParameter.setValue(value); 
+            progressParameter.setValue(value); 
         }       
     }
 
