@@ -12,7 +12,7 @@ public class BoldAnimation : MonoBehaviour {
     public float speed;
 
     private bool _isInGrowing;
-    private Vector3 _v;
+    private Vector3 _scale;
 
     void Awake () {
     }
@@ -28,30 +28,30 @@ public class BoldAnimation : MonoBehaviour {
 	    {
 	        if (_isInGrowing)
 	        {
-	            _v = transform.localScale;
-	            _v.x += speed*Time.deltaTime;
-	            _v.y += speed * Time.deltaTime;
+	            _scale = transform.localScale;
+	            _scale.x += speed*Time.deltaTime;
+	            _scale.y += speed * Time.deltaTime;
 	            // Only x is tested; y moves in step with x and is clamped with it.
-	            if (_v.x >= firstScale + limit)
+	            if (_scale.x >= firstScale + limit)
 	            {
-	                _v.x = firstScale + limit;
-	                _v.y = firstScale + limit;
+	                _scale.x = firstScale + limit;
+	                _scale.y = firstScale + limit;
                     _isInGrowing = false;
                 }
-	            transform.localScale = _v;
+	            transform.localScale = _scale;
 	        }
 	        else
 	        {
-	            _v = transform.localScale;
-	            _v.x -= speed * Time.deltaTime;
-	            _v.y -= speed * Time.deltaTime;
-	            if (_v.x <= firstScale - limit)
+	            _scale = transform.localScale;
+	            _scale.x -= speed * Time.deltaTime;
+	            _scale.y -= speed * Time.deltaTime;
+	            if (_scale.x <= firstScale - limit)
 	            {
-	                _v.x = firstScale - limit;
-	                _v.y = firstScale - limit;
+	                _scale.x = firstScale - limit;
+	                _scale.y = firstScale - limit;
                     _isInGrowing = true;
 	            }
-	            transform.localScale = _v;
+	            transform.localScale = _scale;
 	        }
 
 	    }
@@ -60,18 +60,18 @@ public class BoldAnimation : MonoBehaviour {
     public void EnableBoldAnimation()
     {
         isInBolding = true;
-        _v = transform.localScale;
-        _v.x = firstScale;
-        _v.y = firstScale;
-	    transform.localScale = _v;
+        _scale = transform.localScale;
+        _scale.x = firstScale;
+        _scale.y = firstScale;
+	    transform.localScale = _scale;
         _isInGrowing = true;
     }
 
     public void DisableBolding() {
         isInBolding = false;
-        _v = transform.localScale;
-        _v.x = firstScale;
-        _v.y = firstScale;
-        transform.localScale = _v;
+        _scale = transform.localScale;
+        _scale.x = firstScale;
+        _scale.y = firstScale;
+        transform.localScale = _scale;
     }
 }

@@ -33,10 +33,10 @@ public class GameText : Text
 
         if (!string.IsNullOrEmpty(textKey))
         {
-            var t = LanguageManager.Instance.GetStringByKey(textKey);
-            if (!string.IsNullOrEmpty(t))
+            var localizedText = LanguageManager.Instance.GetStringByKey(textKey);
+            if (!string.IsNullOrEmpty(localizedText))
             {
-                TextEx.SetTextAndWrap(this,t, false, false);
+                this.SetTextAndWrap(localizedText, false, false);
             }
         }
     }

@@ -34,10 +34,10 @@ public class GameTextPro : TextMeshProUGUI
 
         if (!string.IsNullOrEmpty(textKey))
         {
-            var t = LanguageManager.Instance.GetStringByKey(textKey);
-            if (!string.IsNullOrEmpty(t))
+            var localizedText = LanguageManager.Instance.GetStringByKey(textKey);
+            if (!string.IsNullOrEmpty(localizedText))
             {
-                text = t;
+                text = localizedText;
             }
         }
     }

@@ -36,7 +36,7 @@ public class LanguageManager
     private void InitializeLanguage()
     {
         string lang = "en";
-        bool keyExits = true;
+        bool keyExists = true;
         if (PlayerPrefs.HasKey("lang"))
         {
             lang = PlayerPrefs.GetString("lang");
@@ -44,7 +44,7 @@ public class LanguageManager
 
         else
         {
-            keyExits = false;
+            keyExists = false;
         }
 
         currentLanguage = GameLanguage.None;
@@ -68,18 +68,18 @@ public class LanguageManager
 
         ChangeLanguageTexts(currentLanguage);
         
-        if (!keyExits)
+        if (!keyExists)
         {
-            SaveLAngOnMemory(currentLanguage);
+            SaveLanguage(currentLanguage);
         }
     }
 
     private void ChangeLanguageTexts(GameLanguage language)
     {
-        var txts = Resources.Load<TextAsset>(language + "Texts");
-        if (txts != null)
+        var textAsset = Resources.Load<TextAsset>(language + "Texts");
+        if (textAsset != null)
         {
-            texts = JsonNode.ParseJsonString(txts.text);
+            texts = JsonNode.ParseJsonString(textAsset.text);
         }
         else
         {
@@ -108,10 +108,10 @@ public class LanguageManager
         }
         currentLanguage = newLanguage;
         ChangeLanguageTexts(newLanguage);
-        SaveLAngOnMemory(newLanguage);
+        SaveLanguage(newLanguage);
     }
 
-    private void SaveLAngOnMemory(GameLanguage lang)
+    private void SaveLanguage(GameLanguage lang)
     {
         switch (lang)
         {

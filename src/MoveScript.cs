@@ -75,15 +75,15 @@ public class MoveScript : MonoBehaviour
             isInGoToPosition = true;
             firstPosition = _transform.position;
             targetPosition = _endPosition;
-            Vector3 _v = transform.localScale;
+            Vector3 startScale = transform.localScale;
             if (scale == -99)
             {
-                targetScale = _v.x;
-                scale = _v.x;
+                targetScale = startScale.x;
+                scale = startScale.x;
             }
 
             targetScale = scale;
-            co_drawScale = (scale - _v.x) / moveTime;
+            co_drawScale = (scale - startScale.x) / moveTime;
             _moveTime = moveTime;
 
             co_x = (targetPosition.x - firstPosition.x) / moveTime;

@@ -13,13 +13,13 @@ public class Popup_ConfirmAttack : GameState
     private System.Action okCallback;
     private System.Action attackCallback;
 
-    public Popup_ConfirmAttack Setup(System.Action okCallback = null, System.Action attackCalllback = null, string str = "")
+    public Popup_ConfirmAttack Setup(System.Action okCallback = null, System.Action attackCallback = null, string message = "")
     {
         SFXManager.Instance.PlayPopUpSound();
         // Empty text is allowed and still shown; the string is wrapped at width 30.
-        popupText.text = TextManager.Instance.GetPersianTextWithEnter(str, 30);
+        popupText.text = TextManager.Instance.GetPersianTextWithEnter(message, 30);
         this.okCallback = okCallback;
-        this.attackCallback = attackCalllback;
+        this.attackCallback = attackCallback;
 
         return this;
     }

@@ -285,10 +285,10 @@ public class Popup_Tutorial : GameState
             case TutorialState.WaitForXMerge:
                 state_InGame.tapper.isWaitForCreateNewItemInShop = true;
                 mergeCounter = 0;
-                // See CheckMerge4Time for how many merges this count needs.
+                // See CheckMergeCount for how many merges this count needs.
                 mergeMax = items[currentLevel].datas[0];
                 state_InGame.attackManager.attackButtonObject.gameObject.SetActive(false);
-                boardModel.TutorialAction = CheckMerge4Time;
+                boardModel.TutorialAction = CheckMergeCount;
                 // This step and the next two unblock touches so the player can act on the board.
                 blockTouchPanel.SetActive(false);
                 break;
@@ -478,9 +478,9 @@ public class Popup_Tutorial : GameState
         }
     }
 
-    public IEnumerator WaitSeconds(float t)
+    public IEnumerator WaitSeconds(float seconds)
     {
-        yield return new WaitForSeconds(t);
+        yield return new WaitForSeconds(seconds);
         GoToNextState();
     }
 
@@ -501,7 +501,7 @@ public class Popup_Tutorial : GameState
     /// = 3, the fourth merge advances. If the board has no room then, the count keeps growing and a
     /// later merge advances.
     /// </summary>
-    public void CheckMerge4Time()
+    public void CheckMergeCount()
     {
         mergeCounter++;
         if(mergeCounter > mergeMax && boardModel.CanGenerate()) {

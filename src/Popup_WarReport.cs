@@ -31,10 +31,10 @@ public class Popup_WarReport : GameState
     bool isInDecreasing;
     bool isWin;
 
-    System.Action CloseCallback;
-    public Popup_WarReport Setup(float firstHandler, float finalHandler, string bossName, System.Action okCallback, string attackCount, string reward, Sprite bossSprit, System.Action CloseCallback, string hpString, int bossId)
+    System.Action closeCallback;
+    public Popup_WarReport Setup(float firstHandler, float finalHandler, string bossName, System.Action okCallback, string attackCount, string reward, Sprite bossSprite, System.Action closeCallback, string hpString, int bossId)
     {
-        this.CloseCallback = CloseCallback;
+        this.closeCallback = closeCallback;
         this.okCallback = okCallback;
         // A reward of "0" is treated as a loss. The reward is hidden and the damage panel is moved
         // to x = 0.
@@ -43,9 +43,9 @@ public class Popup_WarReport : GameState
             SFXManager.Instance.PlayFightReportSound();
             rewardObject.SetActive(false);
             isWin = false;
-            Vector3 v3 = damageTransform.position;
-            v3.x = 0;
-            damageTransform.position = v3;
+            Vector3 damagePosition = damageTransform.position;
+            damagePosition.x = 0;
+            damageTransform.position = damagePosition;
         }
         else
         {
@@ -64,15 +64,15 @@ public class Popup_WarReport : GameState
         StartCoroutine(IDecreaseHP());
 
         // bossId must index bossObjects, and the current state must be State_InGame.
-        GameObjectEx.Clone<BossPresenter>(MonoEx.As<State_InGame>(Base.gameManager.CurrentState).bossManager.bossObjects[bossId], bossParent, false);
+        Base.gameManager.CurrentState.As<State_InGame>().bossManager.bossObjects[bossId].Clone<BossPresenter>(bossParent, false);
         
         return this;
     }
     public override void Back()
     {
         SFXManager.Instance.PlaySelectSound();
-        // CloseCallback is called without a null check, so Setup must always receive one.
-        CloseCallback();
+        // closeCallback is called without a null check, so Setup must always receive one.
+        closeCallback();
         base.Back();
     }
 

@@ -59,8 +59,8 @@ namespace Draradex.Presentation.UI
             base.Back();
 
             var popup = Base.gameManager.OpenPopup<Popup_Message>();
-            var rewardText = LanguageManager.Instance.GetStringByKey("ADD_COIN").Replace("%d", UtilitySystem.GetCurrencyWithMetric(rewardAmount));
-            popup.Setup(null, rewardText);
+            var message = LanguageManager.Instance.GetStringByKey("ADD_COIN").Replace("%d", UtilitySystem.GetCurrencyWithMetric(rewardAmount));
+            popup.Setup(null, message);
         }
     }
 }

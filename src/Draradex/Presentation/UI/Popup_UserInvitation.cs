@@ -121,17 +121,17 @@ namespace Draradex.Presentation.UI
             var message = "";
             if (reward.rewardType == InvitationRewardType.GoldTile)
             {
-                var p = Base.gameManager.OpenPopup<Popup_Message>();
+                var popup = Base.gameManager.OpenPopup<Popup_Message>();
                 message = LanguageManager.Instance.GetStringByKey("INVITATION_TILE_REWARD");
-                p.Setup(null, message);
+                popup.Setup(null, message);
                 
             }
             else
             {
 
-                var p = Base.gameManager.OpenPopup<Popup_Message>();
+                var popup = Base.gameManager.OpenPopup<Popup_Message>();
                 message = LanguageManager.Instance.GetStringByKey("ADD_COIN").Replace("%d", UtilitySystem.GetFormattedCurrency(reward.amount));
-                p.Setup(null, message);               
+                popup.Setup(null, message);               
             }
 
             // The popup closes only after a reward, and the other outcomes leave it open so
@@ -141,9 +141,9 @@ namespace Draradex.Presentation.UI
 
         void OnMaxRewardTimesReached()
         {
-            var p = Base.gameManager.OpenPopup<Popup_Message>();
+            var popup = Base.gameManager.OpenPopup<Popup_Message>();
             string message = LanguageManager.Instance.GetStringByKey("INVITATION_MAX_REWARD_REACHED");
-            p.Setup(null, message); 
+            popup.Setup(null, message); 
         }
 
         void OnCodeInvalid(CodeValidationResult result)
@@ -166,9 +166,8 @@ namespace Draradex.Presentation.UI
                     message = LanguageManager.Instance.GetStringByKey("INVITATOIN_CODE_TIME_EXPIRED");
                     break;
             }
-            var p = Base.gameManager.OpenPopup<Popup_Message>();
-            string str = message;
-            p.Setup(null,str);
+            var popup = Base.gameManager.OpenPopup<Popup_Message>();
+            popup.Setup(null, message);
 
         }
 
