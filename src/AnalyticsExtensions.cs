@@ -10,7 +10,7 @@ public static class AnalyticsExtensions
 		return dic;
 	}
 
-	public static List<T> AddKey<T>(this List<T> list, T element)
+	public static List<T> AddElement<T>(this List<T> list, T element)
 	{
 		list.Add(element);
 		return list;

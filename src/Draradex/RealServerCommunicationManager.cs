@@ -17,7 +17,7 @@ namespace Draradex
         /// The callback receives the cohort from the response's data.cohort field; any network or
         /// parse failure calls onFailure instead.
         /// </summary>
-        public void RequestUserCohort(Action<int> onSuccees, Action onFailure)
+        public void RequestUserCohort(Action<int> onSuccess, Action onFailure)
         {
             var info = CreateDefaultData();
 
@@ -33,7 +33,7 @@ namespace Draradex
 
             var request = requestBuilder.Build();
 
-            ServiceLocator.Find<ServerConnection>().Request(request, (response) => { TryExtractCohort(response, onSuccees, onFailure); }, onFailure);
+            ServiceLocator.Find<ServerConnection>().Request(request, (response) => { TryExtractCohort(response, onSuccess, onFailure); }, onFailure);
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace Draradex
                 , () => { });
         }
 
-        private void TryExtractCohort(string rawResponse, Action<int> onSuccees, Action onFailure)
+        private void TryExtractCohort(string rawResponse, Action<int> onSuccess, Action onFailure)
         {
             // The -1 is never passed on: the cast either succeeds or the catch returns early.
             var cohort = -1;
@@ -81,25 +81,25 @@ namespace Draradex
 
             // Kept outside the try so that an exception thrown by the caller's callback is not
             // logged and reported as a failure too.
-            onSuccees(cohort);
+            onSuccess(cohort);
         }
 
         /// <summary>
         /// The cohort goes in as a query parameter of the GET request.
         /// </summary>
-        public void RequestBalanceConfig(int cohortIndex, Action<JsonObject> onSuccees, Action onFailure)
+        public void RequestBalanceConfig(int cohortIndex, Action<JsonObject> onSuccess, Action onFailure)
         {
             var requestBuilder = new HTTPRequestBuilder()
                 .SetType(HTTPRequestType.GET)
                 .SetPath("data")
-                .AddParameters("cohort", cohortIndex.ToString());
+                .AddParameter("cohort", cohortIndex.ToString());
 
             AddDefaultHeadersTo(requestBuilder);
 
             var request = requestBuilder
                 .Build();
 
-            ServiceLocator.Find<ServerConnection>().Request(request, (response) => { TryExtractConfig(response, onSuccees, onFailure); }, onFailure);
+            ServiceLocator.Find<ServerConnection>().Request(request, (response) => { TryExtractConfig(response, onSuccess, onFailure); }, onFailure);
         }
 
         private void TryExtractConfig(string rawResponse, Action<JsonObject> onSuccess, Action onFailure)

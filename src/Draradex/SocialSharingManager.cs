@@ -49,16 +49,16 @@ namespace Draradex
             var invitationCode = ServiceLocator.Find<InvitationCodeGeneratorAndValidator>().Generate();
             var message = string.Format(LanguageManager.Instance.GetStringByKey(sharingMessageKey), invitationCode, gameLink);
 
-            var screenshotName = "GameShareImage.png";
-            var screenshotPath = Application.persistentDataPath + "/" + screenshotName;
+            var shareImageName = "GameShareImage.png";
+            var shareImagePath = Application.persistentDataPath + "/" + shareImageName;
             // Needs shareImage set beforehand and readable for PNG encoding; the file is
             // overwritten on each share.
             byte[] bytes = shareImage.EncodeToPNG();
-            File.WriteAllBytes(screenshotPath, bytes);
+            File.WriteAllBytes(shareImagePath, bytes);
 
             Debug.Log(message);
 
-            ServiceLocator.Find<SocialSharingService>().Share(message, screenshotPath);
+            ServiceLocator.Find<SocialSharingService>().Share(message, shareImagePath);
 
             // Counted as soon as the share is handed off, whether or not the user completes it.
             sharedTimes++;

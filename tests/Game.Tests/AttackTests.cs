@@ -7,7 +7,7 @@ using Draradex;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs 12 and 13 (attack bar, attack) and the units they rest on, through the started game.
+    /// The attack bar, the attack and the units they rest on, through the started game.
     /// </summary>
     public class AttackTests
     {

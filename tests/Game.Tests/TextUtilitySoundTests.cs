@@ -97,7 +97,7 @@ namespace Game.Tests
             Assert.Equal(2, parameters["level"]);
             Assert.Equal(2, parameters.Count);
             var keys = new List<int>();
-            Assert.Same(keys, keys.AddKey(1).AddKey(2));
+            Assert.Same(keys, keys.AddElement(1).AddElement(2));
             Assert.Equal(new[] { 1, 2 }, keys);
         }
 

@@ -7,7 +7,7 @@ using Draradex.Data.Configuration;
 namespace Game.Tests
 {
     /// <summary>
-    /// Job 14: the shipped tutorial over the started in-game state, with the player's actions given.
+    /// The shipped tutorial over the started in-game state, with the player's actions given.
     /// </summary>
     public class TutorialTests
     {

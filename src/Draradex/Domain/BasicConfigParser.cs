@@ -34,11 +34,11 @@ namespace Draradex.Domain
         /// </summary>
         private DynamicConfigurer<T> FindConfigurer<T>()
         {
-            foreach (var c in configurerHolders)
+            foreach (var holder in configurerHolders)
             {
-                if (c.Configurer() is DynamicConfigurer<T>)
+                if (holder.Configurer() is DynamicConfigurer<T>)
                 {
-                    return c.Configurer() as DynamicConfigurer<T>;
+                    return holder.Configurer() as DynamicConfigurer<T>;
                 }
             }
             return null;
@@ -50,9 +50,9 @@ namespace Draradex.Domain
 
         private void RegisterDynamicConfigurers()
         {
-            foreach (var c in configurerHolders)
+            foreach (var holder in configurerHolders)
             {
-                c.RegisterTo(configManager);
+                holder.RegisterTo(configManager);
             }
         }
 

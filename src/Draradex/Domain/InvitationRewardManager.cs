@@ -98,7 +98,7 @@ namespace Draradex.Domain
         {
             // Scales with the current production rate, so equal indices can pay different amounts;
             // needs the InGame state.
-            return (BigInteger)coinRewardCoefficient * Base.gameManager.CurrentState.As<State_InGame>().unitManager.GetRealProduceRate();
+            return coinRewardCoefficient * Base.gameManager.CurrentState.As<State_InGame>().unitManager.GetRealProduceRate();
         }
 
         private void RewardPlayer(Action<InvitationReward> onRewardedCallback)

@@ -28,12 +28,9 @@ namespace Draradex.Domain
         }
 
 
-        /// <summary>
-        /// The parameter holds minutes despite its name: 2 returns 120.
-        /// </summary>
-        private static int MinutesToSeconds(int seconds)
+        private static int MinutesToSeconds(int minutes)
         {
-            return seconds * 60;
+            return minutes * 60;
         }
     }
 }

@@ -13,15 +13,15 @@ namespace Draradex.Data.PersistentData
     {
         public void Load()
         {
-            var invirationManager = ServiceLocator.Find<InvitationRewardManager>();
-            invirationManager.SetRewardedTimes(StateManager.Instance.GlobalConfig().inviationRewardedTimes);
+            var invitationManager = ServiceLocator.Find<InvitationRewardManager>();
+            invitationManager.SetRewardedTimes(StateManager.Instance.GlobalConfig().inviationRewardedTimes);
             
         }
 
         public void Save()
         {
-            var invirationManager = ServiceLocator.Find<InvitationRewardManager>();
-            StateManager.Instance.GlobalConfig().inviationRewardedTimes= invirationManager.RewardedTimes();
+            var invitationManager = ServiceLocator.Find<InvitationRewardManager>();
+            StateManager.Instance.GlobalConfig().inviationRewardedTimes= invitationManager.RewardedTimes();
         }
     }
 

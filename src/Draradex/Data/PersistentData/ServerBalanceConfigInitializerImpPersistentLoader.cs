@@ -15,13 +15,13 @@ namespace Draradex.Data.PersistentData
     {
         const string key = "BalanceConfigData";
 
-        ServerBalanceInitializer balanceConfigInitializerImp;
+        ServerBalanceInitializer balanceInitializer;
 
 
 
-        public ServerBalanceConfigInitializerImpPersistentLoader(ServerBalanceInitializer balanceConfigInitializerImp)
+        public ServerBalanceConfigInitializerImpPersistentLoader(ServerBalanceInitializer balanceInitializer)
         {
-            this.balanceConfigInitializerImp = balanceConfigInitializerImp;
+            this.balanceInitializer = balanceInitializer;
         }
 
         public void Load()
@@ -31,7 +31,7 @@ namespace Draradex.Data.PersistentData
             // Without a stored string, the initializer gets no data at all.
             if (dataJson != null)
             {
-                balanceConfigInitializerImp.SetLastBalanceConfigData(JsonNode.ParseJsonString(dataJson).As<JsonObject>());
+                balanceInitializer.SetLastBalanceConfigData(JsonNode.ParseJsonString(dataJson).As<JsonObject>());
             }
 
 
@@ -40,7 +40,7 @@ namespace Draradex.Data.PersistentData
 
         void PersistentDataLoader.Save()
         {
-            var data = balanceConfigInitializerImp.LastBalanceConfigData();
+            var data = balanceInitializer.LastBalanceConfigData();
 
             // When there is no data, nothing is written, so the string stored earlier stays in
             // prefs.

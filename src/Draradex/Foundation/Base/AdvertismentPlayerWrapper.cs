@@ -49,11 +49,11 @@ namespace Draradex.Foundation.Base
                  SendSuccessEvent(index);
              };
 
-            System.Action<AdRequestFailedReason> onFailure = (AdRequestFailedReason r) =>
+            System.Action<AdRequestFailedReason> onFailure = (AdRequestFailedReason reason) =>
             {
-                onFailureCallback.Invoke(r);
+                onFailureCallback.Invoke(reason);
 
-                SendFailureEvent(index, r);
+                SendFailureEvent(index, reason);
             };
 
             player.RequestAd(index, onSuccess, onFailure);

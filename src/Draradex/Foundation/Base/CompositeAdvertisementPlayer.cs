@@ -60,12 +60,12 @@ namespace Draradex.Foundation.Base
             if (advertismentPlayers.Count == playerIndex)
                 onFailureCallback(AdRequestFailedReason.NoAd);
             else
-                advertismentPlayers[playerIndex].RequestAd(index, onSuccessCallback, (AdRequestFailedReason r) =>
+                advertismentPlayers[playerIndex].RequestAd(index, onSuccessCallback, (AdRequestFailedReason reason) =>
                 {
-                    if (r == AdRequestFailedReason.NoAd)
+                    if (reason == AdRequestFailedReason.NoAd)
                         InternalRequestAd(playerIndex + 1, index, onSuccessCallback, onFailureCallback);
                     else
-                        onFailureCallback(r);
+                        onFailureCallback(reason);
                 });
         }
     }

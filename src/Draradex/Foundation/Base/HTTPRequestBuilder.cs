@@ -38,7 +38,7 @@ namespace Draradex.Foundation.Base
             return this;
         }   
 
-        public HTTPRequestBuilder AddParameters(string key, string value)
+        public HTTPRequestBuilder AddParameter(string key, string value)
         {
             parameters[key] = value;
             return this;
