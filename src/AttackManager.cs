@@ -46,9 +46,9 @@ public class AttackManager : Base
         return seconds > 0 ? (float)seconds : 0;
     }
 
-    public void SetFullfillButtonState(bool state)
+    public void SetFullfillButtonState(bool active)
     {
-        fullfillButtonObject.SetActive(state);
+        fullfillButtonObject.SetActive(active);
     }
 
     public int GetAttackBarValue()
@@ -156,10 +156,10 @@ public class AttackManager : Base
 
     static float Fraction(BigInteger part, BigInteger whole)
     {
-        double w = double.Parse(whole.ToString(), CultureInfo.InvariantCulture);
-        if (w <= 0)
+        double wholeValue = double.Parse(whole.ToString(), CultureInfo.InvariantCulture);
+        if (wholeValue <= 0)
             return 0;
-        double p = double.Parse(part.ToString(), CultureInfo.InvariantCulture);
-        return Mathf.Clamp((float)(p / w), 0f, 1f);
+        double partValue = double.Parse(part.ToString(), CultureInfo.InvariantCulture);
+        return Mathf.Clamp((float)(partValue / wholeValue), 0f, 1f);
     }
 }

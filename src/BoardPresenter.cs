@@ -52,14 +52,14 @@ public class BoardPresenter : Base
     public TileModel GetNearestTile(Vector3 position)
     {
         TileModel nearest = null;
-        float best = float.MaxValue;
+        float nearestSqrDistance = float.MaxValue;
         foreach (var presenter in tilePresenters)
         {
-            var d = presenter.transform.position - position;
-            float distance = d.x * d.x + d.y * d.y;
-            if (distance < best)
+            var offset = presenter.transform.position - position;
+            float sqrDistance = offset.x * offset.x + offset.y * offset.y;
+            if (sqrDistance < nearestSqrDistance)
             {
-                best = distance;
+                nearestSqrDistance = sqrDistance;
                 nearest = presenter.model;
             }
         }
